@@ -1,0 +1,10 @@
+namespace ixvevo.sam.directory
+{
+    public enum DetailLevel
+    {
+        Minimum,
+        Normal,
+        Maximum,
+        MaximumRecursive
+    }
+}

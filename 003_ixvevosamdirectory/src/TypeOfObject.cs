@@ -1,0 +1,8 @@
+namespace ixvevo.sam.directory
+{
+    public enum TypeOfObject
+    {
+        Domain,
+        GlobalCatalog
+    }
+}

@@ -1,0 +1,12 @@
+namespace ixvevo.sam.manage
+{
+    public enum ResourceGroupObjectTypes
+    {
+        Resource,
+        User,
+        Role,
+        Policy,
+        AccessDevice,
+        MonitorLayout
+    }
+}

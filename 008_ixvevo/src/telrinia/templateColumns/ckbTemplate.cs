@@ -1,0 +1,31 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using DevExpress.Web.ASPxGrid;
+using DevExpress.Web.ASPxEditors;
+
+namespace ixvevo.telrinia.templateColumns
+{
+    public class ckbTemplate : ITemplate
+    {
+        void ITemplate.InstantiateIn(Control container)
+        {
+            CheckBox cb = new CheckBox();
+            cb.Width = Unit.Percentage(100);
+            cb.DataBinding += new System.EventHandler(BindControl);
+            container.Controls.Add(cb);
+        }
+        private void BindControl(object sender, System.EventArgs e)
+        {
+            CheckBox cb = (CheckBox)sender;
+            ASPxGridCell gridCell = (ASPxGridCell)cb.NamingContainer;
+            cb.ID = "chk" + gridCell.ColumnIndex.ToString();
+            cb.Checked = Convert.ToBoolean(gridCell.DataItem) 
+                        ? Convert.ToBoolean(gridCell.DataItem) 
+                        : false;
+        }
+    }
+}

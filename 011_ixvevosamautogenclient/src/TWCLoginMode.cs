@@ -1,0 +1,19 @@
+namespace ixvevo.sam.autogen.client {
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.Web.Services;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+    [System.Serializable()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.hp.com-cci-telrinia")]
+    public enum TWCLoginMode {
+        
+        SmartcardDisallowed,
+        
+        SmartcardOptional,
+        
+        SmartcardRequired,
+    }
+}
