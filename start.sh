@@ -11,6 +11,34 @@ mkdir -p "$SAM_RUN"
 [ -x "$ROOT/stubs/sqlserver/start.sh" ] && "$ROOT/stubs/sqlserver/start.sh"
 # 2. Directory stand-in (stubs/directory)
 [ -x "$ROOT/stubs/directory/start.sh" ] && "$ROOT/stubs/directory/start.sh"
-# 3. Web host
-# (web host section)
+# 3. Web host: one fastcgi-mono-server4 serves every web part listed in WEB_APPS ("virtual path:folder", one a
+#    line), nginx in front of it on SAM_HTTP_PORT and, with a self-signed certificate, on SAM_HTTPS_PORT.
+WEB_APPS=(
+  "/:013_ixvevotelrinia/web"
+)
+alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
+export MONO_IOMAP=all   # lets the code's paths with backslashes resolve
+if ! alive fastcgi; then
+  apps=""; for a in "${WEB_APPS[@]}"; do apps="$apps,${a%%:*}:$ROOT/${a#*:}"; done
+  setsid fastcgi-mono-server4 --applications="${apps#,}" --socket="tcp:$SAM_HOST:$SAM_FASTCGI_PORT" \
+    --printlog --loglevels=Standard </dev/null >>"$SAM_RUN/fastcgi.log" 2>&1 &
+  echo $! > "$SAM_RUN/fastcgi.pid"
+fi
+if [ ! -s "$SAM_RUN/tls.crt" ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=$SAM_HOST" \
+    -keyout "$SAM_RUN/tls.key" -out "$SAM_RUN/tls.crt" 2>/dev/null
+fi
+if ! alive nginx; then
+  sed -e "s|@SAM_RUN@|$SAM_RUN|g" -e "s|@SAM_HOST@|$SAM_HOST|g" -e "s|@SAM_HTTP_PORT@|$SAM_HTTP_PORT|g" \
+    -e "s|@SAM_HTTPS_PORT@|$SAM_HTTPS_PORT|g" -e "s|@SAM_FASTCGI_PORT@|$SAM_FASTCGI_PORT|g" \
+    "$ROOT/host/nginx.conf.in" > "$SAM_RUN/nginx.conf"
+  nginx -c "$SAM_RUN/nginx.conf" -p "$SAM_RUN" -e "$SAM_RUN/nginx-error.log"
+fi
+# The first request compiles the page: wait until the root page answers.
+for i in $(seq 120); do
+  curl -sfo /dev/null "http://$SAM_HOST:$SAM_HTTP_PORT/" && break
+  [ "$i" = 120 ] && { echo "web host does not answer; see $SAM_RUN/fastcgi.log" >&2; exit 1; }
+  sleep 1
+done
+echo "Site root:    http://$SAM_HOST:$SAM_HTTP_PORT/  https://$SAM_HOST:$SAM_HTTPS_PORT/"
 exit 0

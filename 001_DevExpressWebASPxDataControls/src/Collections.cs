@@ -227,7 +227,7 @@ namespace DevExpress.Web.ASPxDataControls {
 			if (NeedSaveCollectionItemType()) {
 				object[] states = new object[List.Count * 2];
 				for (int i = 0; i < List.Count; i++) {
-					states[2 * i] = List[i].GetType().FullName;
+					states[2 * i] = List[i].GetType().AssemblyQualifiedName;
 					states[2 * i + 1] = ((IStateManager)List[i]).SaveViewState();
 				}
 				return states;

@@ -5,7 +5,6 @@ namespace ixvevo.sam.service
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
-	using ixvevo.sam.datatypes;
 
 	public class deny : System.Web.UI.Page
 	{

@@ -85,7 +85,12 @@ namespace ixvevo.sam
     {
         Error = 0,
         RedirectDocument = 1,
-        RoleDocument = 2
+        RoleDocument = 2,
+
+        FAULT = Error, Failure = Error, DT_ERROR = Error, DOCTYPE_FAULT = Error,
+        REDIRECT = RedirectDocument, ResourceRedirect = RedirectDocument, DT_REDIRECT = RedirectDocument,
+        DOCTYPE_CONNECT = RedirectDocument,
+        ROLELIST = RoleDocument, Choice = RoleDocument, DT_ROLES = RoleDocument, DOCTYPE_ROLES = RoleDocument
     }
 
 

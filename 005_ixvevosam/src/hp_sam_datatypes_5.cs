@@ -27,7 +27,30 @@ namespace ixvevo.sam
         B_SHUTDOWN = 512,
         B_SYNCHRONIZATION = 1024,
         B_UPDATEROLES= 2048,
-        B_UPDATERESOURCEGROUPS = 4096
+        B_UPDATERESOURCEGROUPS = 4096,
+
+        // Names the admin pages use for the same bits.
+        BITVIEW = B_READ, View = B_READ, VIEW = B_READ, Read = B_READ, READ_ROLE = B_READ,
+        UseFullAccess = B_READ, sam_None = B_READ,
+        BITADD = B_CREATE, Add = B_CREATE, ADD = B_CREATE, Create = B_CREATE, CREATE = B_CREATE,
+        CanAdd = B_CREATE, CreateMask = B_CREATE, CreateObjects = B_CREATE, IsCreator = B_CREATE,
+        PermissionCreate = B_CREATE, permExecute = B_CREATE,
+        BITMODIFY = B_MODIFY, Modify = B_MODIFY, CAN_MODIFY = B_MODIFY, CanModify = B_MODIFY,
+        EDIT = B_MODIFY, SAVE = B_MODIFY, UPDATE = B_MODIFY, Update = B_MODIFY, UpdateMask = B_MODIFY,
+        Write = B_MODIFY, IsOwner = B_MODIFY, Settings = B_MODIFY, SettingsUpdate = B_MODIFY,
+        permModify = B_MODIFY,
+        BITDELETE = B_DELETE, Delete = B_DELETE, DELETE = B_DELETE, CAN_DELETE = B_DELETE,
+        CanRemove = B_DELETE, DeleteMask = B_DELETE, DeleteObjects = B_DELETE, deleteIndex = B_DELETE,
+        PermissionDelete = B_DELETE, permDelete = B_DELETE,
+        BITDISABLE = B_DISABLE, Disable = B_DISABLE,
+        BITENABLE = B_ENABLE, Enable = B_ENABLE,
+        BITLOGOFF = B_LOGOFF, LogOff = B_LOGOFF,
+        BITRESTART = B_RESTART, Restart = B_RESTART,
+        BITSENDMESSAGE = B_SENDMESSAGE, SendMSG = B_SENDMESSAGE,
+        BITSHUTDOWN = B_SHUTDOWN, ShutDown = B_SHUTDOWN,
+        BITSYNCHRONIZE = B_SYNCHRONIZATION, Sync = B_SYNCHRONIZATION, ControlResource = B_SYNCHRONIZATION,
+        BITGRANT = B_UPDATEROLES, Assign = B_UPDATEROLES, CanAuthorize = B_UPDATEROLES,
+        BITPutIntoGroup = B_UPDATERESOURCEGROUPS
     }
 
 
@@ -113,7 +136,10 @@ namespace ixvevo.sam
         HardwareAddress,
         SerialNumberAndHardwareAddress,
         AssetTagAndHardwareAddress,
-        Hostname
+        Hostname,
+
+        DEFAULT = Hostname,
+        NORMAL = Hostname
     }
 
     public enum SessionState
@@ -145,6 +171,11 @@ namespace ixvevo.sam
         /// `Console` is 100 and `MsICA` follows as 101; the others run from 0 to 3.
         /// </summary>
         Console = 100,
-        MsICA
+        MsICA,
+
+        RDP = MsRdp, RDP_PROTOCOL_ITEM = MsRdp,
+        RDP5 = MsRdp6, RDP_PROTOCOL_6 = MsRdp6,
+        RGS = HpRgs, MMR_PROTOCOL_ITEM = HpRgs,
+        M_UNKNOWN = Automatic
     };
 }

@@ -18,8 +18,6 @@ namespace ixvevo.sam.webclient
 	using ixvevo.sam.proxies.client;
 	using ixvevo.sam.proxies.login;
 	using ixvevo.sam.proxies.monitor;
-	using ixvevo.sam.datatypes;
-	using ixvevo.sam.datatypes.audit;
 	using ixvevo.sam.shared;
 
 	/// <summary>

@@ -19,7 +19,6 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 
 using System.Xml.Serialization;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.shared;
 
 namespace ixvevo.sam.service.client

@@ -6,10 +6,8 @@ using System.Web;
 using System.Web.Services;
 
 using ixvevo.sam.directory;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.shared;
 using System.Data.SqlClient;
-using ixvevo.sam.datatypes.globalVariables;
 using System.Text;
 
 using System.Runtime.Remoting;
@@ -18,7 +16,6 @@ using System.Runtime.Remoting.Channels.Tcp;
 using System.Globalization;
 using System.Threading;
 
-using ixvevo.sam.remoting;
 
 namespace ixvevo.sam.service.client
 {
@@ -538,7 +535,7 @@ namespace ixvevo.sam.service.client
 		{
 			error = "";
 			bool ret = true;
-			ixvevo.sam.remoting.IDasSyncObject clientsvr = null;
+			IDasSyncObject clientsvr = null;
 			
 			if ( !AggressivePreConnectionCheck )
 				return(true);
@@ -588,7 +585,7 @@ namespace ixvevo.sam.service.client
 						throw e;
 					}
 				}
-				clientsvr = (ixvevo.sam.remoting.IDasSyncObject)Activator.GetObject(typeof(ixvevo.sam.remoting.IDasSyncObject), "tcp://localhost:47776/DasRemotingSrv");
+				clientsvr = (IDasSyncObject)Activator.GetObject(typeof(IDasSyncObject), "tcp://localhost:47776/DasRemotingSrv");
 				String user = null;
 				string [] results;
 				if ( clientsvr.GetRdpUsers( inServer, ClientSyncPort, 3, out results, SyncTimeZone, TimeZone, UserDomain ))

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using ixvevo.sam.directory;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.toolbox;
 using System.Text;
 using System.Security.Cryptography;

@@ -7,6 +7,7 @@ namespace ixvevo.sam.manage
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using DevExpress.Web.ASPxGrid;
+	using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
 	using ixvevo.sam.templateColumns;
 	using ixvevo.sam.SLVerification;
 	using ixvevo.sam.AdministratorGroups;
@@ -330,7 +331,7 @@ namespace ixvevo.sam.manage
 		{
 			for (int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType == ItemType.Detail) 
+				if ((Grid.Items[i].ItemType == ItemType.AlternatingItem) 
 					|| (Grid.Items[i].ItemType == ItemType.Item))
 				{
 					Boolean selected;
@@ -379,7 +380,7 @@ namespace ixvevo.sam.manage
 			licenseMessage += "var license_Select = new Array();\n";
 			for (int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType == ItemType.Detail) 
+				if ((Grid.Items[i].ItemType == ItemType.AlternatingItem) 
 					|| (Grid.Items[i].ItemType == ItemType.Item))
 				{
 					ASPxGridItem item = Grid.Items[i];

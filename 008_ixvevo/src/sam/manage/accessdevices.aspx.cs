@@ -486,7 +486,7 @@ namespace ixvevo.sam.manage
 			Column column = ASPxGridhpSAM.Columns.ColumnByFieldName("Roles");
 			for (int i=0; i < Grid.Items.Count; i++)
 			{
-				if (Grid.Items[i].ItemType == ItemType.DataRow || Grid.Items[i].ItemType == ItemType.AlternatingDataRow)
+				if (Grid.Items[i].ItemType == ItemType.Item || Grid.Items[i].ItemType == ItemType.AlternatingItem)
 				{
 					bool selected;
 					ASPxGridItem item = Grid.Items[i];
@@ -537,7 +537,7 @@ namespace ixvevo.sam.manage
 
 			for (int j=0; j < Grid.Items.Count; j++)
 			{
-				if (Grid.Items[j].ItemType == ItemType.DataRow || Grid.Items[j].ItemType == ItemType.AlternatingDataRow)
+				if (Grid.Items[j].ItemType == ItemType.Item || Grid.Items[j].ItemType == ItemType.AlternatingItem)
 				{
 					ASPxGridItem item = Grid.Items[j];
 					string field = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index.ToString();

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using ixvevo.sam;
 using DevExpress.Web.ASPxGrid;
 using ixvevo.sam.directory;
-using ixvevo.sam.datatypes;
 using System.Data.SqlClient;
 using System.Text;
 using ixvevo.sam.JavaScripts;
@@ -552,7 +551,7 @@ namespace ixvevo.sam.manage
             Column clnName = ASPxGridhpSAM.Columns.ColumnByFieldName("Roles");
             for (int i = 0; i < Grid.Items.Count; i++)
             {
-                if ((Grid.Items[i].ItemType == ItemType.DataRow) || (Grid.Items[i].ItemType == ItemType.AlternatingDataRow))
+                if ((Grid.Items[i].ItemType == ItemType.Item) || (Grid.Items[i].ItemType == ItemType.AlternatingItem))
                 {
                     string sControlID;
                     bool selected;
@@ -601,7 +600,7 @@ namespace ixvevo.sam.manage
             strScript.Append("var accessdevice_Select = new Array();\n");                
             for (int i = 0; i < Grid.Items.Count; i++)
             {
-                if ((Grid.Items[i].ItemType == ItemType.DataRow) || (Grid.Items[i].ItemType == ItemType.AlternatingDataRow))
+                if ((Grid.Items[i].ItemType == ItemType.Item) || (Grid.Items[i].ItemType == ItemType.AlternatingItem))
                 {
                     string sControlID;
                     DevExpress.Web.ASPxGrid.ASPxGridItem curItem = (DevExpress.Web.ASPxGrid.ASPxGridItem)Grid.Items[i];

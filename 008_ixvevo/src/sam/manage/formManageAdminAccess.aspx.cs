@@ -285,7 +285,7 @@ namespace ixvevo.sam.manage
 			{
 				
 				if(Grid.Items[i].ItemType == ItemType.AlternatingItem ||
-					Grid.Items[i].ItemType == ItemType.DataItem)
+					Grid.Items[i].ItemType == ItemType.Item)
 				{	 
 					bool checkpost, changepost = false;                   
 				    ASPxGridItem currItem = Grid.Items[i];			
@@ -353,7 +353,7 @@ namespace ixvevo.sam.manage
 			{
 							
 				if(Grid.Items[i].ItemType == ItemType.AlternatingItem ||
-					Grid.Items[i].ItemType == ItemType.DataItem)
+					Grid.Items[i].ItemType == ItemType.Item)
 				{	 
                    
 				    ASPxGridItem currItem = Grid.Items[i];			

@@ -7,7 +7,6 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.SystemEventLogs;
 using ixvevo.sam.JavaScripts;
 using System.Collections.Generic;

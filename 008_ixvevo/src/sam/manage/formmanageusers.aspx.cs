@@ -731,7 +731,7 @@ namespace ixvevo.sam.manage
         {
             for (int i = 0; i < ASPxGridUsers.Items.Count; i++)
             {
-                if (ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AdRow || ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow)
+                if (ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem || ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item)
                 {
 
                     if (ASPxGridUsers.Items[i].Row.DataControllerRow["Selected"] != null)
@@ -1032,7 +1032,7 @@ namespace ixvevo.sam.manage
             strscripts += "var user_Select = new Array();\n";
             for (int i = 0; i < Grid.Items.Count; i++)
             {
-                if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AdRow))
+                if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem))
                 {
                     DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[i];
                     //if Grid is assigned userdatagrid

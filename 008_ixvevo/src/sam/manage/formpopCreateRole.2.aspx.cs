@@ -176,7 +176,7 @@ namespace ixvevo.sam.manage
 				lblTaskError.Visible = true;
 
 				ixvevo.sam.SystemEventLogs.EventLogs newEvents = new ixvevo.sam.SystemEventLogs.EventLogs ();
-				newEvents.WriteEventLogs (ixvevo.sam.SystemEventLogs.LogLevels.ERROR, ex.Message);
+				newEvents.WriteEventLogs (ixvevo.sam.LogLevels.ERROR, ex.Message);
 			}
 		}
 

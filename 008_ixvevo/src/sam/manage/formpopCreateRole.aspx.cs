@@ -268,7 +268,7 @@ namespace ixvevo.sam.manage
 				lblTaskError.Text = ex.Message;
 				lblTaskError.Visible=true;
 				SystemEventLogs.EventLogs eventLogs = new SystemEventLogs.EventLogs();
-				eventLogs.WriteEventLogs(SystemEventLogs.LogLevels.EventError, ex.Message);
+				eventLogs.WriteEventLogs(LogLevels.EventError, ex.Message);
 			}
 		}
 

@@ -207,7 +207,7 @@ namespace ixvevo.sam.manage
 				lblTaskError.Text = err.Message;
 				lblTaskError.Visible = true;
 				ixvevo.sam.SystemEventLogs.EventLogs proc = new ixvevo.sam.SystemEventLogs.EventLogs();
-				proc.WriteEventLogs(ixvevo.sam.SystemEventLogs.LogLevels.logError,err.Message);
+				proc.WriteEventLogs(ixvevo.sam.LogLevels.logError,err.Message);
 			}
 		}
 

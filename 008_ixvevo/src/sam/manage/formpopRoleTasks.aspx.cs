@@ -264,7 +264,7 @@ namespace ixvevo.sam.manage
 				lblTaskError.Visible=true;
 				//write error to eventlog
 				ixvevo.sam.SystemEventLogs.EventLogs el=new ixvevo.sam.SystemEventLogs.EventLogs();
-				el.WriteEventLogs(ixvevo.sam.datatypes.LogLevels.Error,ex.Message);
+				el.WriteEventLogs(ixvevo.sam.LogLevels.Error,ex.Message);
 			}
 		}
 		#region Web Form Designer generated code

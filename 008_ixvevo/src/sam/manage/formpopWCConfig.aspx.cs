@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using ixvevo.sam.JavaScripts;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.SystemEventLogs;
 
 

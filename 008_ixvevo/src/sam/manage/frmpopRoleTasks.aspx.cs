@@ -20,7 +20,6 @@ using System.Globalization;
 using System.Resources;
 using ixvevo.sam;
 using ixvevo.sam.toolbox;
-using ixvevo.sam.datatypes;
 using ixvevo.sam.AdministratorGroups;
 using ixvevo.sam.Directory;
 using ixvevo.sam.SecurityAccessManager;

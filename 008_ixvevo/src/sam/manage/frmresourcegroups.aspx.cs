@@ -19,6 +19,7 @@ using System.Globalization;
 using System.Text.RegularExpressions; 
 using System.Threading;
 using DevExpress.Web.ASPxGrid;
+using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
 using ixvevo.sam;
 using System.Data.SqlClient;
 using ixvevo.sam.templateColumns;
@@ -585,7 +586,7 @@ namespace ixvevo.sam.manage
 				bool check;
 				for(int i=0; i<Grid.Items.Count; i++)
 				{
-					if ((Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.Row) || (Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.AlternatingRow))
+					if ((Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.Item) || (Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.AlternatingItem))
 					{
 						DevExpress.Web.ASPxGrid.ASPxGridItem selRow = Grid.Items[i];
 						string chkstrname = "chk" + (Grid.Columns.ColumnByFieldName("Selected").Index).ToString();
@@ -638,7 +639,7 @@ namespace ixvevo.sam.manage
 
 				for (int i=0; i<Grid.Items.Count;i++)
 				{
-					if ((Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.Row) || (Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.AlternatingRow))
+					if ((Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.Item) || (Grid.Items[i].ItemType==DevExpress.Web.ASPxGrid.ItemType.AlternatingItem))
 					{
 						DevExpress.Web.ASPxGrid.ASPxGridItem selRow = Grid.Items[i];
 						string chkstrname = "chk" + (Grid.Columns.ColumnByFieldName("Selected").Index).ToString();

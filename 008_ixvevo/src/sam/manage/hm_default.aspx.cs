@@ -9,6 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using DevExpress.Web.ASPxGrid;
+using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
 using DevExpress.Web.ASPxDataControls;
 using ixvevo.sam;
 using ixvevo.sam.AdministratorGroups;

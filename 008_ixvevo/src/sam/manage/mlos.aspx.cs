@@ -454,7 +454,7 @@ namespace ixvevo.sam.manage
         {
             for (int i = 0; i < this.ASPxGridhpSAM.Items.Count; i++)
             {
-                if (this.ASPxGridhpSAM.Items[i].ItemType == ItemType.DataItem ||
+                if (this.ASPxGridhpSAM.Items[i].ItemType == ItemType.Item ||
                     this.ASPxGridhpSAM.Items[i].ItemType == ItemType.AlternatingItem)
                 {
                     ASPxGridItem gi = this.ASPxGridhpSAM.Items[i];
@@ -511,7 +511,7 @@ namespace ixvevo.sam.manage
             Column c;
             for (int i = 0; i < this.ASPxGridhpSAM.Items.Count; i++)
             {
-                if (this.ASPxGridhpSAM.Items[i].ItemType == ItemType.DataItem ||
+                if (this.ASPxGridhpSAM.Items[i].ItemType == ItemType.Item ||
                     this.ASPxGridhpSAM.Items[i].ItemType == ItemType.AlternatingItem)
                 {
                     ASPxGridItem gi = this.ASPxGridhpSAM.Items[i];
@@ -645,7 +645,7 @@ namespace ixvevo.sam.manage
                     lblError.Visible = true;
                     lblError.Text = ex.Message;
                     EventLogs s = new EventLogs();
-                    s.WriteEventLogs(ixvevo.sam.SAMBL.LogLevels.Error, ex.Message);
+                    s.WriteEventLogs(ixvevo.sam.LogLevels.Error, ex.Message);
                 }
                 txtButtonClick.Value = "";
 

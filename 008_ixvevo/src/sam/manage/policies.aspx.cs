@@ -455,7 +455,7 @@ namespace ixvevo.sam.manage
 		{
 			for (int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataItem) || 
+				if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item) || 
 					(Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem))
 				{
 					DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[i];
@@ -508,7 +508,7 @@ namespace ixvevo.sam.manage
 			policyclientValidation += "var role_Select = new Array();\n";
 			for (int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataItem) || 
+				if ((Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item) || 
 					(Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem))
 				{
 					DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[i];

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Drawing ;
 using ixvevo.sam.directory;
-using ixvevo.sam.datatypes;
 
 
 namespace ixvevo.sam.manage

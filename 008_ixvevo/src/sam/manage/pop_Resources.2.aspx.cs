@@ -336,7 +336,7 @@ namespace ixvevo.sam.manage
                 lblTaskError.Text = ex.Message;
 
                 SystemEventLogs.EventLogs objEvent = new SystemEventLogs.EventLogs();
-                objEvent.WriteEventLogs(SystemEventLogs.LogLevels.logERROR, ex.Message);
+                objEvent.WriteEventLogs(LogLevels.logERROR, ex.Message);
             }
 
             btnSave.Visible = (gridView.Rows.Count == 0) ? false : true;

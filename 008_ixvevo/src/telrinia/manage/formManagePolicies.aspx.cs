@@ -430,7 +430,7 @@ namespace ixvevo.telrinia.manage
 		{
 			for(int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType==ItemType.DataRow) || (Grid.Items[i].ItemType==ItemType.AlternatingDataRow))
+				if ((Grid.Items[i].ItemType==ItemType.Item) || (Grid.Items[i].ItemType==ItemType.AlternatingItem))
 				{
 					bool bChecked;
 					DevExpress.Web.ASPxGrid.ASPxGridItem gridItem = Grid.Items[i];
@@ -486,7 +486,7 @@ namespace ixvevo.telrinia.manage
 
 			for(int i = 0; i < Grid.Items.Count; i++)
 			{
-				if ((Grid.Items[i].ItemType==ItemType.DataRow) || (Grid.Items[i].ItemType==ItemType.AlternatingDataRow))
+				if ((Grid.Items[i].ItemType==ItemType.Item) || (Grid.Items[i].ItemType==ItemType.AlternatingItem))
 				{
 					DevExpress.Web.ASPxGrid.ASPxGridItem gridItem = Grid.Items[i];
 					string CheckBoxControlName = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index;

@@ -336,7 +336,7 @@ namespace ixvevo.telrinia.manage
 			//LI6003, post changes happened in templates
 			for (int itemIndex = 0; itemIndex < Grid.Items.Count; itemIndex++)
 			{
-				if ((Grid.Items[itemIndex].ItemType == ItemType.DataRow) || (Grid.Items[itemIndex].ItemType == ItemType.BatchEditRow))
+				if ((Grid.Items[itemIndex].ItemType == ItemType.Item) || (Grid.Items[itemIndex].ItemType == ItemType.AlternatingItem))
 				{
 					ASPxGridItem Item = (ASPxGridItem)Grid.Items[itemIndex];
 					bool checked_ChkStatus;
@@ -387,7 +387,7 @@ namespace ixvevo.telrinia.manage
 			scriptString += "var license_Select = new Array();\n";
 			for(int itemIndex = 0; itemIndex < Grid.Items.Count; itemIndex++)
 			{
-				if ((Grid.Items[itemIndex].ItemType == ItemType.DataRow) || (Grid.Items[itemIndex].ItemType == ItemType.BatchEditRow))
+				if ((Grid.Items[itemIndex].ItemType == ItemType.Item) || (Grid.Items[itemIndex].ItemType == ItemType.AlternatingItem))
 				{
                     ASPxGridItem Item = (ASPxGridItem) Grid.Items[itemIndex];
 					string strChk = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index.ToString();

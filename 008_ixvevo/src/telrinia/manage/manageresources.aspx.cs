@@ -8,6 +8,7 @@ namespace ixvevo.telrinia.manage
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using DevExpress.Web.ASPxGrid;
+	using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
     using ixvevo.telrinia.templateColumns;
     using ixvevo.telrinia.RecordLocking;
     using System.Web.Security;
@@ -820,7 +821,7 @@ namespace ixvevo.telrinia.manage
         {
             for (int i = 0 ; i < Grid.Items.Count; i++)
             {
-                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DetailRow || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Row)
+                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item)
                 {
                     Boolean chkSel;
                     DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[i];
@@ -1174,7 +1175,7 @@ namespace ixvevo.telrinia.manage
 
             for (int intLoopCounter = 0; intLoopCounter < Grid.Items.Count; intLoopCounter++)
             {
-                if (Grid.Items[intLoopCounter].ItemType == DevExpress.Web.ASPxGrid.ItemType.DetailRow || Grid.Items[intLoopCounter].ItemType == DevExpress.Web.ASPxGrid.ItemType.Row)
+                if (Grid.Items[intLoopCounter].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem || Grid.Items[intLoopCounter].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item)
                 {
                     DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[intLoopCounter];
                     string strChk = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index;

@@ -947,7 +947,7 @@ namespace ixvevo.telrinia.manage
         {
             for (int i = 0; i < Grid.Items.Count; i++)
             {
-                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingDataRow)
+                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem)
                 {
                     bool boolChecked;
                     bool boolChanged = false;
@@ -1225,7 +1225,7 @@ namespace ixvevo.telrinia.manage
 			int i;
 			for(i=0;i<Grid.Items.Count;i++)
 			{	
-                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingDataRow)
+                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem)
 				{
 					DevExpress.Web.ASPxGrid.ASPxGridItem gridRow = Grid.Items[i];
 					
@@ -1311,7 +1311,7 @@ namespace ixvevo.telrinia.manage
 			int i;
 			for(i=0;i<Grid.Items.Count;i++)
 			{	
-                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingDataRow)
+                if (Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || Grid.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem)
 				{
 					DevExpress.Web.ASPxGrid.ASPxGridItem gridRow = Grid.Items[i];
 					

@@ -677,7 +677,7 @@ namespace ixvevo.telrinia.manage
 		{
 			for (int i=0; i< ASPxGridUsers.Items.Count ; i++)
 			{
-				if (ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingRow)
+				if (ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || ASPxGridUsers.Items[i].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem)
 				{
 					string fieldName = "chk" + ASPxGridUsers.Columns.ColumnByFieldName("Selected").Index.ToString();
 					DevExpress.Web.ASPxGrid.ASPxGridItem myControl = ASPxGridUsers.Items[i];
@@ -1046,7 +1046,7 @@ namespace ixvevo.telrinia.manage
 			ClientScript			+= "var user_Select = new Array();\n";
 
 			for (int idx = 0; idx < Grid.Items.Count; idx++) {
-				if (Grid.Items[idx].ItemType == DevExpress.Web.ASPxGrid.ItemType.DataRow || Grid.Items[idx].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingRow) {
+				if (Grid.Items[idx].ItemType == DevExpress.Web.ASPxGrid.ItemType.Item || Grid.Items[idx].ItemType == DevExpress.Web.ASPxGrid.ItemType.AlternatingItem) {
 					DevExpress.Web.ASPxGrid.ASPxGridItem myControl = Grid.Items[idx];
 
 					if (Grid.ID == "ASPxGridUsers") {
