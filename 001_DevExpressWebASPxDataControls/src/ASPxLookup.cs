@@ -17,7 +17,6 @@ namespace DevExpress.Web.ASPxDataControls {
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
 
-	using DevExpress.Utils.Design;
 	using DevExpress.Web.Design;
 	using DevExpress.Web.ASPxDataControls.Internal;
 	using DevExpress.Web.ASPxDataControls.Design;

@@ -12,8 +12,6 @@ using System.Security.Permissions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing.Design;
-using DevExpress.Utils;
-using DevExpress.Utils.Design;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Web.ASPxDataControls.Design;
 

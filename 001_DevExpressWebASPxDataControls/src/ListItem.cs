@@ -11,6 +11,7 @@ namespace DevExpress.Web.ASPxDataControls {
 	using System.ComponentModel;
 	using System.Web.UI;
 	using DevExpress.Web.ASPxDataControls.Internal;
+	using ObjectConverter = DevExpress.Web.ASPxDataControls.Internal.ObjectConverter;
 	using DevExpress.Web.ASPxDataControls.Design;
 
 	[ControlBuilder(typeof(EditorListItemBuilder))]

@@ -9,7 +9,6 @@ namespace DevExpress.Web.ASPxDataControls {
 	using System.Drawing.Design;
 	using System.ComponentModel;
 	using System.ComponentModel.Design;
-	using DevExpress.Utils.Design;
 	using DevExpress.Web.ASPxDataControls.Internal;
 
 	public class LookAndFeelStyleAlphaFilter : LookAndFeelStyleFilter {

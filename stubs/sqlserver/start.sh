@@ -18,8 +18,7 @@ mariadb-install-db --no-defaults --user=root --datadir="$DATADIR" --auth-root-au
   --skip-test-db >"$SAM_RUN/mariadb-install.log" 2>&1
 nohup mariadbd --no-defaults --user=root --datadir="$DATADIR" --bind-address="$SAM_HOST" --port="$SAM_MARIADB_PORT" \
   --socket="$SOCK" --pid-file="$SAM_RUN/mariadb.pid" --log-error="$SAM_RUN/mariadb.log" --skip-log-bin \
-  --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci --lower-case-table-names=1 \
-  --innodb-lock-wait-timeout=20 >/dev/null 2>&1 &
+  --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci --lower-case-table-names=1 >/dev/null 2>&1 &
 for i in $(seq 60); do
   mariadb-admin --no-defaults --socket="$SOCK" -uroot ping >/dev/null 2>&1 && break
   sleep 0.5

@@ -35,7 +35,6 @@ namespace DevExpress.Web.ASPxDataControls.Design {
 	public class UIObjectEditor : System.ComponentModel.Design.ObjectSelectorEditor { }
 }
 
-namespace DevExpress.Utils.Design { }
 
 namespace DevExpress.Web.ASPxDataControls {
 	/// <summary>A three-state flag: Default follows the owner's setting.</summary>

@@ -37,6 +37,7 @@ namespace DevExpress.Web.ASPxGrid {
 
 		public ASPxGrid() {
 			columns = new ColumnCollection(this);
+			appearanceOptions = new AppearanceOptions(this);
 		}
 
 		#region Properties
@@ -198,11 +199,11 @@ namespace DevExpress.Web.ASPxGrid {
 			items.Add(item);
 			OnItemCreated(new ItemEventArgs(item));
 			for (int i = 0; i < visible.Length; i++) {
-				TableCell cell = visible[i].CreateCell(i, item);
+				TableCell cell = visible[i].CreateCellCore(i, item);
 				cell.ID = idPrefix + "C" + visible[i].Index;
 				item.Cells.Add(cell);
-				visible[i].InitializeCell(cell, i, item, true);
-				visible[i].PrepareCell(cell, item);
+				visible[i].InitializeCellCore(cell, i, item, true);
+				visible[i].PrepareCellCore(cell, item);
 			}
 			foreach (TableCell cell in item.Cells)
 				cell.DataBind();
@@ -320,7 +321,53 @@ namespace DevExpress.Web.ASPxGrid {
 		}
 		#endregion
 
+		#region Grouping and appearance
+		readonly AppearanceOptions appearanceOptions;
+		LookAndFeelStyle groupIndentStyle;
+		/// <summary>Whether the indicator column and the item previews are shown.</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public AppearanceOptions AppearanceOptions { get { return appearanceOptions; } }
+		/// <summary>Width of one group indent cell.</summary>
+		public Unit GroupRowIndent {
+			get { object v = ViewState["GroupRowIndent"]; return v != null ? (Unit)v : new Unit(20); }
+			set { ViewState["GroupRowIndent"] = value; ResetControlsCreated(); }
+		}
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public LookAndFeelStyle GroupIndentStyle {
+			get { if (groupIndentStyle == null) groupIndentStyle = new LookAndFeelStyle(); return groupIndentStyle; }
+		}
+		public LookAndFeelStyle GetActualGroupIndentStyle() { return GroupIndentStyle; }
+		public string GetGroupRowIndentStyleName() { return ClientID + "_GRI"; }
+		public string GetGroupLastRowIndentStyleName() { return ClientID + "_GLRI"; }
+		public string GetExpandBtnExpandedCellStyleName() { return ClientID + "_EBE"; }
+		public string GetExpandBtnCollapsedCellStyleName() { return ClientID + "_EBC"; }
+		/// <summary>The CSS of the group indent style, for cells that keep the style's own class.</summary>
+		HashAttributeCollection GetGroupIndentStyleAttributes() {
+			HashAttributeCollection attributes = new HashAttributeCollection();
+			CssStyleCollection css = GetActualGroupIndentStyle().GetStyleAttributes(this);
+			foreach (string key in css.Keys) attributes.Add(key, css[key]);
+			return attributes;
+		}
+		public HashAttributeCollection GetGroupRowIndentStyleAttributes() { return GetGroupIndentStyleAttributes(); }
+		public HashAttributeCollection GetGroupLastRowIndentStyleAttributes() { return GetGroupIndentStyleAttributes(); }
+		public HashAttributeCollection GetExpandBtnExpandedCellStyleAttributes() { return GetGroupIndentStyleAttributes(); }
+		public HashAttributeCollection GetExpandBtnCollapsedCellStyleAttributes() { return GetGroupIndentStyleAttributes(); }
+		/// <summary>Rows are neither grouped nor collapsed, so a row's place among the visible rows is its index.</summary>
+		public int GetAbsoluteVisibleIndexByRowIndex(int rowIndex) { return rowIndex; }
+		public int GetRowIndexByAbsoluteVisibleIndex(int visibleIndex) { return visibleIndex; }
+		/// <summary>A data item shows a preview row when previews are on.</summary>
+		public bool ShowItemPreview(ASPxGridItem item) {
+			return AppearanceOptions.ShowPreview && (item.ItemType == ItemType.Item || item.ItemType == ItemType.AlternatingItem || item.ItemType == ItemType.EditItem);
+		}
+		/// <summary>Columns anchored to the given edge (other than the one given); the column kinds built here anchor none.</summary>
+		public int GetFixedColumnCount(FixedColumPosition position, Column except) { return 0; }
+		#endregion
+
 		#region Images
+		ASPxGridImages images;
+		/// <summary>The URLs of the grid's images (bar and row buttons, indicator ...).</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ASPxGridImages Images { get { if (images == null) images = new ASPxGridImages(this); return images; } }
 		/// <summary>The URL of an image: the one set, else the default file name.</summary>
 		public string GetImageFullNameCore(string imageName, string defaultName, bool ns4) {
 			string name = string.IsNullOrEmpty(imageName) ? defaultName : imageName;

@@ -54,7 +54,7 @@ namespace DevExpress.Web.ASPxGrid {
 		LookAndFeelStyle GetStyle(int index) {
 			if (styles[index] == null) {
 				styles[index] = new LookAndFeelStyle();
-				styles[index].TrackStyleViewState();
+				((IStateManager)styles[index]).TrackViewState();
 			}
 			return styles[index];
 		}
@@ -78,7 +78,7 @@ namespace DevExpress.Web.ASPxGrid {
 			object[] state = new object[styles.Length + 1];
 			state[0] = base.SaveViewState();
 			for (int i = 0; i < styles.Length; i++)
-				if (styles[i] != null) state[i + 1] = styles[i].SaveStyleViewState();
+				if (styles[i] != null) state[i + 1] = ((IStateManager)styles[i]).SaveViewState();
 			return state;
 		}
 		protected override void LoadViewState(object savedState) {
@@ -86,7 +86,7 @@ namespace DevExpress.Web.ASPxGrid {
 			if (state == null) return;
 			base.LoadViewState(state[0]);
 			for (int i = 0; i < styles.Length; i++)
-				if (state[i + 1] != null) GetStyle(i).LoadStyleViewState(state[i + 1]);
+				if (state[i + 1] != null) ((IStateManager)GetStyle(i)).LoadViewState(state[i + 1]);
 		}
 
 		#region Templates
@@ -142,11 +142,11 @@ namespace DevExpress.Web.ASPxGrid {
 		/// <summary>The value of the item's record this column shows; the base column shows none.</summary>
 		protected internal virtual object GetCellValue(ASPxGridItem item) { return null; }
 
-		protected internal virtual TableCell CreateCell(int columnIndex, ASPxGridItem item) {
+		protected virtual TableCell CreateCell(int columnIndex, ASPxGridItem item) {
 			return new ASPxGridCell(ASPxGrid, this, item, Width);
 		}
 		/// <summary>Fills the cell: the template of the item's kind, else the caption or value; with dataBind the cell is bound.</summary>
-		protected internal virtual bool InitializeCell(TableCell cell, int columnIndex, ASPxGridItem item, bool dataBind) {
+		protected virtual bool InitializeCell(TableCell cell, int columnIndex, ASPxGridItem item, bool dataBind) {
 			ITemplate template = null;
 			switch (item.ItemType) {
 				case ItemType.Header: template = GetHeaderTemplate(); break;
@@ -169,7 +169,7 @@ namespace DevExpress.Web.ASPxGrid {
 			return true;
 		}
 		/// <summary>Applies the column's style of the item's kind to the cell.</summary>
-		protected internal virtual void PrepareCell(TableCell cell, ASPxGridItem item) {
+		protected virtual void PrepareCell(TableCell cell, ASPxGridItem item) {
 			LookAndFeelStyle style;
 			switch (item.ItemType) {
 				case ItemType.Header: style = HeaderStyle; break;
@@ -193,6 +193,11 @@ namespace DevExpress.Web.ASPxGrid {
 			cell.Controls.Add(image);
 		}
 		#endregion
+
+		// The grid builds an item's cells through these (the steps themselves are protected, for the column kinds to override).
+		internal TableCell CreateCellCore(int columnIndex, ASPxGridItem item) { return CreateCell(columnIndex, item); }
+		internal bool InitializeCellCore(TableCell cell, int columnIndex, ASPxGridItem item, bool dataBind) { return InitializeCell(cell, columnIndex, item, dataBind); }
+		internal void PrepareCellCore(TableCell cell, ASPxGridItem item) { PrepareCell(cell, item); }
 
 		internal ArrayList ActiveTemplates { get { return GetActiveTemplateArray(); } }
 		internal string StartupScript(string columnVar) { return CreateStartupClientSideEventsScript(columnVar); }

@@ -1,0 +1,45 @@
+-- Seed rows: the administrator settings the code reads (defaults of a fresh installation) and the
+-- built-in Administrator role. database/seed-directory.sql (if present) adds the rows that name the
+-- directory's users and groups.
+INSERT INTO Configuration (FieldName, FieldValue) VALUES
+    ('LDAPPageSize', '500'),
+    ('LDAPTimeLimit', '10'),
+    ('ReferralSearch', '0'),
+    ('LDAPLevel', '0'),
+    ('LDAPServer', ''),
+    ('LDAPEntry', ''),
+    ('Organization', ''),
+    ('Group', ''),
+    ('User', ''),
+    ('ExpiredPW', '0'),
+    ('TZSync', '0'),
+    ('ClientPreconnectCheck', '0'),
+    ('CommPort', '47777'),
+    ('IntervalSync', '5'),
+    ('RetrySync', '3'),
+    ('RemoteTimeout', '60'),
+    ('NetworkAddress', '0.0.0.0'),
+    ('NetworkMask', '0.0.0.0'),
+    ('ConnectionMethod', '0'),
+    ('AddressType', '0'),
+    ('ResourceIDFormat', '0'),
+    ('ResourceREBShow', '0'),
+    ('ResourceEnabled', '1'),
+    ('RoleEnabled', '1'),
+    ('RolePublic', '0'),
+    ('HistoryEnabled', '1'),
+    ('LogEnabled', '1'),
+    ('motd', ''),
+    ('EnableWebClient', '1'),
+    ('RememberUserInfo', '0'),
+    ('ShowWebClientPW', '0'),
+    ('WebClientDefaultDomain', ''),
+    ('WebclientLoginMode', '0'),
+    ('WebclientAutoconnect', '0'),
+    ('WebclientShowDomain', '1'),
+    ('WebclientShowOptions', '1'),
+    ('WebclientShowResolution', '1'),
+    ('WebclientSmartCardCertificateUID', '1');
+
+INSERT INTO Roles (RID, RoleType, Description) VALUES
+    ('Administrator', 1, 'Built-in administrator role');

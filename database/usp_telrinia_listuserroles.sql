@@ -1,0 +1,19 @@
+-- The roles of a user: those given to the user itself (Uid is "DOMAIN:USER" or a UPN) and those given
+-- to any group or OU in membership ("dn1|dn2|"). With intAdmin_Included 0, administrative roles
+-- (RoleType 1) are left out.
+DROP PROCEDURE IF EXISTS usp_telrinia_listuserroles;
+DELIMITER //
+CREATE PROCEDURE usp_telrinia_listuserroles(
+    IN Uid               VARCHAR(450),
+    IN membership        LONGTEXT,
+    IN intAdmin_Included INT)
+BEGIN
+    SELECT DISTINCT r.RID, r.RoleType
+    FROM UserRoles ur
+    JOIN Roles r ON r.RID = ur.RID
+    WHERE (ur.UserID = TRIM(Uid)
+           OR LOCATE(CONCAT('|', ur.UserID, '|'), CONCAT('|', IFNULL(membership, ''))) > 0)
+      AND (IFNULL(intAdmin_Included, 0) <> 0 OR r.RoleType <> 1)
+    ORDER BY r.RID;
+END//
+DELIMITER ;
