@@ -352,7 +352,7 @@ namespace DevExpress.Web.ASPxDataControls {
 			object[] myState = new object[3];
 			myState[0] = base.SaveViewState();
 			if(statusSectionTemplate != null && statusSectionTemplate is CompiledTemplateBuilder) {
-				myState[1] = SaveTemplateState((object)(statusSectionTemplate as CompiledTemplateBuilder));
+				myState[1] = SaveTemplateState(statusSectionTemplate as CompiledTemplateBuilder);
 			}
 			return myState;
 		}

@@ -5,5 +5,6 @@ namespace DevExpress.Web.ASPxDataControls {
 		MoveFirst, MovePrevPage, MovePrev, ChangePageSize, MoveNext, MoveNextPage, MoveLast, PageIndexes, GoToPage,
 		SelectPage, InsertRow, AppendRow, EditRow, DeleteRow, Refresh, Post, Cancel, Search, Custom
 	}
-	public enum BarStatusSectionType { Status, TotalRows, TotalVisible, VisibleInterval, PageIndex, PageCount, RecordCount, Custom }
+	/// <summary>Order as BarStatusSection.cs indexes its arrays by it.</summary>
+	public enum BarStatusSectionType { Status, PageIndex, PageCount, VisibleInterval, TotalVisible, TotalRows, RecordCount, Custom }
 }

@@ -10,10 +10,10 @@ namespace DevExpress.Web.ASPxDataControls {
 	}
 
 	[System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
-	public abstract class ClientSideEvents : StateManager {
+	public class ClientSideEvents : StateManager {
 		readonly IClientSideEventsOwner owner;
 		readonly Hashtable handlers = new Hashtable();
-		protected ClientSideEvents(IClientSideEventsOwner owner) { this.owner = owner; }
+		public ClientSideEvents(IClientSideEventsOwner owner) { this.owner = owner; }
 		public IClientSideEventsOwner Owner { get { return owner; } }
 
 		protected ClientSideEventHandler GetEventHandler(string name) {
@@ -39,7 +39,17 @@ namespace DevExpress.Web.ASPxDataControls {
 			handlers.Clear();
 		}
 		public virtual void Assign(ClientSideEvents source) { }
-		protected internal abstract string GetClientObjectClass();
+		/// <summary>The names of the handlers that are set.</summary>
+		public string[] GetHandlerNames() {
+			ArrayList names = new ArrayList();
+			foreach (string name in ViewState.Keys) if (GetStringProperty(name, "") != "") names.Add(name);
+			foreach (DictionaryEntry entry in handlers)
+				if (!names.Contains(entry.Key) && ((ClientSideEventHandler)entry.Value).ClientFunction != "") names.Add(entry.Key);
+			return (string[])names.ToArray(typeof(string));
+		}
+		public string GetHandlerFunction(string name) { return GetEventHandler(name).ClientFunction; }
+		/// <summary>The client class the handlers attach to; a plain set has none.</summary>
+		protected internal virtual string GetClientObjectClass() { return ""; }
 
 		/// <summary>The line that attaches the named handler to the client object in localVarName, or "" when none is set.</summary>
 		public string GetEventStartupScript(string localVarName, string eventName) {

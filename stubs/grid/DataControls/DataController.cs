@@ -7,6 +7,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
+using DevExpress.Web.ASPxDataControls.Internal;
 
 namespace DevExpress.Web.ASPxDataControls {
 	public enum SortingOrder { None, Ascending, Descending }
@@ -30,7 +31,24 @@ namespace DevExpress.Web.ASPxDataControls {
 			this.owner = owner;
 			columns = new DataControllerColumnCollection(this);
 		}
+		public const string DataControllerClientScriptObjectClass = "ASPxClientDataController";
 		public IDataControllerOwner DataControllerOwner { get { return owner; } }
+		ProcessingMode processingMode = ProcessingMode.Server;
+		/// <summary>Where the rows are worked on: on the server (post-backs) or in the browser.</summary>
+		public ProcessingMode ProcessingMode { get { return processingMode; } set { processingMode = value; } }
+		/// <summary>The ID of the controller's client object: its site name, or the owner control's render ID.</summary>
+		public string RenderID {
+			get {
+				if (Site != null) return Site.Name;
+				ASPxWebControlBase control = owner as ASPxWebControlBase;
+				return control != null ? control.RenderID : "";
+			}
+		}
+		/// <summary>A controller owned by a control is there for others while that control is visible.</summary>
+		public bool IsVisible() {
+			System.Web.UI.Control control = owner as System.Web.UI.Control;
+			return control == null || Utils.IsVisible(control);
+		}
 		public DataControllerColumnCollection Columns { get { return columns; } }
 		public ArrayList SortedColumns { get { return sortedColumns; } }
 		public bool AutoDataSourceChanging {

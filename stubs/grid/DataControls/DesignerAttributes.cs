@@ -9,7 +9,10 @@ namespace DevExpress.Web.ASPxDataControls.Design {
 	public class ASPxHyperLinkDesigner : System.Web.UI.Design.ControlDesigner { }
 	public class ASPxLookupEditorDesigner : System.Web.UI.Design.ControlDesigner { }
 	public class ASPxLookAndFeelControllerDesigner : System.Web.UI.Design.ControlDesigner { }
-	public class ASPxDataNavigatorDesigner : System.Web.UI.Design.ControlDesigner { }
+	/// <summary>The navigator's designer: its bar items are edited on the designer form's Bar Items page.</summary>
+	public class ASPxDataNavigatorDesigner : ASPxLinkedDataControlDesigner {
+		public void EditItems() { ShowDesigner(DesignerItemsManager.BarItemsItemNavBarCaption); }
+	}
 	/// <summary>Converters named by TypeConverter attributes of the editor properties: free text, or the framework's own.</summary>
 	public class ASPxLookupEditorPropertiesFieldConverter : StringConverter { }
 	public class ASPxLookupEditorPropertiesDataSourceConverter : TypeConverter { }

@@ -70,8 +70,15 @@ namespace DevExpress.Web.ASPxDataControls {
 	/// <summary>A control that hands out its data controller to the controls linked to it.</summary>
 	public interface IGetDataController {
 		ASPxDataController GetDataController();
+		/// <summary>The name the designer shows for the data controller.</summary>
+		string GetDataControllerName();
 		void AddListener(IDataControllerListener listener);
 		void RemoveListener(IDataControllerListener listener);
+	}
+
+	/// <summary>A control designer that takes the name of a control's data source.</summary>
+	public interface IDesignDataSourceOwner {
+		void SetDataSource(string dataSource);
 	}
 
 	/// <summary>A navigator bar: told when the navigated data changes.</summary>

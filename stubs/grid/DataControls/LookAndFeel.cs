@@ -163,6 +163,20 @@ namespace DevExpress.Web.ASPxDataControls.Internal {
 	/// the owner; CreateControlHierarchy builds the children and PrepareControlHierarchy sets them up.
 	/// </summary>
 	public class LookAndFeelControl : ASPxWebControlBase {
+		/// <summary>Client handlers that keep a control from being dragged or its text selected.</summary>
+		protected const string LFControlDragStartProcName = "return false;";
+		protected const string LFControlSelectStartProcName = "return false;";
+		Unit dropDownButtonWidth = Unit.Empty;
+		string dropDownImageUrl, dropDownHotTrackImageUrl = "", dropDownPressedImageUrl = "";
+		/// <summary>The width of a drop-down button; empty leaves it free-sized.</summary>
+		public Unit DropDownButtonWidth { get { return dropDownButtonWidth; } set { dropDownButtonWidth = value; } }
+		/// <summary>The drop-down button's image: the one set, else the owner's edtDropDown.gif.</summary>
+		public string DropDownImageUrl {
+			get { return dropDownImageUrl ?? (owner != null ? owner.GetImageFullName("", "edtDropDown.gif", false) : ""); }
+			set { dropDownImageUrl = value; }
+		}
+		public string DropDownHotTrackImageUrl { get { return dropDownHotTrackImageUrl; } set { dropDownHotTrackImageUrl = value ?? ""; } }
+		public string DropDownPressedImageUrl { get { return dropDownPressedImageUrl; } set { dropDownPressedImageUrl = value ?? ""; } }
 		readonly ASPxWebControl owner;
 		string renderID = "", registerID = "";
 		bool enableHtmlTagsInText;

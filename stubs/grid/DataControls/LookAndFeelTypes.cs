@@ -1,6 +1,7 @@
 // Stand-in for the control suite's missing look-and-feel enums, the style-filter owner interface, the
 // attribute collection that filters and styles write their CSS attributes to, and the list-item object
 // editor. Written from their callers in 001.
+using System;
 using System.Collections;
 using System.Collections.Specialized;
 
@@ -22,6 +23,10 @@ namespace DevExpress.Web.ASPxDataControls {
 		public string this[string name] {
 			get { return (string)items[name]; }
 			set { items[name] = value; }
+		}
+		/// <summary>The name at a position.</summary>
+		public string this[int index] {
+			get { int i = 0; foreach (string key in items.Keys) if (i++ == index) return key; throw new ArgumentOutOfRangeException("index"); }
 		}
 		public bool Contains(string name) { return items.Contains(name); }
 		public void Clear() { items.Clear(); }

@@ -21,9 +21,84 @@ namespace DevExpress.Web.ASPxDataControls {
 	/// <summary>The items of a navigator bar.</summary>
 	public class BarItemCollection : BarItemCollectionBase {
 		public BarItemCollection(object owner) : base(owner) { }
+		/// <summary>The item of that name, or null.</summary>
+		public BarItem GetItemByName(string name) {
+			for (int i = 0; i < Count; i++)
+				if (this[i].Name == name) return this[i];
+			return null;
+		}
+		static BarButtonType GetButtonType(BarItem item) {
+			return item is BarButtonItem ? ((BarButtonItem)item).ButtonType : BarButtonType.Custom;
+		}
+		static bool IsRegular(BarItem item) {
+			if (item is BarButtonItem) return GetButtonType(item) != BarButtonType.Custom;
+			return item is BarStatusSection && ((BarStatusSection)item).StatusSectionType != BarStatusSectionType.Custom;
+		}
+		static string GetOptionName(BarItem item) {
+			return item is BarButtonItem ? GetButtonType(item).ToString() : ((BarStatusSection)item).StatusSectionType.ToString();
+		}
+		static bool GetOption(Options options, string name) {
+			return (bool)options.GetType().GetProperty(name).GetValue(options, null);
+		}
+		/// <summary>Items to options: each button and status section switch is on when a visible item of its kind is in the bar.</summary>
+		public void SynchronizeOptions(BarButtons buttons, BarStatusSections statusSections) {
+			buttons.ClearAll();
+			statusSections.ClearAll();
+			for (int i = 0; i < Count; i++) {
+				if (!IsRegular(this[i]) || !this[i].Visible) continue;
+				Options options = this[i] is BarButtonItem ? (Options)buttons : statusSections;
+				options.GetType().GetProperty(GetOptionName(this[i])).SetValue(options, true, null);
+			}
+		}
+		/// <summary>
+		/// Options to items: the regular items whose switch is on are kept (made visible) or added, those
+		/// whose switch is off are removed; custom items stay. With keepOrder the kept items stay where they
+		/// are and new ones go to the end; else the regular items come in the options' order, customs after.
+		/// </summary>
+		public void SynchronizeItems(BarButtons buttons, BarStatusSections statusSections, bool keepOrder) {
+			System.Collections.ArrayList wanted = new System.Collections.ArrayList();
+			foreach (BarButtonType type in Enum.GetValues(typeof(BarButtonType)))
+				if (type != BarButtonType.Custom && GetOption(buttons, type.ToString())) wanted.Add(type);
+			foreach (BarStatusSectionType type in Enum.GetValues(typeof(BarStatusSectionType)))
+				if (type != BarStatusSectionType.Custom && GetOption(statusSections, type.ToString())) wanted.Add(type);
+			System.Collections.ArrayList items = new System.Collections.ArrayList();
+			System.Collections.ArrayList customs = new System.Collections.ArrayList();
+			for (int i = 0; i < Count; i++) {
+				BarItem item = this[i];
+				if (!IsRegular(item)) { if (keepOrder) items.Add(item); else customs.Add(item); continue; }
+				object kind = item is BarButtonItem ? (object)GetButtonType(item) : ((BarStatusSection)item).StatusSectionType;
+				if (!wanted.Contains(kind)) continue;
+				item.Visible = true;
+				wanted.Remove(kind);
+				items.Add(item);
+			}
+			foreach (object kind in wanted)
+				items.Add(kind is BarButtonType ? Internal.DataNavigatorManager.CreateNavigatorBarButton((BarButtonType)kind)
+					: Internal.DataNavigatorManager.CreateStatusBarSection((BarStatusSectionType)kind));
+			if (!keepOrder) {
+				items.Sort(new RegularOrderComparer());
+				items.AddRange(customs);
+			}
+			BeginUpdate();
+			try {
+				Clear();
+				foreach (BarItem item in items) Add(item);
+			} finally { EndUpdate(); }
+		}
+		class RegularOrderComparer : System.Collections.IComparer {
+			public int Compare(object x, object y) { return Rank(x).CompareTo(Rank(y)); }
+			static int Rank(object item) {
+				return item is BarButtonItem ? (int)((BarButtonItem)item).ButtonType : 100 + (int)((BarStatusSection)item).StatusSectionType;
+			}
+		}
 	}
 
-	/// <summary>A bar item that is a button of one kind.</summary>
+	/// <summary>
+	/// A bar item that is a button of one kind. It renders one cell (per page for the page indexes) in
+	/// the navigator's row: the navigator's button template when it has one, else a link whose click
+	/// posts "CLICK:index[:page]" back to the navigator. The kinds that take a value (page size, go to
+	/// page, select page, search) render an input named after the item's id, read back on post-back.
+	/// </summary>
 	public class BarButtonItem : BarItem {
 		public BarButtonItem() { }
 		public BarButtonItem(BarButtonType buttonType) { ButtonType = buttonType; }
@@ -31,7 +106,63 @@ namespace DevExpress.Web.ASPxDataControls {
 			get { return (BarButtonType)GetEnumProperty("ButtonType", BarButtonType.Custom); }
 			set { SetEnumProperty("ButtonType", BarButtonType.Custom, value); }
 		}
+		protected override bool IsSupported() { return true; }
+		string GetValue(string suffix) {
+			System.Web.HttpContext context = System.Web.HttpContext.Current;
+			return context != null ? context.Request.Params[GetId() + suffix] : null;
+		}
+		static int ParseInt(string s, int defaultValue) {
+			int value;
+			return s != null && int.TryParse(s.Trim(), out value) ? value : defaultValue;
+		}
+		/// <summary>The page size typed in (the current one when none).</summary>
+		public int GetPageSizeValue() { return ParseInt(GetValue("Value"), PageSize); }
+		/// <summary>The page typed in, counted from 1 by the user, as a page index.</summary>
+		public int GetGoToPageValue() { return ParseInt(GetValue("Value"), CurrentPageIndex + 1) - 1; }
+		/// <summary>The page chosen in the list, as a page index.</summary>
+		public int GetSelectPageValue() { return ParseInt(GetValue("Value"), CurrentPageIndex); }
+		public int GetSearchColumnIndexValue() { return ParseInt(GetValue("SearchColumn"), 0); }
+		public string GetSearchTextValue() { return GetValue("SearchText") ?? ""; }
+
+		protected internal override void CreateItemHierarchy(WebControl parentControl) {
+			if (Bar == null) return;
+			if (ButtonType == BarButtonType.PageIndexes) {
+				int count = Math.Max(PageCount, 1);
+				for (int page = 0; page < count; page++)
+					CreateButtonCell(parentControl, (page + 1).ToString(), page);
+				return;
+			}
+			CreateButtonCell(parentControl, Text != "" ? Text : ButtonType.ToString(), 0);
+		}
+		void CreateButtonCell(WebControl parentControl, string text, int buttonIndex) {
+			ASPxBarButtonCell cell = Bar.CreateButtonTemplateContainer(ButtonType, "", text, GetWidth(), GetHeight(), buttonIndex);
+			parentControl.Controls.Add(cell);
+			if (ToolTip != "") cell.ToolTip = ToolTip;
+			ITemplate template = GetTemplate() ?? Bar.ButtonTemplate;
+			if (template != null) { template.InstantiateIn(cell); return; }
+			switch (ButtonType) {
+				case BarButtonType.ChangePageSize: AddInput(cell, "Value", PageSize.ToString()); break;
+				case BarButtonType.GoToPage: AddInput(cell, "Value", (CurrentPageIndex + 1).ToString()); break;
+				case BarButtonType.Search: AddInput(cell, "SearchText", CurrentSearchString); break;
+				case BarButtonType.SelectPage:
+					System.Text.StringBuilder sb = new System.Text.StringBuilder("<select name=\"" + GetId() + "Value\">");
+					for (int i = 0; i < Math.Max(PageCount, 1); i++)
+						sb.Append("<option value=\"" + i + "\"" + (i == CurrentPageIndex ? " selected=\"selected\"" : "") + ">" + (i + 1) + "</option>");
+					cell.Controls.Add(new LiteralControl(sb.Append("</select>").ToString()));
+					break;
+			}
+			HyperLink link = new HyperLink();
+			link.Text = System.Web.HttpUtility.HtmlEncode(text);
+			string argument = "CLICK:" + Index + (ButtonType == BarButtonType.PageIndexes ? ":" + buttonIndex : "");
+			link.NavigateUrl = Bar.Page != null ? Bar.Page.ClientScript.GetPostBackClientHyperlink(Bar, argument) : "";
+			if (ButtonType == BarButtonType.PageIndexes && buttonIndex == CurrentPageIndex) link.Font.Bold = true;
+			cell.Controls.Add(link);
+		}
+		void AddInput(Control cell, string suffix, string value) {
+			cell.Controls.Add(new LiteralControl("<input type=\"text\" size=\"4\" name=\"" + GetId() + suffix + "\" value=\"" + System.Web.HttpUtility.HtmlAttributeEncode(value ?? "") + "\" />"));
+		}
 	}
+
 	public class BarButton : BarButtonItem {
 		public BarButton() { }
 		public BarButton(BarButtonType buttonType) : base(buttonType) { }

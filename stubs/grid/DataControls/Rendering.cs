@@ -145,7 +145,12 @@ namespace DevExpress.Web.ASPxDataControls.Internal {
 			return (string)prefixByType[type];
 		}
 		public string GetNamespaceByTagPrefix(string prefix) { return (string)namespaceByPrefix[prefix]; }
-		public string GetAssemblyByTagPrefix(string prefix) { return (string)assemblyByPrefix[prefix]; }
+		/// <summary>The assembly registered for the prefix, loaded by its name; null when unknown.</summary>
+		public Assembly GetAssemblyByTagPrefix(string prefix) {
+			string name = (string)assemblyByPrefix[prefix];
+			if (string.IsNullOrEmpty(name)) return null;
+			try { return Assembly.Load(name); } catch (IOException) { return null; }
+		}
 		/// <summary>Reads a line &lt;%@ Register TagPrefix="x" Namespace="y" Assembly="z" %&gt;.</summary>
 		public void AddAssemblyFromString(string line) {
 			string prefix = GetAttribute(line, "TagPrefix"), ns = GetAttribute(line, "Namespace"), asm = GetAttribute(line, "Assembly");
@@ -160,11 +165,13 @@ namespace DevExpress.Web.ASPxDataControls.Internal {
 			int j = line.IndexOf('"', i);
 			return j < 0 ? null : line.Substring(i, j - i);
 		}
-		public string[] GetRegisterStrings() {
+		/// <summary>The register lines not written yet (one a prefix), or "" when none.</summary>
+		public string GetRegisterStrings() {
+			if (registered) return "";
 			ArrayList lines = new ArrayList();
 			foreach (DictionaryEntry e in namespaceByPrefix)
 				lines.Add("<%@ Register TagPrefix=\"" + e.Key + "\" Namespace=\"" + e.Value + "\" Assembly=\"" + assemblyByPrefix[e.Key] + "\" %>");
-			return (string[])lines.ToArray(typeof(string));
+			return string.Join(Environment.NewLine, (string[])lines.ToArray(typeof(string)));
 		}
 		public void MarkAsRegistered() { registered = true; }
 		public bool Registered { get { return registered; } }

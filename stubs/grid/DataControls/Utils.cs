@@ -67,6 +67,10 @@ namespace DevExpress.Web.ASPxDataControls.Internal {
 			if (b.IsEmpty || a.Type != b.Type) return a;
 			return new Unit(a.Value + b.Value, a.Type);
 		}
+		/// <summary>A size for a cell: a percentage is left to the table (empty), any other size is kept.</summary>
+		public static Unit CheckUnitPercentage(Unit unit) {
+			return unit.Type == UnitType.Percentage ? Unit.Empty : unit;
+		}
 		/// <summary>A value as a script literal: booleans in lower case, numbers in invariant culture, strings quoted.</summary>
 		public static string GetValueScriptRepresentation(object value) {
 			if (value == null) return "null";
@@ -177,6 +181,10 @@ namespace DevExpress.Web.ASPxDataControls.Internal {
 		}
 		public static void ThrowViewNotFound(string controlID, string memberName) {
 			throw new InvalidOperationException("The view named by " + memberName + " of '" + controlID + "' was not found.");
+		}
+		/// <summary>A value as text: "" for null or DBNull.</summary>
+		public static string ToString(object value) {
+			return value == null || value == DBNull.Value ? "" : Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
 		}
 		public static bool IsEditMode(DataMode mode) {
 			return mode == DataMode.Edit;

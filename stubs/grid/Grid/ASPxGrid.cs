@@ -359,8 +359,39 @@ namespace DevExpress.Web.ASPxGrid {
 		public bool ShowItemPreview(ASPxGridItem item) {
 			return AppearanceOptions.ShowPreview && (item.ItemType == ItemType.Item || item.ItemType == ItemType.AlternatingItem || item.ItemType == ItemType.EditItem);
 		}
-		/// <summary>Columns anchored to the given edge (other than the one given); the column kinds built here anchor none.</summary>
-		public int GetFixedColumnCount(FixedColumPosition position, Column except) { return 0; }
+		/// <summary>Columns anchored to the given edge (other than the one given): the row-button columns pinned there.</summary>
+		public int GetFixedColumnCount(FixedColumPosition position, Column except) { return Columns.GetRowBtnColumnCount(position, except); }
+		#endregion
+
+		#region Row buttons and sizes
+		LayoutOptions layoutOptions;
+		BarButtonToolTips buttonToolTips;
+		ITemplate rowBtnTemplate;
+		/// <summary>The ID the grid's elements and client object are named after.</summary>
+		[Browsable(false)]
+		public string RenderID { get { return ClientID; } }
+		[PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public LayoutOptions LayoutOptions { get { if (layoutOptions == null) layoutOptions = new LayoutOptions(this); return layoutOptions; } }
+		/// <summary>Titles of the bar and row buttons.</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public BarButtonToolTips ButtonToolTips { get { if (buttonToolTips == null) buttonToolTips = new BarButtonToolTips(this); return buttonToolTips; } }
+		/// <summary>The template of the row buttons of every row-button column that has none of its own.</summary>
+		[Browsable(false), DefaultValue(null), PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(ASPxGridRowBtnCell))]
+		public ITemplate RowBtnTemplate { get { return rowBtnTemplate; } set { rowBtnTemplate = value; ResetControlsCreated(); } }
+		/// <summary>The width of a row-button column that sets none.</summary>
+		public Unit RowBtnWidth { get { return GetUnit("RowBtnWidth", new Unit(20)); } set { ViewState["RowBtnWidth"] = value; ResetControlsCreated(); } }
+		public Unit HeaderHeight { get { return GetUnit("HeaderHeight", Unit.Empty); } set { ViewState["HeaderHeight"] = value; ResetControlsCreated(); } }
+		public Unit ItemHeight { get { return GetUnit("ItemHeight", Unit.Empty); } set { ViewState["ItemHeight"] = value; ResetControlsCreated(); } }
+		/// <summary>The height of the edited item; empty takes ItemHeight.</summary>
+		public Unit EditItemHeight { get { return GetUnit("EditItemHeight", Unit.Empty); } set { ViewState["EditItemHeight"] = value; ResetControlsCreated(); } }
+		public Unit PreviewHeight { get { return GetUnit("PreviewHeight", Unit.Empty); } set { ViewState["PreviewHeight"] = value; ResetControlsCreated(); } }
+		Unit GetUnit(string key, Unit defaultValue) { object v = ViewState[key]; return v != null ? (Unit)v : defaultValue; }
+		public Unit GetHeaderHeight() { return HeaderHeight; }
+		public Unit GetSearchItemHeight() { return ItemHeight; }
+		/// <summary>Browse or edit; the grid stand-in only browses, so this stays Browse unless a caller sets it.</summary>
+		[Browsable(false)]
+		public DataMode DataMode { get { object v = ViewState["DataMode"]; return v != null ? (DataMode)v : DataMode.Browse; } set { ViewState["DataMode"] = value; } }
+		public bool IsEditingMode() { return ASPxDataControls.Internal.Utils.IsEditMode(DataMode); }
 		#endregion
 
 		#region Images

@@ -67,6 +67,9 @@ namespace DevExpress.Web.ASPxGrid {
 		public virtual LookAndFeelStyle GroupedHeaderStyle { get { return GetStyle(6); } }
 
 		protected virtual string ColumnType { get { return GetType().Name; } }
+		/// <summary>The editor kind of the column's cells in an edited row, and its settings (none by default).</summary>
+		public virtual EditorType EditorType { get { return (EditorType)GetEnumProperty("EditorType", EditorType.Default); } set { SetEnumProperty("EditorType", EditorType.Default, value); } }
+		public virtual EditorProperties EditorProperties { get { return null; } }
 
 		public override void Assign(CollectionItem source) {
 			Column column = source as Column;
@@ -217,6 +220,15 @@ namespace DevExpress.Web.ASPxGrid {
 	}
 
 	public class ColumnCollection : Collection {
+		/// <summary>The row-button columns anchored to the given edge, other than the one given.</summary>
+		public int GetRowBtnColumnCount(FixedColumPosition position, Column except) {
+			int count = 0;
+			for (int i = 0; i < Count; i++) {
+				RowBtnColumn column = GetItem(i) as RowBtnColumn;
+				if (column != null && column != except && column.FixedPosition == position) count++;
+			}
+			return count;
+		}
 		public ColumnCollection(ASPxGrid owner) : base(owner) { }
 		public Column this[int index] { get { return (Column)GetItem(index); } }
 		public override Type GetItemType() { return typeof(Column); }
