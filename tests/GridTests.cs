@@ -12,6 +12,10 @@ using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
 using Xunit;
 
+// While a page runs, HttpContext.Current makes Mono's configuration read web settings instead of the
+// test assembly's App.config: the tests run one at a time so that no other test reads its settings then.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class GridTests {
 	/// <summary>The check box template of the admin pages: id "chk" + column index, checked from the cell's value.</summary>
 	class CheckTemplate : ITemplate {
