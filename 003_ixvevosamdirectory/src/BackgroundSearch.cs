@@ -8,9 +8,8 @@ using System.Runtime.InteropServices;   //DLLImport
 using System.Security.Principal;
 using ixvevo.sam.directory;
 using ixvevo.sam.shared;
-using ixvevo.sam.datatypes;
 
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 
 namespace ixvevo.sam.directory
 {
@@ -462,15 +461,14 @@ namespace ixvevo.sam.directory
 		/// </summary>
 		private SearchResultCollection searchActiveDirectory()
 		{
-		    m_RootPath          = "LDAP://";
+		    m_RootPath          = "LDAP://" + Forest.GetCurrentForest().FindGlobalCatalog().Name + "/";
 				
 			if (m_ADDomainName == "GC")
 			{
 				Forest	currentForest	= Forest.GetCurrentForest();
 				GlobalCatalog	oGC		= currentForest.FindGlobalCatalog();
 
-				oDirEntry = new DirectoryEntry();
-				oDirEntry.Path = "GC://" + oGC.Name;
+				oDirEntry = oGC.GetDirectoryEntry();
 				oDirSrch = new DirectorySearcher(oDirEntry);
 			}
 			else
@@ -552,8 +550,8 @@ namespace ixvevo.sam.directory
 				        // LDAP, and only entries whose schema class is user are searched.
 				        foreach (string items in oDirEntry.Properties["member"])
 				        {
-					        DirectoryEntry current= new DirectoryEntry("LDAP://"+items);
-					        if(current.SchemaClassName.ToString().ToLower() == "user")
+					        DirectoryEntry current= new DirectoryEntry("LDAP://" + Forest.GetCurrentForest().FindGlobalCatalog().Name + "/" + items);
+					        if(ldapRoles.SchemaClassName(current).ToLower() == "user")
 					        {
 						        // The first RDN becomes the filter:
 						        // CN=User1,OU=Staff,DC=corp,DC=com gives

@@ -3,7 +3,7 @@
  * distinguished name and child domains.
  */
 using System;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 
 namespace ixvevo.sam.directory
 {

@@ -2,7 +2,7 @@
  * Plain holder for a forest's name, functional mode and domain names.
  */
 using System;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 
 namespace ixvevo.sam.directory
 {

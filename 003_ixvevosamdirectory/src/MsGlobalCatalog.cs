@@ -4,10 +4,8 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.DirectoryServices;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 using ActiveDs;
-using ixvevo.sam.datatypes;
-using SecurityGroupType = ixvevo.sam.datatypes.SecurityGroupType;
 
 namespace ixvevo.sam.directory
 {
@@ -51,11 +49,11 @@ public sealed class MsGlobalCatalog : IDirectory
     private System.TimeSpan m_ServerTimeLimit = System.TimeSpan.FromSeconds(-1);
     private System.TimeSpan m_ClientTimeLimit = System.TimeSpan.FromSeconds(-1);
 
-    internal System.DirectoryServices.ActiveDirectory.ForestMode m_ServerOperationalMode;
+    internal ActiveDirectoryStandIn.ForestMode m_ServerOperationalMode;
 
     #endregion
     #region Public methods
-    public UserInformation GetUserByFilter(ReferralChasingOption referralChasingOption, string filter, bool globalSearch, ixvevo.sam.datatypes.DetailLevel level)
+    public UserInformation GetUserByFilter(ReferralChasingOption referralChasingOption, string filter, bool globalSearch, DetailLevel level)
     {
         UserInformation ui = new UserInformation();
 
@@ -79,7 +77,7 @@ public sealed class MsGlobalCatalog : IDirectory
 
             ds.PropertiesToLoad.Clear();
             ds.PropertiesToLoad.Add("distinguishedName");
-            if (level >= ixvevo.sam.datatypes.DetailLevel.Basic)
+            if (level >= DetailLevel.Normal)
             {
                 ds.PropertiesToLoad.Add("cn");
                 ds.PropertiesToLoad.Add("displayName");
@@ -98,7 +96,7 @@ public sealed class MsGlobalCatalog : IDirectory
             DirectoryEntry de = itemResult.GetDirectoryEntry();
             ui.DistinguishedName = (string)de.Properties["distinguishedName"].Value;
             // detail levels above basic will add more information (read operation included)
-            if (level >= ixvevo.sam.datatypes.DetailLevel.Basic)
+            if (level >= DetailLevel.Normal)
             {
                 ui.DisplayName = (string)de.Properties["displayName"].Value;
                 ui.UserPrincipalName = (string)de.Properties["userPrincipalName"].Value;
@@ -108,7 +106,7 @@ public sealed class MsGlobalCatalog : IDirectory
 
             // detail level full will also retrieve all security groups
             // each user belongs to (read operation included)
-            if (level >= ixvevo.sam.datatypes.DetailLevel.Full)
+            if (level >= DetailLevel.Maximum)
             {
                 if (ui.Membership == null)
                 {
@@ -179,7 +177,7 @@ public sealed class MsGlobalCatalog : IDirectory
                                 // enumerate now the results
                                 for (int sgCounter = 0; sgCounter < securityGroups.Count; sgCounter++)
                                 {
-                                    ixvevo.sam.datatypes.SecurityGroupInformation sgi = new ixvevo.sam.datatypes.SecurityGroupInformation();
+                                    SecurityGroupInformation sgi = new SecurityGroupInformation();
                                     sgi.Domain = domain.Name;
                                     if (securityGroups[sgCounter].Properties["description"].Count > 0)
                                     {
@@ -251,7 +249,7 @@ public sealed class MsGlobalCatalog : IDirectory
         }
     }
 
-    public UserInformation GetUser(string userPrincipalName, ixvevo.sam.datatypes.DetailLevel level)
+    public UserInformation GetUser(string userPrincipalName, DetailLevel level)
     {
         if (!userPrincipalName.Contains("@"))
         {
@@ -262,7 +260,7 @@ public sealed class MsGlobalCatalog : IDirectory
         return GetUserByFilter(ReferralChasingOption.None, filter, true, level);
     }
 
-    public UserInformation GetUser(ReferralChasingOption referralChasingOption, string userPrincipalName, bool globalSearch, ixvevo.sam.datatypes.DetailLevel level)
+    public UserInformation GetUser(ReferralChasingOption referralChasingOption, string userPrincipalName, bool globalSearch, DetailLevel level)
     {
         if (!userPrincipalName.Contains("@"))
         {
@@ -273,12 +271,12 @@ public sealed class MsGlobalCatalog : IDirectory
         return GetUserByFilter(referralChasingOption, filter, globalSearch, level);
     }
 
-    public UserInformation GetUserByLegacyName(string legacyName, bool globalSearch, ixvevo.sam.datatypes.DetailLevel level)
+    public UserInformation GetUserByLegacyName(string legacyName, bool globalSearch, DetailLevel level)
     {
         return GetUserByLegacyName(ReferralChasingOption.None, legacyName, globalSearch, level);
     }
 
-    public UserInformation GetUserByLegacyName(ReferralChasingOption referralChasingOption, string legacyName, bool globalSearch, ixvevo.sam.datatypes.DetailLevel level)
+    public UserInformation GetUserByLegacyName(ReferralChasingOption referralChasingOption, string legacyName, bool globalSearch, DetailLevel level)
     {
         UserInformation ui = new UserInformation();
 
@@ -301,13 +299,13 @@ public sealed class MsGlobalCatalog : IDirectory
     {
         UserInformation ui =
             GetUser(referralChasingOption, UserName, globalSearch,
-                (Nested == true) ? ixvevo.sam.datatypes.DetailLevel.FullMembership : ixvevo.sam.datatypes.DetailLevel.Full);
+                (Nested == true) ? DetailLevel.MaximumRecursive : DetailLevel.Maximum);
 
         if (ui == null || ui.Membership == null) return false;
 
         for (int i=0; i < ui.Membership.Count; i++)
         {
-            if (((ixvevo.sam.datatypes.SecurityGroupInformation)ui.Membership[i]).Name == GroupName)
+            if (((SecurityGroupInformation)ui.Membership[i]).Name == GroupName)
                 return true;
         }
 
@@ -319,9 +317,9 @@ public sealed class MsGlobalCatalog : IDirectory
         return IsUserInGroup(ReferralChasingOption.None, UserName, GroupName, globalSearch, Nested);
     }
 
-    public ixvevo.sam.datatypes.SecurityGroupInformation GetSecurityGroupInformationByFilter(ReferralChasingOption referralChasingOption, string filter, bool retrieveUsers, bool retrieveGroups, bool includeDisabled, ixvevo.sam.datatypes.DetailLevel detail)
+    public SecurityGroupInformation GetSecurityGroupInformationByFilter(ReferralChasingOption referralChasingOption, string filter, bool retrieveUsers, bool retrieveGroups, bool includeDisabled, DetailLevel detail)
     {
-        ixvevo.sam.datatypes.SecurityGroupInformation sgi = new ixvevo.sam.datatypes.SecurityGroupInformation();
+        SecurityGroupInformation sgi = new SecurityGroupInformation();
 
         if (!Is2003Forest)
         {
@@ -349,7 +347,7 @@ public sealed class MsGlobalCatalog : IDirectory
             ds.ServerTimeLimit = m_ServerTimeLimit;
         }
 
-        if (detail >= ixvevo.sam.datatypes.DetailLevel.Basic)
+        if (detail >= DetailLevel.Normal)
         {
             ds.PropertiesToLoad.Add("groupType");
             ds.PropertiesToLoad.Add("sAMAccountName");
@@ -374,7 +372,7 @@ public sealed class MsGlobalCatalog : IDirectory
             sgi.Name = (string)de.Properties["cn"].Value;
             sgi.DistinguishedName = (string)de.Properties["distinguishedName"].Value;
             m_GroupsList.Add(sgi.DistinguishedName, "");
-            if (detail >= ixvevo.sam.datatypes.DetailLevel.Basic)
+            if (detail >= DetailLevel.Normal)
             {
                 sgi.Description = (string)de.Properties["description"].Value;
                 sgi.Information = (string)de.Properties["info"].Value;
@@ -407,7 +405,7 @@ public sealed class MsGlobalCatalog : IDirectory
                 }
             }
 
-            if (detail > ixvevo.sam.datatypes.DetailLevel.Basic)
+            if (detail > DetailLevel.Normal)
             {
                 // automatic allocation for recursion
                 if (retrieveGroups && sgi.ContainedGroups == null)
@@ -444,7 +442,7 @@ public sealed class MsGlobalCatalog : IDirectory
         return sgi;
     }
 
-    private void LoadMembershipInformation(DirectoryEntry entry, ReferralChasingOption referralChasingOption, bool retrieveUsers, bool retrieveGroups, bool includeDisabled, ixvevo.sam.datatypes.DetailLevel detail, ref ixvevo.sam.datatypes.SecurityGroupInformation si)
+    private void LoadMembershipInformation(DirectoryEntry entry, ReferralChasingOption referralChasingOption, bool retrieveUsers, bool retrieveGroups, bool includeDisabled, DetailLevel detail, ref SecurityGroupInformation si)
     {
         using (DirectorySearcher ds = new DirectorySearcher(entry))
         {
@@ -497,9 +495,9 @@ public sealed class MsGlobalCatalog : IDirectory
                     if (result.Properties["groupType"].Count == 0)
                     {
                         // avoids circular references
-                        ixvevo.sam.datatypes.UserInformation containedUser = null;
+                        UserInformation containedUser = null;
 
-                        containedUser = new ixvevo.sam.datatypes.UserInformation();
+                        containedUser = new UserInformation();
                         if (result.Properties["distinguishedName"].Count > 0)
                         {
                             containedUser.DistinguishedName = (string)result.Properties["distinguishedName"][0];
@@ -509,7 +507,7 @@ public sealed class MsGlobalCatalog : IDirectory
                         {
                             m_UsersList.Add(containedUser.DistinguishedName, "");
 
-                            if (detail >= ixvevo.sam.datatypes.DetailLevel.Basic)
+                            if (detail >= DetailLevel.Normal)
                             {
                                 if (result.Properties["cn"].Count > 0)
                                 {
@@ -535,8 +533,8 @@ public sealed class MsGlobalCatalog : IDirectory
                     else
                     {
                         // avoids circular references
-                        ixvevo.sam.datatypes.SecurityGroupInformation containedGroup = null;
-                        containedGroup = new ixvevo.sam.datatypes.SecurityGroupInformation();
+                        SecurityGroupInformation containedGroup = null;
+                        containedGroup = new SecurityGroupInformation();
                         if (result.Properties["distinguishedName"].Count > 0)
                         {
                             containedGroup.DistinguishedName = (string)result.Properties["distinguishedName"][0];
@@ -544,7 +542,7 @@ public sealed class MsGlobalCatalog : IDirectory
 
                         if (m_GroupsList.ContainsKey(containedGroup.DistinguishedName) == false)
                         {
-                            if (detail >= ixvevo.sam.datatypes.DetailLevel.Basic)
+                            if (detail >= DetailLevel.Normal)
                             {
                                 if (result.Properties["displayName"].Count > 0)
                                 {
@@ -590,7 +588,7 @@ public sealed class MsGlobalCatalog : IDirectory
                             }
 
                             si.ContainedGroups.Add(containedGroup);
-                            if (detail >= ixvevo.sam.datatypes.DetailLevel.FullMembership)
+                            if (detail >= DetailLevel.MaximumRecursive)
                             {
                                 m_GroupsList.Add(containedGroup.DistinguishedName, "");
                                 using (DirectoryEntry e = result.GetDirectoryEntry())
@@ -605,7 +603,7 @@ public sealed class MsGlobalCatalog : IDirectory
         }
     }
 
-    public ixvevo.sam.datatypes.SecurityGroupInformation GetSecurityGroupInformationByDistinguishedName(string groupDistinguishedName, ixvevo.sam.datatypes.DetailLevel detailLevel)
+    public SecurityGroupInformation GetSecurityGroupInformationByDistinguishedName(string groupDistinguishedName, DetailLevel detailLevel)
     {
         string filter = "(&(objectCategory=group)(" + EscapeFilterValue(groupDistinguishedName) + "))";
 
@@ -613,7 +611,7 @@ public sealed class MsGlobalCatalog : IDirectory
         return GetSecurityGroupInformationByFilter(ReferralChasingOption.None, filter, true, true, false, detailLevel);
     }
 
-    public ixvevo.sam.datatypes.SecurityGroupInformation GetSecurityGroupInformationByDistinguishedName(ReferralChasingOption referralChasingOption, string groupDistinguishedName, bool includeUsers, bool includeGroups, bool includeDisabled, ixvevo.sam.datatypes.DetailLevel detailLevel)
+    public SecurityGroupInformation GetSecurityGroupInformationByDistinguishedName(ReferralChasingOption referralChasingOption, string groupDistinguishedName, bool includeUsers, bool includeGroups, bool includeDisabled, DetailLevel detailLevel)
     {
         string filter = "(&(objectCategory=group)(" + EscapeFilterValue(groupDistinguishedName) + "))";
 
@@ -621,7 +619,7 @@ public sealed class MsGlobalCatalog : IDirectory
         return GetSecurityGroupInformationByFilter(referralChasingOption, filter, includeUsers, includeGroups, includeDisabled, detailLevel);
     }
 
-    public ixvevo.sam.datatypes.SecurityGroupInformation GetSecurityGroupInformation(string groupName, ixvevo.sam.datatypes.DetailLevel detailLevel)
+    public SecurityGroupInformation GetSecurityGroupInformation(string groupName, DetailLevel detailLevel)
     {
         string filter = "(&(objectCategory=group)(CN=" + EscapeFilterValue(groupName) + "))";
 
@@ -629,7 +627,7 @@ public sealed class MsGlobalCatalog : IDirectory
         return GetSecurityGroupInformationByFilter(ReferralChasingOption.None, filter, true, true, false, detailLevel);
     }
 
-    public ixvevo.sam.datatypes.SecurityGroupInformation GetSecurityGroupInformation(ReferralChasingOption referralChasingOption, string groupName, bool includeUsers, bool includeGroups, bool includeDisabled, ixvevo.sam.datatypes.DetailLevel detailLevel)
+    public SecurityGroupInformation GetSecurityGroupInformation(ReferralChasingOption referralChasingOption, string groupName, bool includeUsers, bool includeGroups, bool includeDisabled, DetailLevel detailLevel)
     {
         string filter = "(&(objectCategory=group)(CN=" + EscapeFilterValue(groupName) + "))";
 
@@ -703,7 +701,7 @@ public sealed class MsGlobalCatalog : IDirectory
     public MsGlobalCatalog()
     {
         m_objectType = TypeOfObject.GlobalCatalog;
-        using (Forest f = System.DirectoryServices.ActiveDirectory.Forest.GetCurrentForest())
+        using (Forest f = ActiveDirectoryStandIn.Forest.GetCurrentForest())
         {
             m_ServerOperationalMode = f.ForestMode;
         }
@@ -748,7 +746,7 @@ public sealed class MsGlobalCatalog : IDirectory
 
     public DomainCollection GetDomains()
     {
-        System.DirectoryServices.ActiveDirectory.DomainCollection domains = null;
+        ActiveDirectoryStandIn.DomainCollection domains = null;
         using (Forest f = Forest.GetCurrentForest())
         {
             domains = f.Domains;

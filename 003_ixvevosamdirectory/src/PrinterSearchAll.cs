@@ -375,8 +375,8 @@ namespace ixvevo.sam.directory
 
 			SearchResult srPrinter = null;
 			SearchResultCollection srcUserCollection = null;
-			System.DirectoryServices.ActiveDirectory.Forest currentForest = System.DirectoryServices.ActiveDirectory.Forest.GetCurrentForest();
-			System.DirectoryServices.ActiveDirectory.GlobalCatalog gc = currentForest.FindGlobalCatalog();
+			ActiveDirectoryStandIn.Forest currentForest = ActiveDirectoryStandIn.Forest.GetCurrentForest();
+			ActiveDirectoryStandIn.GlobalCatalog gc = currentForest.FindGlobalCatalog();
 			DirectoryEntry domainRootEntry = gc.GetDirectoryEntry();
 			DirectorySearcher ds = gc.GetDirectorySearcher();
 

@@ -6,7 +6,7 @@ using System.Text;
 using System.DirectoryServices;       //DirectoryEntry, DirectorySearcher
 using System.ComponentModel;		//Win32Exception
 using System.Security.Principal;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 
 namespace ixvevo.sam.directory
 {
@@ -39,7 +39,11 @@ namespace ixvevo.sam.directory
 			Everyone,
 			LocalService,
 			NetworkService,
-			LocalSystem
+			LocalSystem,
+			// The names 008's login pages and 010's API use for the local Administrators group.
+			BuiltinAdministratorsSid = LocalAdministrators,
+			BuiltInAdministratorsSid = LocalAdministrators,
+			BUILTIN_ADMINISTRATORS = LocalAdministrators
 		}
 
 		/// <summary>
@@ -94,13 +98,16 @@ namespace ixvevo.sam.directory
 		{
 			// Domain.GetCurrentDomain throws when the computer's domain can't be found, so
 			// constructing the class needs a reachable domain.
-			using (System.DirectoryServices.ActiveDirectory.Domain currentDomain = System.DirectoryServices.ActiveDirectory.Domain.GetCurrentDomain())
+			using (ActiveDirectoryStandIn.Domain currentDomain = ActiveDirectoryStandIn.Domain.GetCurrentDomain())
 			{
                 using (DirectoryEntry one = currentDomain.GetDirectoryEntry())
                 {
 				    // objectSid holds the binary SID; SecurityIdentifier parses it from byte
 				    // offset 0, and Value yields the S-1-… string.
-				    SecurityIdentifier oneSid = new SecurityIdentifier((byte[]) one.Properties["objectSid"].Value, 0);
+				    // Mono's directory classes give binary values as text, so there the domain's SID is
+				    // asked for by the domain's name, as LookupAccountName answers it.
+				    object objectSid = one.Properties["objectSid"].Value;
+				    SecurityIdentifier oneSid = objectSid is byte[] ? new SecurityIdentifier((byte[]) objectSid, 0) : LookupSid(currentDomain.Name);
 				    m_domainSid = oneSid.Value.ToString();
                 }
 			}
@@ -109,6 +116,23 @@ namespace ixvevo.sam.directory
 		/// <summary>
 		/// Empty: GetName releases its native SID before it returns or throws.
 		/// </summary>
+		private static SecurityIdentifier LookupSid(string accountName)
+		{
+			int sidSize = 0, domainSize = 0, use;
+			LookupAccountName(null, accountName, IntPtr.Zero, ref sidSize, null, ref domainSize, out use);
+			IntPtr sid = Marshal.AllocHGlobal(sidSize);
+			try
+			{
+				if (!LookupAccountName(null, accountName, sid, ref sidSize, new StringBuilder(domainSize), ref domainSize, out use))
+					throw new Win32Exception(Marshal.GetLastWin32Error());
+				return new SecurityIdentifier(sid);
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(sid);
+			}
+		}
+
 		public void Dispose()
 		{
 

@@ -11,7 +11,7 @@
 using System;
 using System.Collections;
 using System.DirectoryServices;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
@@ -19,7 +19,6 @@ using System.Text;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using ixvevo.sam.Security;
 
 namespace ixvevo.sam.directory
 {
@@ -122,6 +121,10 @@ namespace ixvevo.sam.directory
 		
 		private DirectoryEntry m_oDirEntry;
 		private DirectorySearcher m_search;
+		/// <summary>
+		/// "server/" of the global catalog found by ADFirstLevelSearch, put before the DNs bound later.
+		/// </summary>
+		private string m_server = "";
 		/// <summary>
 		/// Slot 0 holds the login form (UserAsUID) and slot 1 the principal name (UserAsUPN).
 		/// </summary>
@@ -252,7 +255,7 @@ namespace ixvevo.sam.directory
 		private string[] PropertiesToLoad()
 		{
 			string propertiesToLoad = "adsPath,uid,userPrincipalName,useraccountcontrol," + 
-                "ntuserdomainid,memberOf,ou,lockouttime,pwdlastset,accountexpires,SAMAccountName,objectclass";
+                "ntuserdomainid,memberOf,ou,lockouttime,pwdlastset,accountexpires,SAMAccountName,objectclass,msDS-User-Account-Control-Computed";
 			string[] properties = propertiesToLoad.Split(',');
 			return properties;
 		}
@@ -497,7 +500,7 @@ namespace ixvevo.sam.directory
 				{					
 					// Only entries containing "cn=" are searched; for others the loop body,
 					// including the step to the next configured entry, does not run.
-					m_oDirEntry = new DirectoryEntry("LDAP://"+usingGroups[i].ToString());
+					m_oDirEntry = new DirectoryEntry("LDAP://"+m_server+usingGroups[i].ToString());
 					try
                     {
                         m_search = new DirectorySearcher(m_oDirEntry);
@@ -532,6 +535,15 @@ namespace ixvevo.sam.directory
 							throw new EDAE_Exception(E.Message);
 						}
 					}
+					catch(Novell.Directory.Ldap.LdapException E)
+					{
+						// Mono's directory classes report the LDAP result code instead: No Such
+						// Object (32) is the object not found of extended error 8333.
+						if ( E.ResultCode != Novell.Directory.Ldap.LdapException.NO_SUCH_OBJECT )
+						{
+							throw new EDAE_Exception(E.Message);
+						}
+					}
 					catch(Exception E)
 					{
 						throw new EDAE_Exception(E.Message);
@@ -549,11 +561,11 @@ namespace ixvevo.sam.directory
 									PropertyValueCollection memberGroups = dirEntry.Properties["member"];
 									foreach(string memberGroupName in memberGroups)
 									{
-										DirectoryEntry memDirEntry = new DirectoryEntry("LDAP://"+memberGroupName);									
+										DirectoryEntry memDirEntry = new DirectoryEntry("LDAP://"+m_server+memberGroupName);									
 										// Opening each member by DN to read its schema class keeps
 										// users out of the queue, so only groups are searched on
 										// later passes.
-										if(memDirEntry.SchemaClassName.ToString().ToLower() != "user")
+										if(SchemaClassName(memDirEntry).ToLower() != "user")
 										{
 											usingGroups.Add(StrippingOffAccents(memberGroupName.ToString().ToLower()));
 										}
@@ -604,6 +616,9 @@ namespace ixvevo.sam.directory
 		/// </summary>
 		private long LongFromLargeInteger(object largeInteger) 
 		{
+			// Mono's directory classes hand the value over as its decimal string.
+			if(largeInteger is string)
+				return Convert.ToInt64(largeInteger);
 			System.Type type = largeInteger.GetType();
 			int highPart = (int)type.InvokeMember("HighPart",BindingFlags.GetProperty,null,largeInteger,null);
 			int lowPart = (int)type.InvokeMember("LowPart",BindingFlags.GetProperty,null,largeInteger,null);
@@ -611,6 +626,16 @@ namespace ixvevo.sam.directory
 			// the high 32 bits.
 			long val = (long)((long)highPart<<32 | (uint) lowPart);
 			return val;
+		}
+
+		/// <summary>
+		/// The object's most specific class, the last objectClass value ("user" for a user), which
+		/// Mono's SchemaClassName does not give.
+		/// </summary>
+		internal static string SchemaClassName(DirectoryEntry entry)
+		{
+			PropertyValueCollection objectClass = entry.Properties["objectClass"];
+			return objectClass[objectClass.Count-1].ToString();
 		}
 
 		/// <summary>
@@ -626,8 +651,8 @@ namespace ixvevo.sam.directory
 			SearchResultCollection results = null;
 			Forest currentForest = Forest.GetCurrentForest();
 			GlobalCatalog globalCatalog = currentForest.FindGlobalCatalog();
-			m_oDirEntry = new DirectoryEntry();
-			m_oDirEntry.Path = "GC://"+globalCatalog.Name;
+			m_oDirEntry = globalCatalog.GetDirectoryEntry();
+			m_server = globalCatalog.Name + "/";
 			m_search = globalCatalog.GetDirectorySearcher();
 			
 			// Names with "@" are searched by userPrincipalName in the forest's global catalog;
@@ -644,7 +669,7 @@ namespace ixvevo.sam.directory
 				// make Substring throw.
 				m_domain = Info.DomainName.ToString().Substring(0,Info.DomainName.ToString().IndexOf("."));
 				Domain = Info.DomainName.ToString();
-				ldapPath = "LDAP://DC=" + Domain.Replace(".",",DC=");
+				ldapPath = "LDAP://" + Info.DomainControllerName.TrimStart('\\') + "/DC=" + Domain.Replace(".",",DC=");
 				m_oDirEntry = new DirectoryEntry(ldapPath);
 				m_search = new DirectorySearcher(m_oDirEntry);
 				filter = "(&(objectclass=user)(sAMAccountName="+EscapeLdapFilterValue(m_userName)+"))";
@@ -708,12 +733,14 @@ namespace ixvevo.sam.directory
 				if( result.Properties.Contains( "useraccountcontrol") )
 				{
 					// Disabled takes precedence; the password-expired code (8) is only added when
-					// the account is not disabled and setting slot 10 equals 0.
+					// the account is not disabled and setting slot 10 equals 0. The directory keeps
+					// the password-expired flag out of userAccountControl: it computes it into
+					// msDS-User-Account-Control-Computed.
 					if(Convert.ToBoolean(Convert.ToInt32(result.Properties["userAccountControl"][0]) & ADS_UF_ACCOUNTDISABLE ) )
 					{
 						m_UserExists += 2;
 					}
-					else if(Convert.ToBoolean(Convert.ToInt32(result.Properties["userAccountControl"][0]) & ADS_UF_PASSWORD_EXPIRED) && Convert.ToInt32(m_LDAPConfiguration[10]) == 0)
+					else if(result.Properties.Contains("msDS-User-Account-Control-Computed") && Convert.ToBoolean(Convert.ToInt32(result.Properties["msDS-User-Account-Control-Computed"][0]) & ADS_UF_PASSWORD_EXPIRED) && Convert.ToInt32(m_LDAPConfiguration[10]) == 0)
 					{
 						m_UserExists += 8;
 					}
@@ -727,7 +754,9 @@ namespace ixvevo.sam.directory
 					{
 						long lockOutDuration=0;
 						long calculation = 0;
-                        m_oDirEntry.RefreshCache(new string[] {"msDS-User-Account-Control-Computed"});
+                        // lockoutDuration is named too: Mono's RefreshCache keeps only the named
+                        // properties in the cache, where Windows reads the others on first use.
+                        m_oDirEntry.RefreshCache(new string[] {"msDS-User-Account-Control-Computed", "lockoutDuration"});
 						if(m_search.SearchRoot.Properties.Contains("lockoutDuration"))
 						{
 							lockOutDuration = LongFromLargeInteger(m_search.SearchRoot.Properties["lockoutDuration"][0] );

@@ -22,7 +22,7 @@ db.add({"dn": ou, "objectClass": "organizationalUnit"})
 def user(name, given, surname):
     db.newuser(name, password, givenname=given, surname=surname, userou="OU=SAM Users",
                mailaddress=name + "@" + os.environ["SAM_AD_REALM"])
-    return "CN=%s %s,%s" % (given, surname, ou)
+    return str(db.search(ou, expression="(sAMAccountName=%s)" % name, attrs=[])[0].dn)
 
 def group(name, members):
     db.newgroup(name, groupou="OU=SAM Users")
