@@ -12,8 +12,8 @@ using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
 using Xunit;
 
-// While a page runs, HttpContext.Current makes Mono's configuration read web settings instead of the
-// test assembly's App.config: the tests run one at a time so that no other test reads its settings then.
+// Running a page switches Mono's configuration to web settings for the rest of the test host's domain, so the
+// page runs in a domain of its own, and the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class GridTests {
@@ -106,6 +106,16 @@ public class GridTests {
 
 	[Fact]
 	public void GridRendersRowsKeepsPostedCheckBoxesAndSortsOnHeaderClick() {
+		AppDomain domain = AppDomain.CreateDomain("grid", null, AppDomain.CurrentDomain.SetupInformation);
+		try {
+			((Scenario)domain.CreateInstanceAndUnwrap(typeof(Scenario).Assembly.FullName, typeof(Scenario).FullName)).Run();
+		} finally {
+			AppDomain.Unload(domain);
+		}
+	}
+
+	class Scenario : MarshalByRefObject {
+	public void Run() {
 		DataTable table = MakeTable();
 		string html = Request(new ListPage(table), null);
 		Assert.Equal(new[] { "beta", "alpha", "gamma" }, RenderedNames(html));
@@ -138,4 +148,5 @@ public class GridTests {
 		Assert.True((bool)table.Rows[1]["Selected"]);
 		Assert.False((bool)table.Rows[0]["Selected"]);
 	}
+}
 }
