@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts the whole stack on 127.0.0.1, in order: MariaDB and the SQL Server stand-in, the directory
-# stand-in, then the web host. Prints the URLs. ./stop.sh ends what this started.
+# stand-in, SyncDAS, then the web host. Prints the URLs. ./stop.sh ends what this started.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 set -a; . "$ROOT/stack.env"; set +a
@@ -11,10 +11,23 @@ mkdir -p "$SAM_RUN"
 [ -x "$ROOT/stubs/sqlserver/start.sh" ] && "$ROOT/stubs/sqlserver/start.sh"
 # 2. Directory stand-in (stubs/directory)
 [ -x "$ROOT/stubs/directory/start.sh" ] && "$ROOT/stubs/directory/start.sh"
+# SyncDAS, the synchronization service (012), under mono-service in its bin folder (mono-service looks for the
+# referenced assemblies in the folder it runs in): remoting on tcp 47776, datagrams on udp 47777, its log
+# syncdas.log beside it (SyncDAS.exe.config).
+SYNCDAS="$ROOT/012_ixvevosam/bin/Debug/SyncDAS.exe"
+if [ -f "$SYNCDAS" ] && ! { [ -f "$SAM_RUN/syncdas.pid" ] && kill -0 "$(cat "$SAM_RUN/syncdas.pid")" 2>/dev/null; }; then
+  rm -f "$SAM_RUN/syncdas.lock"
+  mono-service -l:"$SAM_RUN/syncdas.lock" -d:"$(dirname "$SYNCDAS")" SyncDAS.exe
+  for i in $(seq 50); do [ -s "$SAM_RUN/syncdas.lock" ] && break; sleep 0.2; done
+  cp "$SAM_RUN/syncdas.lock" "$SAM_RUN/syncdas.pid"
+fi
 # 3. Web host: one fastcgi-mono-server4 serves every web part listed in WEB_APPS ("virtual path:folder", one a
 #    line), nginx in front of it on SAM_HTTP_PORT and, with a self-signed certificate, on SAM_HTTPS_PORT.
 WEB_APPS=(
   "/:013_ixvevotelrinia/web"
+  "/client:004_ixvevosamservice/web"
+  "/resource:002_ixvevosamservice/web"
+  "/api:010_ixvevosamservice/web"
 )
 alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
 export MONO_IOMAP=all   # lets the code's paths with backslashes resolve

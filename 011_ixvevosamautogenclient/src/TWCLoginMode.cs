@@ -15,5 +15,12 @@ namespace ixvevo.sam.autogen.client {
         SmartcardOptional,
         
         SmartcardRequired,
+        
+        // The web client's names for the same modes.
+        WC_USER_ONLY = SmartcardDisallowed,
+        
+        WC_USER_AND_SMARTCARD = SmartcardOptional,
+        
+        WC_SMARTCARD_ONLY = SmartcardRequired,
     }
 }

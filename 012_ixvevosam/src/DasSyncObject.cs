@@ -406,7 +406,7 @@ namespace ixvevo.sam
 
 		public string Obfuscate(string data, string Key)
 		{
-			Key = Key.PadRight(8, '$');
+			Key = Key.PadRight(9, '$'); // counter runs 0..8: nine key characters
 			StringBuilder toReturn = new StringBuilder(data, data.Length);
 			int counter = 0;
 			for (int i = 0; i < data.Length; i++) 

@@ -32,7 +32,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
 using System.DirectoryServices;
 using System.Globalization;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 using Microsoft.Win32;
 using ixvevo.sam.shared;
 using ixvevo.sam.directory;
@@ -137,7 +137,7 @@ namespace ixvevo.sam {
 		/// rows marked Selected.
 		/// </summary>
 		internal static DataView m_dvFinalResult = null;
-		internal static System.DirectoryServices.ActiveDirectory.Domain m_dn = null;
+		internal static ActiveDirectoryStandIn.Domain m_dn = null;
 		internal static string m_strCurrentCulture = "";
         internal static int m_intCurrentCulture = 0;
 		internal static int m_DefaultRetryCount = 3; // Amount of delivery attempts
@@ -452,7 +452,7 @@ namespace ixvevo.sam {
 		/// <returns>How many delivery attempts remain</returns>
 		private int SendRequest( string Key ) {
 			// The packet copies the command type, both conversation IDs and the body from the
-			// stored entry and goes to the entry's address on m_ProtocolPort. The return value is
+			// stored entry and goes to the entry's address and port. The return value is
 			// whatever Decrement reports after this send.
 			IDbEntry DbItem = ( IDbEntry ) m_hashDatabase[Key];
 
@@ -461,7 +461,7 @@ namespace ixvevo.sam {
 			Packet.ConversationID_2 = DbItem.GetConversationID( 1 );
 			Packet.Data = DbItem.GetBody( );
 
-			m_objProtocol.Send(Packet, DbItem.GetAddress( ), m_ProtocolPort);
+			m_objProtocol.Send(Packet, DbItem.GetAddress( ), DbItem.GetPort( ));
 
 			int Retries = DbItem.Decrement( );
 			return Retries;
@@ -479,7 +479,7 @@ namespace ixvevo.sam {
 			Packet.ConversationID_2 = DbItem.GetConversationID( 1 );
 			Packet.Data = DbItem.GetBody( );
 
-			m_objProtocol.Send(Packet, DbItem.GetAddress( ), m_ProtocolPort);
+			m_objProtocol.Send(Packet, DbItem.GetAddress( ), DbItem.GetPort( ));
 
 			int Retries = DbItem.Decrement( );
 			return Retries;
@@ -507,7 +507,7 @@ namespace ixvevo.sam {
 			Packet.ConversationID_1 = Data.GetConversationID( 0 );
 			Packet.ConversationID_2 = Data.GetConversationID( 1 );
 			Packet.Data = Data.GetBody( );
-			m_objProtocol.Send(Packet, Data.GetAddress( ), m_ProtocolPort);
+			m_objProtocol.Send(Packet, Data.GetAddress( ), Data.GetPort( ));
 		}
 
 		//autoSync_Tick, parameters and return types are pre-defined by TimerCallback, DO NOT change!

@@ -33,9 +33,10 @@ CREATE USER '$SAM_DB_USER'@'127.0.0.1' IDENTIFIED BY '$SAM_DB_PASSWORD';
 CREATE USER '$SAM_DB_USER'@'localhost' IDENTIFIED BY '$SAM_DB_PASSWORD';
 GRANT ALL ON \`$SAM_DB_NAME\`.* TO '$SAM_DB_USER'@'127.0.0.1', '$SAM_DB_USER'@'localhost';
 EOF
-# Load order: schema*.sql, then every other file (one per stored procedure), then seed*.sql; by name within each.
+# Load order: schema.sql, schema-*.sql, then every other file (one per stored procedure), then seed.sql, seed-*.sql;
+# by name within each.
 cd "$ROOT/database"
-files="$(ls schema*.sql 2>/dev/null | LC_ALL=C sort) $(ls *.sql | grep -v -e '^schema' -e '^seed' | LC_ALL=C sort) $(ls seed*.sql 2>/dev/null | LC_ALL=C sort)"
+files="schema.sql $(ls schema-*.sql 2>/dev/null | LC_ALL=C sort) $(ls *.sql | grep -v -e '^schema' -e '^seed' | LC_ALL=C sort) seed.sql $(ls seed-*.sql 2>/dev/null | LC_ALL=C sort)"
 for f in $files; do
   sql "$SAM_DB_NAME" <"$f" || { echo "database/$f failed to load" >&2; exit 1; }
 done

@@ -25,7 +25,7 @@ namespace ixvevo.sam.service.resource
 /// <summary>
 	/// Web service that registers resource events.
 	/// </summary>
-	[WebServiceAttribute(Namespace="http://www.vendor.example/cci-telrinia")]
+	[WebServiceAttribute(Namespace="http://www.hp.com-cci-telrinia")]
 	public sealed class TelriniaServiceResource : System.Web.Services.WebService
 	{
 		/// <summary>

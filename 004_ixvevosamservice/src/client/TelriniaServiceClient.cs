@@ -20,7 +20,7 @@ using System.Threading;
 namespace ixvevo.sam.service.client
 {
 	[WebService(Namespace="http://www.hp.com-cci-telrinia")]
-	public sealed class TelriniaServiceClient : System.Web.Services.WebService
+	public sealed partial class TelriniaServiceClient : System.Web.Services.WebService
 	{
 		public static bool AggressivePreConnectionCheck = true;
 		public static int ClientSyncPort = 47777;
@@ -334,10 +334,10 @@ namespace ixvevo.sam.service.client
 				}
 
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.SoundQuality					= this.GetAsString(dr, "AudioQuality", true);
-				redir.RedirectInformation[PolicyIndex].ActivePolicy.MuteSound.Override				= ((redir.RedirectInformation[0].ActivePolicy.MuteSound.Override & 262144)>1)?1:0;
+				redir.RedirectInformation[PolicyIndex].ActivePolicy.MuteSound.Override				= ((OrBits & 262144)>1)?1:0;
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.KeyLocation.Value				= this.GetAsInt(dr, "KeysLocation", true);
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.HotkeySequence					= this.GetAsString(dr, "HotkeySequence", true);
-				redir.RedirectInformation[PolicyIndex].ActivePolicy.KeyLocation.Override			= ((redir.RedirectInformation[0].ActivePolicy.KeyLocation.Override & 524288)>1)?1:0;
+				redir.RedirectInformation[PolicyIndex].ActivePolicy.KeyLocation.Override			= ((OrBits & 524288)>1)?1:0;
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.ErrorTimeout					= this.GetAsString(dr, "ErrorTimeout", true);
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.WarningTimeout					= this.GetAsString(dr, "WarningTimeout", true);
 				redir.RedirectInformation[PolicyIndex].ActivePolicy.DialogTimeout					= this.GetAsString(dr, "DialogTimeout", true);
@@ -676,7 +676,6 @@ namespace ixvevo.sam.service.client
 					redir.RedirectInformation[x].AssignmentRole					= ds.Tables[0].Rows[x]["Role"].ToString().Trim();
 					
 					redir.RedirectInformation[x].RedirectHostname				= ds.Tables[0].Rows[x]["Hostname"].ToString().Trim();
-					redir.RedirectInformation[x].RedirectName					= ds.Tables[0].Rows[x]["Address"].ToString().Trim();
 					
 					redir.RedirectInformation[x].FaultInformation				= new ExtendedErrorInformation();
 					redir.RedirectInformation[x].FaultInformation.ErrorCode		= 0;

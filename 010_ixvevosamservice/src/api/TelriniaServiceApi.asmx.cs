@@ -11,7 +11,7 @@ using System.Text;
 using System.Security.Principal;
 using System.Runtime.InteropServices;
 using System.DirectoryServices;
-using System.DirectoryServices.ActiveDirectory;
+using ActiveDirectoryStandIn; // stand-in for System.DirectoryServices.ActiveDirectory, which Mono leaves unimplemented
 
 namespace ixvevo.sam.service.api
 {
@@ -274,7 +274,7 @@ namespace ixvevo.sam.service.api
                 WindowsPrincipal princ = new WindowsPrincipal(wi);
                 ixvevo.sam.directory.SidTranslation wk = new ixvevo.sam.directory.SidTranslation();
                 ldapUser.m_administrator =
-                    princ.IsInRole(wk.GetWellKnownName(ixvevo.sam.directory.SidTranslation.WellKnownName.BUILTIN_ADMINISTRATORS));
+                    princ.IsInRole(wk.GetWellKnownName(ixvevo.sam.directory.SidTranslation.WellKnownName.LocalAdministrators));
             }
 
             if (ldapUser.m_administrator || ldapUser.m_adminGroup)
@@ -287,7 +287,7 @@ namespace ixvevo.sam.service.api
             if (groups.Length > 0)
             {
                 dv = AdministratorGroupAll(Credentials.UserID, groupList(ldapUser.Groups).ToString());
-                dv.RowFilter = "RoleType is not NULL and RoleType != 0";
+                dv.RowFilter = "RoleType is not NULL and RoleType <> 0";
                 if (dv.Count > 0)
                     return true;
             }
@@ -518,7 +518,7 @@ namespace ixvevo.sam.service.api
                 case ERRORCODE_IA_FAILURE:
                     return system_localization.ResourceManager.GetString("ERRORCODE_IA_FAILURE");
                 case ERRORCODE_INSECURE:
-                    return system_localization.ResourceManager.GetString("ERRORCODEN_INSECURE");
+                    return system_localization.ResourceManager.GetString("ERRORCODE_INSECURE");
                 case ERRORCODE_INVALID_PARAMETERS:
                     return system_localization.ResourceManager.GetString("ERRORCODE_INVALID_PARAMETERS");
                 case ERRORCODE_NOTIMPLEMENTED:
@@ -539,14 +539,14 @@ namespace ixvevo.sam.service.api
             database dbOperations = new database();
             try
             {
-                SqlParameter[] params1 = new SqlParameter[5];
+                SqlParameter[] params1 = new SqlParameter[6];
 
                 params1[0] = new SqlParameter("@MsgID", SqlDbType.Int); params1[0].Value = ERRORCODE_GENERAL_FAILURE;
                 params1[1] = new SqlParameter("@parameters", SqlDbType.NVarChar, s.Length); params1[1].Value = s;
                 params1[2] = new SqlParameter("@resource", SqlDbType.NChar, FriendlyName.Length); params1[2].Value = FriendlyName;
                 params1[3] = new SqlParameter("@user", SqlDbType.NChar, UserId.Length); params1[3].Value = UserId;
                 params1[4] = new SqlParameter("@category", SqlDbType.Int); params1[4].Value = 1;// SYSTEM
-                params1[4] = new SqlParameter("@severity", SqlDbType.Int); params1[4].Value = 2;// ERROR
+                params1[5] = new SqlParameter("@severity", SqlDbType.Int); params1[5].Value = 2;// ERROR
 
                 dbOperations.ExecuteNonQuery("usp_Telrinia_logToken", params1);
             }

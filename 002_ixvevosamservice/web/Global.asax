@@ -1,0 +1,1 @@
+<%@ Application Inherits="ixvevo.sam.service.resource.Global" %>

@@ -1,0 +1,28 @@
+namespace ixvevo.sam.autogen.client {
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.Web.Services;
+    
+    
+    // The service's session protocols, by the names it sends (005 SessionProtocol); SPRDP is the web client's name for MsRdp.
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
+    [System.Serializable()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.hp.com-cci-telrinia")]
+    public enum SessionProtocol {
+        
+        Automatic,
+        
+        MsRdp,
+        
+        MsRdp6,
+        
+        HpRgs,
+        
+        Console = 100,
+        
+        MsICA,
+        
+        SPRDP = MsRdp,
+    }
+}
