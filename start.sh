@@ -28,6 +28,7 @@ WEB_APPS=(
   "/client:004_ixvevosamservice/web"
   "/resource:002_ixvevosamservice/web"
   "/api:010_ixvevosamservice/web"
+  "/webclient:009_ixvevosamwebclient/web"
 )
 alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
 export MONO_IOMAP=all   # lets the code's paths with backslashes resolve

@@ -405,7 +405,8 @@ namespace ixvevo.sam.webclient
 		/// </summary>
 		private void InitializeComponent()
 		{
-
+			// Mono's AutoEventWireup finds only the exact name Page_Unload.
+			this.Unload += new System.EventHandler(this.Page_UnLoad);
 		}
 		#endregion
 

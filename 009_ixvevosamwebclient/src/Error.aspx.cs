@@ -20,6 +20,9 @@ using ixvevo.sam.autogen.client;
 
 namespace ixvevo.sam.webclient
 {
+	// The shared data types (ixvevo.sam) hold types of the same names; inside this namespace the service proxy's are meant.
+	using WebClientConfigurationV3 = ixvevo.sam.autogen.client.WebClientConfigurationV3;
+
 	public class Error : System.Web.UI.Page
 	{
 		/// <summary>

@@ -31,6 +31,11 @@ using ixvevo.sam.shared;
 
 namespace ixvevo.sam.webclient
 {
+	// The shared data types (ixvevo.sam) hold types of the same names; inside this namespace the service proxy's are meant.
+	using RedirectDocument2 = ixvevo.sam.autogen.client.RedirectDocument2;
+	using WebClientConfigurationV3 = ixvevo.sam.autogen.client.WebClientConfigurationV3;
+	using RedirectDocumentType = ixvevo.sam.autogen.client.RedirectDocumentType;
+
 	/// <summary>
 	/// Solution Activator MainPage class implements the 'Login page', 
 	/// which follows the 'redirect' page flow to determine where to 

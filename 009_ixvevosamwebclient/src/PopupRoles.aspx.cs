@@ -20,6 +20,10 @@ using ixvevo.sam.autogen.client;
 
 namespace ixvevo.sam.webclient
 {
+	// The shared data types (ixvevo.sam) hold types of the same names; inside this namespace the service proxy's are meant.
+	using RedirectDocument2 = ixvevo.sam.autogen.client.RedirectDocument2;
+	using RoleEntry = ixvevo.sam.autogen.client.RoleEntry;
+
 	public class PopupRoles : System.Web.UI.Page
 	{
 		protected System.Web.UI.HtmlControls.HtmlForm		formProperties;

@@ -12,6 +12,12 @@ using ixvevo.sam.autogen.client;
 
 namespace ixvevo.sam.webclient
 {
+	// The shared data types (ixvevo.sam) hold types of the same names; inside this namespace the service proxy's are meant.
+	using RedirectDocument2 = ixvevo.sam.autogen.client.RedirectDocument2;
+	using WebClientConfigurationV3 = ixvevo.sam.autogen.client.WebClientConfigurationV3;
+	using SessionProtocol = ixvevo.sam.autogen.client.SessionProtocol;
+	using TIME_ZONE_INFORMATION = ixvevo.sam.autogen.client.TIME_ZONE_INFORMATION;
+
 	public class class_Configure
 	{
 		#region Private Member Variables

@@ -5,7 +5,7 @@ namespace ixvevo.sam.autogen.client {
     using System.Web.Services;
     
     
-    // The service's session protocols, by the names it sends (005 SessionProtocol); SPRDP is the web client's name for MsRdp.
+    // The service's session protocols, by the names it sends (005 SessionProtocol); SPRDP and spHttpLocal are the web clients' names for MsRdp.
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
     [System.Serializable()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.hp.com-cci-telrinia")]
@@ -24,5 +24,7 @@ namespace ixvevo.sam.autogen.client {
         MsICA,
         
         SPRDP = MsRdp,
+        
+        spHttpLocal = MsRdp,
     }
 }

@@ -9,6 +9,9 @@ ROOT="$(cd "$HERE/../.." && pwd)"
 set -a; . "$ROOT/stack.env"; set +a
 SAM_RUN="${SAM_RUN:-$ROOT/.run}"
 mkdir -p "$SAM_RUN"
+alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
+# Already running (start.sh run again): leave the database as it is.
+if alive mariadb && alive sqlserver; then exit 0; fi
 
 DATADIR="$SAM_RUN/mariadb"
 SOCK="$SAM_RUN/mariadb.sock"

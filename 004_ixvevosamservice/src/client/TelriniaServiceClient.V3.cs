@@ -67,6 +67,15 @@ namespace ixvevo.sam.service.client
 	                        ret.SmartcardCspList[ i ] = (string)results.Tables[ 1 ].Rows[ i ][ "CSP" ];
 	                     }
 	                  }
+	                  // the display sizes and colour depths the web client offers ("text|value|default")
+	                  if( results.Tables.Count > 3 ) {
+	                     ret.ScreenResolutionValues = new string[ results.Tables[ 2 ].Rows.Count ];
+	                     for( int i = 0 ; i < results.Tables[ 2 ].Rows.Count ; i++ )
+	                        ret.ScreenResolutionValues[ i ] = (string)results.Tables[ 2 ].Rows[ i ][ "ScreenResolution" ];
+	                     ret.ColorDepthValues = new string[ results.Tables[ 3 ].Rows.Count ];
+	                     for( int i = 0 ; i < results.Tables[ 3 ].Rows.Count ; i++ )
+	                        ret.ColorDepthValues[ i ] = (string)results.Tables[ 3 ].Rows[ i ][ "ColorDepth" ];
+	                  }
 	               }
 	            }
 	            catch ( Exception ex )

@@ -13,10 +13,11 @@ namespace ixvevo.sam
     using System;
     using System.Collections;
     using System.ComponentModel;
-    using System.DirectoryServices;
+    using IisStandIn;
     using System.Drawing;
     using System.IO;
     using System.Runtime.InteropServices;
+    using System.Security.Cryptography;
     using System.Windows.Forms;
     using Microsoft.Win32;
     using System.Text;
@@ -78,34 +79,50 @@ public class formSConf : System.Windows.Forms.Form
 		private static IntPtr NullPtr = ((IntPtr)((int)(0)));
 
 		/// <summary>
-		/// All blobs point at unmanaged memory; the output blob is allocated by the native call and
-		/// must be released by the caller.
+		/// All blobs point at unmanaged memory; the output blob is allocated here and must be
+		/// released by the caller. Mono has no Crypt32.dll: both calls keep its signatures and
+		/// protect with the machine's or user's data protection key through ProtectedData, as
+		/// 015's hpSAMDataProtector does for the readers of these values.
 		/// </summary>
-		[DllImport("Crypt32.dll", SetLastError = true, 
-			 CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-		private static extern bool CryptProtectData( 
+		private static bool CryptProtectData( 
 			 ref DATA_BLOB pPlainText,
 			 string szDescription,
 			 ref DATA_BLOB pEntropy,
 			 IntPtr pReserved,
 			 ref CRYPTPROTECT_PROMPTSTRUCT pPrompt,
 			 int dwFlags,
-			 ref DATA_BLOB pCipherText);
+			 ref DATA_BLOB pCipherText)
+		{
+			InitBLOB(ProtectedData.Protect(ReadBLOB(pPlainText), ReadBLOB(pEntropy),
+				 (dwFlags & CRYPTPROTECT_LOCAL_MACHINE) != 0 ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser), ref pCipherText);
+			return true;
+		}
 
 		/// <summary>
-		/// Inverse of CryptProtectData; the description stored with the blob comes back through
-		/// pszDescription.
+		/// Inverse of CryptProtectData; a blob protected with either key opens.
 		/// </summary>
-		[DllImport("Crypt32.dll", SetLastError = true,
-			 CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-		private static extern bool CryptUnprotectData(
+		private static bool CryptUnprotectData(
 			 ref DATA_BLOB pCipherText,
 			 ref String pszDescription,
 			 ref DATA_BLOB pEntropy,
 			 IntPtr pReserved,
 			 ref CRYPTPROTECT_PROMPTSTRUCT pPrompt,
 			 int dwFlags,
-			 ref DATA_BLOB pPlainText);
+			 ref DATA_BLOB pPlainText)
+		{
+			byte[] plainText;
+			try { plainText = ProtectedData.Unprotect(ReadBLOB(pCipherText), ReadBLOB(pEntropy), DataProtectionScope.LocalMachine); }
+			catch (CryptographicException) { plainText = ProtectedData.Unprotect(ReadBLOB(pCipherText), ReadBLOB(pEntropy), DataProtectionScope.CurrentUser); }
+			InitBLOB(plainText, ref pPlainText);
+			return true;
+		}
+
+		private static byte[] ReadBLOB(DATA_BLOB blob)
+		{
+			byte[] data = new byte[blob.cbData];
+			Marshal.Copy(blob.pbData, data, 0, blob.cbData);
+			return data;
+		}
 
 		/// <summary>
 		/// Length-plus-pointer pair in native layout; pbData stays IntPtr.Zero until filled, which

@@ -8,7 +8,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.DirectoryServices;
+using IisStandIn;
 using System.Drawing;
 using System.Windows.Forms;
 

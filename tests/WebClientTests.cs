@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace ixvevo.Tests
+{
+	// The end-user web client (009, /webclient) driven as a browser does over HTTP against the running stack
+	// (./start.sh): an Internet Explorer user agent (the page admits no other browser), one cookie container a user.
+	public class WebClientTests
+	{
+		const string UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
+
+		static string Setting(string name)
+		{
+			string value = Environment.GetEnvironmentVariable(name);
+			if (!string.IsNullOrEmpty(value))
+				return value;
+			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+			{
+				string env = Path.Combine(dir.FullName, "stack.env");
+				if (!File.Exists(env))
+					continue;
+				foreach (string line in File.ReadAllLines(env))
+					if (line.StartsWith(name + "="))
+						return line.Substring(name.Length + 1).Trim();
+			}
+			throw new InvalidOperationException(name + " is not set and not in stack.env");
+		}
+
+		static string Url(string page)
+		{
+			return "http://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTP_PORT") + "/webclient/" + page;
+		}
+
+		static string Send(CookieContainer cookies, string page, string form)
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url(page));
+			request.CookieContainer = cookies;
+			request.UserAgent = UserAgent;
+			request.Headers["Accept-Language"] = "en-US";
+			if (form != null)
+			{
+				byte[] body = Encoding.ASCII.GetBytes(form);
+				request.Method = "POST";
+				request.ContentType = "application/x-www-form-urlencoded";
+				using (Stream stream = request.GetRequestStream())
+					stream.Write(body, 0, body.Length);
+			}
+			using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+			{
+				Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+				return reader.ReadToEnd();
+			}
+		}
+
+		// The login form's hidden fields (view state among them) with the values its script fills on Connect: the
+		// password, the user name and the browser's time zone as the hex image of a Win32 TIME_ZONE_INFORMATION (UTC).
+		static string LoginForm(string page, string user, string password)
+		{
+			Dictionary<string, string> fields = new Dictionary<string, string>();
+			foreach (Match input in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>"))
+			{
+				Match name = Regex.Match(input.Value, "name=\"([^\"]*)\""), value = Regex.Match(input.Value, "value=\"([^\"]*)\"");
+				fields[name.Groups[1].Value] = value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : "";
+			}
+			byte[] zone = new byte[172];
+			Encoding.Unicode.GetBytes("UTC").CopyTo(zone, 4);
+			Encoding.Unicode.GetBytes("UTC").CopyTo(zone, 88);
+			fields["encryppassword"] = password;
+			fields["hidfldUSER"] = user;
+			fields["timezone_ctrl"] = BitConverter.ToString(zone).Replace("-", "");
+			fields["btnLoginConnect"] = "Connect";
+			StringBuilder form = new StringBuilder();
+			foreach (KeyValuePair<string, string> field in fields)
+				form.Append(form.Length == 0 ? "" : "&").Append(field.Key).Append('=').Append(WebUtility.UrlEncode(field.Value));
+			return form.ToString();
+		}
+
+		const string LoginPage = "webclient.aspx?sX=1024&sY=768&sZ=16";
+
+		[Fact]
+		public void Login_ThenConnectPage_ShowsTheSeededDesktopsConnection()
+		{
+			CookieContainer cookies = new CookieContainer();
+			string page = Send(cookies, LoginPage, null);
+			Assert.Contains("id=\"btnLoginConnect\"", page);
+
+			string password = Setting("SAM_AD_SEED_PASSWORD");
+			page = Send(cookies, LoginPage, LoginForm(page, "SAMDOM\\plainuser", password));
+			Assert.Contains("var action = \"ShowRDP\";", page);
+
+			// desktop01 (database/seed-client.sql) at its address, RDP port 3389, the display chosen at login.
+			page = Send(cookies, "Connect.aspx", null);
+			Assert.Contains("var server = \"127.0.0.1\", username = \"SAMDOM\\\\plainuser\", domain = \"(default)\", port = 3389;", page);
+			Assert.Contains("ClearTextPassword = \"" + password + "\"", page);
+			Assert.Contains("rdp.DesktopWidth = 1024; rdp.DesktopHeight = 768;", page);
+
+			// The page hands the password on once: it is blanked when the page is done.
+			page = Send(cookies, "Connect.aspx", null);
+			Assert.Contains("ClearTextPassword = \"\"", page);
+		}
+
+		// The service's fault document (a user the directory does not know) is shown in the login page's error row.
+		[Fact]
+		public void Login_UnknownUser_ShowsTheServicesFaultAndNoConnection()
+		{
+			CookieContainer cookies = new CookieContainer();
+			string page = Send(cookies, LoginPage, null);
+			page = Send(cookies, LoginPage, LoginForm(page, "SAMDOM\\nosuchuser", "x"));
+			Assert.Contains("var action = \"\";", page);
+			Match error = Regex.Match(page, "<span id=\"lbl_error\">([^<]+)</span>");
+			Assert.True(error.Success, "no error shown");
+			Assert.Contains("SAMDOM\\nosuchuser", error.Groups[1].Value);
+		}
+	}
+}
