@@ -6,6 +6,7 @@ ROOT="$(cd "$(dirname "$0")" && pwd)"
 set -a; . "$ROOT/stack.env"; set +a
 export SAM_ROOT="$ROOT" SAM_RUN="${SAM_RUN:-$ROOT/.run}"
 mkdir -p "$SAM_RUN"
+alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
 
 # 1. MariaDB with the product's database, and the SQL Server stand-in (stubs/sqlserver)
 [ -x "$ROOT/stubs/sqlserver/start.sh" ] && "$ROOT/stubs/sqlserver/start.sh"
@@ -15,7 +16,7 @@ mkdir -p "$SAM_RUN"
 # referenced assemblies in the folder it runs in): remoting on tcp 47776, datagrams on udp 47777, its log
 # syncdas.log beside it (SyncDAS.exe.config).
 SYNCDAS="$ROOT/012_ixvevosam/bin/Debug/SyncDAS.exe"
-if [ -f "$SYNCDAS" ] && ! { [ -f "$SAM_RUN/syncdas.pid" ] && kill -0 "$(cat "$SAM_RUN/syncdas.pid")" 2>/dev/null; }; then
+if [ -f "$SYNCDAS" ] && ! alive syncdas; then
   rm -f "$SAM_RUN/syncdas.lock"
   mono-service -l:"$SAM_RUN/syncdas.lock" -d:"$(dirname "$SYNCDAS")" SyncDAS.exe
   for i in $(seq 50); do [ -s "$SAM_RUN/syncdas.lock" ] && break; sleep 0.2; done
@@ -30,7 +31,6 @@ WEB_APPS=(
   "/api:010_ixvevosamservice/web"
   "/webclient:009_ixvevosamwebclient/web"
 )
-alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/null; }
 export MONO_IOMAP=all   # lets the code's paths with backslashes resolve
 if ! alive fastcgi; then
   apps=""; for a in "${WEB_APPS[@]}"; do apps="$apps,${a%%:*}:$ROOT/${a#*:}"; done

@@ -16,23 +16,6 @@ namespace ixvevo.Tests
 	{
 		const string Ns = "http://www.hp.com-cci-samapi";
 
-		static string Setting(string name)
-		{
-			string value = Environment.GetEnvironmentVariable(name);
-			if (!string.IsNullOrEmpty(value))
-				return value;
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				string env = Path.Combine(dir.FullName, "stack.env");
-				if (!File.Exists(env))
-					continue;
-				foreach (string line in File.ReadAllLines(env))
-					if (line.StartsWith(name + "="))
-						return line.Substring(name.Length + 1).Trim();
-			}
-			throw new InvalidOperationException(name + " is not set and not in stack.env");
-		}
-
 		// Calls a web method with the given body (the method's parameters as XML) and returns its result
 		// element; secure calls go to the https listener, whose self-signed certificate is accepted.
 		static XmlElement Call(string method, string parameters, bool secure = false)
@@ -43,8 +26,8 @@ namespace ixvevo.Tests
 				"<" + method + " xmlns=\"" + Ns + "\">" + parameters + "</" + method + ">" +
 				"</soap:Body></soap:Envelope>";
 			string url = secure
-				? "https://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTPS_PORT") + "/api/query.asmx"
-				: "http://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTP_PORT") + "/api/query.asmx";
+				? "https://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTPS_PORT") + "/api/query.asmx"
+				: "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/api/query.asmx";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 			request.ServerCertificateValidationCallback = delegate { return true; };
 			request.Method = "POST";
@@ -71,16 +54,9 @@ namespace ixvevo.Tests
 				"<Credentials><UserID>" + user + "</UserID><Password>" + password + "</Password></Credentials>");
 		}
 
-		// The SQL Server stand-in, from stack.env (tests of other parts may change the configuration this domain reads).
-		static string ConnectionString()
-		{
-			return "Data Source=" + Setting("SAM_HOST") + "," + Setting("SAM_SQL_PORT") + ";Initial Catalog=" + Setting("SAM_DB_NAME") +
-				";User ID=" + Setting("SAM_DB_USER") + ";Password=" + Setting("SAM_DB_PASSWORD");
-		}
-
 		static int Execute(string sql, string value)
 		{
-			using (SqlConnection connection = new SqlConnection(ConnectionString()))
+			using (SqlConnection connection = new SqlConnection(ixvevo.sam.database.GetConnectionString()))
 			using (SqlCommand command = new SqlCommand(sql, connection))
 			{
 				command.Parameters.AddWithValue("@p", value);
@@ -91,7 +67,7 @@ namespace ixvevo.Tests
 
 		static DataTable Rows(string sql, string value)
 		{
-			using (SqlConnection connection = new SqlConnection(ConnectionString()))
+			using (SqlConnection connection = new SqlConnection(ixvevo.sam.database.GetConnectionString()))
 			using (SqlCommand command = new SqlCommand(sql, connection))
 			{
 				command.Parameters.AddWithValue("@p", value);
@@ -105,7 +81,7 @@ namespace ixvevo.Tests
 		[Fact]
 		public void RequestValidateCredentials_SeedAdministrator()
 		{
-			XmlElement result = ValidateCredentials("SAMDOM\\samadmin", Setting("SAM_AD_SEED_PASSWORD"));
+			XmlElement result = ValidateCredentials("SAMDOM\\samadmin", Stack.Setting("SAM_AD_SEED_PASSWORD"));
 			Assert.Equal("1", result["IsAuthenticated", Ns].InnerText);
 			Assert.Equal("1", result["IsAdministrator", Ns].InnerText);
 		}
@@ -116,7 +92,7 @@ namespace ixvevo.Tests
 		[Fact]
 		public void RequestValidateCredentials_AdministratorOnlyThroughAdministrativeGroupRole()
 		{
-			string user = "SAMDOM\\plainuser", password = Setting("SAM_AD_SEED_PASSWORD");
+			string user = "SAMDOM\\plainuser", password = Stack.Setting("SAM_AD_SEED_PASSWORD");
 			XmlElement result = ValidateCredentials(user, password);
 			Assert.Equal("1", result["IsAuthenticated", Ns].InnerText);
 			Assert.Equal("1", result["IsAdministrator", Ns].InnerText);
@@ -148,7 +124,7 @@ namespace ixvevo.Tests
 		[Fact]
 		public void CheckUserCredentials_OnlyOverHttps()
 		{
-			string parameters = "<UserId>SAMDOM\\plainuser</UserId><Password>" + Setting("SAM_AD_SEED_PASSWORD") + "</Password>";
+			string parameters = "<UserId>SAMDOM\\plainuser</UserId><Password>" + Stack.Setting("SAM_AD_SEED_PASSWORD") + "</Password>";
 			XmlElement secure = Call("CheckUserCredentials", parameters, true);
 			Assert.Equal("0", secure["ErrorCode", Ns].InnerText);
 			Assert.Equal("OK", secure["Message", Ns].InnerText);

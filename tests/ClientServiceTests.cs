@@ -10,23 +10,6 @@ namespace ixvevo.Tests
 	// plainuser the role Desktops, served by the registered resource desktop01) and its refusals.
 	public class ClientServiceTests
 	{
-		static string Setting(string name)
-		{
-			string value = Environment.GetEnvironmentVariable(name);
-			if (!string.IsNullOrEmpty(value))
-				return value;
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				string env = Path.Combine(dir.FullName, "stack.env");
-				if (!File.Exists(env))
-					continue;
-				foreach (string line in File.ReadAllLines(env))
-					if (line.StartsWith(name + "="))
-						return line.Substring(name.Length + 1).Trim();
-			}
-			throw new InvalidOperationException(name + " is not set and not in stack.env");
-		}
-
 		// The generated client reads its settings through Mono's web configuration, which from then on stands in for
 		// the test run's application settings: it runs in an application domain of its own.
 		static T Call<T>(Func<Caller, T> call)
@@ -35,7 +18,7 @@ namespace ixvevo.Tests
 			try
 			{
 				Caller caller = (Caller)domain.CreateInstanceAndUnwrap(typeof(Caller).Assembly.FullName, typeof(Caller).FullName);
-				caller.Url = "http://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTP_PORT") + "/client/query.asmx";
+				caller.Url = "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/client/query.asmx";
 				return call(caller);
 			}
 			finally

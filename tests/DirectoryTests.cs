@@ -11,7 +11,7 @@ namespace ixvevo.Tests
 	// Needs the started stack (./start.sh). The seed passwords are those of stack.env.
 	public class DirectoryTests
 	{
-		private const string SeedPassword = "Seed-Pass1!";
+		private static readonly string SeedPassword = Stack.Setting("SAM_AD_SEED_PASSWORD");
 		private const string Helpdesk = "cn=sam helpdesk,ou=sam users,dc=samdom,dc=test";
 		private const string Operators = "cn=sam operators,ou=sam users,dc=samdom,dc=test";
 

@@ -16,23 +16,6 @@ namespace ixvevo.Tests
 	{
 		const string Ns = "http://www.hp.com-cci-telrinia";
 
-		static string Setting(string name)
-		{
-			string value = Environment.GetEnvironmentVariable(name);
-			if (!string.IsNullOrEmpty(value))
-				return value;
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				string env = Path.Combine(dir.FullName, "stack.env");
-				if (!File.Exists(env))
-					continue;
-				foreach (string line in File.ReadAllLines(env))
-					if (line.StartsWith(name + "="))
-						return line.Substring(name.Length + 1).Trim();
-			}
-			throw new InvalidOperationException(name + " is not set and not in stack.env");
-		}
-
 		// A V1 registration as an agent sends it; sessions is the ActiveUsers content.
 		static XmlElement RegisterEventL(string hostname, uint lcid, string sessions)
 		{
@@ -51,7 +34,7 @@ namespace ixvevo.Tests
 				"<Reason>EventFired</Reason><LCID>" + lcid + "</LCID><Agent>agent/1.0</Agent></RegisterEventL>" +
 				"</soap:Body></soap:Envelope>";
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(
-				"http://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTP_PORT") + "/resource/query.asmx");
+				"http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/resource/query.asmx");
 			request.Method = "POST";
 			request.ContentType = "text/xml; charset=utf-8";
 			request.Headers.Add("SOAPAction", "\"" + Ns + "/RegisterEventL\"");

@@ -11,27 +11,10 @@ namespace ixvevo.Tests
 	{
 		const string HostName = "sam.example.test";
 
-		static string Setting(string name)
-		{
-			string value = Environment.GetEnvironmentVariable(name);
-			if (!string.IsNullOrEmpty(value))
-				return value;
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				string env = Path.Combine(dir.FullName, "stack.env");
-				if (!File.Exists(env))
-					continue;
-				foreach (string line in File.ReadAllLines(env))
-					if (line.StartsWith(name + "="))
-						return line.Substring(name.Length + 1).Trim();
-			}
-			throw new InvalidOperationException(name + " is not set and not in stack.env");
-		}
-
 		static string GetRootPage(string scheme, string portSetting)
 		{
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(
-				scheme + "://" + Setting("SAM_HOST") + ":" + Setting(portSetting) + "/");
+				scheme + "://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting(portSetting) + "/");
 			request.Host = HostName;
 			// start.sh makes a self-signed certificate for the TLS listener.
 			request.ServerCertificateValidationCallback = delegate { return true; };

@@ -14,26 +14,9 @@ namespace ixvevo.Tests
 	{
 		const string UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
 
-		static string Setting(string name)
-		{
-			string value = Environment.GetEnvironmentVariable(name);
-			if (!string.IsNullOrEmpty(value))
-				return value;
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				string env = Path.Combine(dir.FullName, "stack.env");
-				if (!File.Exists(env))
-					continue;
-				foreach (string line in File.ReadAllLines(env))
-					if (line.StartsWith(name + "="))
-						return line.Substring(name.Length + 1).Trim();
-			}
-			throw new InvalidOperationException(name + " is not set and not in stack.env");
-		}
-
 		static string Url(string page)
 		{
-			return "http://" + Setting("SAM_HOST") + ":" + Setting("SAM_HTTP_PORT") + "/webclient/" + page;
+			return "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/webclient/" + page;
 		}
 
 		static string Send(CookieContainer cookies, string page, string form)
@@ -90,7 +73,7 @@ namespace ixvevo.Tests
 			string page = Send(cookies, LoginPage, null);
 			Assert.Contains("id=\"btnLoginConnect\"", page);
 
-			string password = Setting("SAM_AD_SEED_PASSWORD");
+			string password = Stack.Setting("SAM_AD_SEED_PASSWORD");
 			page = Send(cookies, LoginPage, LoginForm(page, "SAMDOM\\plainuser", password));
 			Assert.Contains("var action = \"ShowRDP\";", page);
 
