@@ -30,6 +30,7 @@ WEB_APPS=(
   "/resource:002_ixvevosamservice/web"
   "/api:010_ixvevosamservice/web"
   "/webclient:009_ixvevosamwebclient/web"
+  "/manage:008_ixvevo/web"
 )
 export MONO_IOMAP=all   # lets the code's paths with backslashes resolve
 if ! alive fastcgi; then
@@ -55,4 +56,5 @@ for i in $(seq 120); do
   sleep 1
 done
 echo "Site root:    http://$SAM_HOST:$SAM_HTTP_PORT/  https://$SAM_HOST:$SAM_HTTPS_PORT/"
+echo "Admin console: https://$SAM_HOST:$SAM_HTTPS_PORT/manage/login.aspx"
 exit 0

@@ -53,4 +53,15 @@ namespace ixvevo.sam
 		LogType_Information = 2,
 		LogType_Warning = 4
 	}
+
+	/// <summary>
+	/// Audit-log entry severities as the entries store them (the admin console's sign-in writes 1 for a
+	/// refusal and 3 for a success); the log page searches by them.
+	/// </summary>
+	public enum Logs
+	{
+		Error = 1,
+		Warning = 2,
+		Information = 3
+	}
 }

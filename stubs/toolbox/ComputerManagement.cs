@@ -28,5 +28,21 @@ namespace ixvevo.sam.toolbox
 		public void Dispose()
 		{
 		}
+
+		// The admin console's resource list (008 manageresources) queues commands and messages for many
+		// machines at once, by resource (sync) ID.
+		public enum TCommand { Disconnect, Logoff, Restart, Shutdown }
+
+		public static void CommandQueue(TCommand[] commands, bool[] force, string[] resourceIds)
+		{
+			for (int i = 0; i < commands.Length; i++)
+				Trace.WriteLine("ComputerManagement stand-in: " + commands[i] + " " + resourceIds[i] + (force[i] ? " (forced)" : ""));
+		}
+
+		public static void MessageQueue2(string message, string[] resourceIds, string title, int timeout)
+		{
+			foreach (string id in resourceIds)
+				Trace.WriteLine("ComputerManagement stand-in: message \"" + title + "\" to " + id + " (" + timeout + " s): " + message);
+		}
 	}
 }

@@ -21,12 +21,9 @@ using System.Text.RegularExpressions;
 
 using ixvevo.sam;
 using ixvevo.sam.manage;
-using ixvevo.sam.utils;
-using ixvevo.sam.db.sqlclient;
 using System.Drawing.Design;
 using System.Web.Services;
 using System.Security.Principal;
-using AjaxControlToolkit;
 
 namespace ixvevo.sam.AdministratorGroups
 {

@@ -506,6 +506,57 @@ namespace ixvevo.sam.SLVerification
         }
 
         /// <summary>
+        /// This method verify that the licenses in place are correct
+        /// </summary>
+        /// <returns></returns> 
+        public void LicenseSeatsValidation()
+        {
+            DataSet ds = new DataSet();
+            //verify the number of licenses supported and any reseller only install from the database licenses table
+            try
+            {
+                ds = LicenseGetAll();
+                LicenseKeyValidation(ds.Tables[0].DefaultView);//test the number of license key in place
+
+            }
+            catch (EDAE_Exception excp)
+            {
+                // One of many possible errors, here we rethrow the exception
+                throw excp;
+            }
+
+            if (ds.Tables[0].DefaultView.Count > 0)
+            {
+                int intResonline = Convert.ToInt32(ds.Tables[0].DefaultView[0]["ResOnline"]);//number of resources online
+                ds.Tables[0].DefaultView.Sort = "KeyIndex";
+                for (int i = 0; i < ds.Tables[0].DefaultView.Count; i++)
+                {
+                    if (Convert.ToInt32(ds.Tables[0].DefaultView[i]["Version"]) >= Convert.ToInt32(ixvevo.sam.manage.localizations.ResourceManager.GetString("Product_Version")))
+                    {//count the number of resources
+                        m_ResSupported += Convert.ToInt32(ds.Tables[0].DefaultView[i]["NumCal"]);
+                    }
+                    else
+                    {//if ( Assuarance = 1 and expration date >= today) count the number of resources
+                        string masterHeadDatestr = ixvevo.sam.manage.localizations.ResourceManager.GetString("masthead_Date");
+                        string[] stringDate = (masterHeadDatestr).Split('/');
+                        DateTime dtCurrentTime = new DateTime(Convert.ToInt32(stringDate[0]), Convert.ToInt32(stringDate[1]), Convert.ToInt32(stringDate[2]));
+
+                        if (Convert.ToInt32(ds.Tables[0].DefaultView[i]["Assurance"]) == 1 &&
+                            Convert.ToDateTime(ds.Tables[0].DefaultView[i]["ExpirationDate"]) >= dtCurrentTime)
+                        {
+                            m_ResSupported += Convert.ToInt32(ds.Tables[0].DefaultView[i]["NumCal"]);
+                        }
+                    }
+                }
+
+                if (intResonline <= m_ResSupported)
+                {//if the licenses cover the resources online
+                    m_Licensed = true;
+                }
+            }
+        }
+
+        /// <summary>
         /// With bErrorContinue set, a database-layer failure during loading or key checking is
         /// swallowed and the totals below are still computed.
         /// </summary>

@@ -843,7 +843,7 @@ namespace ixvevo.sam.manage
 						{
 							try 
 							{
-								UNIVERSAL_NAME_INFO uni1 = utility.GetRemoteNameInfo(this.txtFilePath.Text.Trim());
+								UniversalName uni1 = utility.GetRemoteNameInfo(this.txtFilePath.Text.Trim());
 								this.txtFilePath.Text =  uni1.Name.universalName.ToString();
 							}
 							catch 
@@ -961,7 +961,7 @@ namespace ixvevo.sam.manage
 			else
 			{
 				string tempCols1 = "TextTime;" + "ValueTime;";
-				string tempVals1 = this.uscScheduledTime.invDataSource.ToString();
+				string tempVals1 = this.uscScheduledTime.invDataSource.ToString().Replace(char.ConvertFromUtf32(3), ";");
 				string[] arrTemp1 = tempVals1.Split(';');
 				string[] arrCols1 = tempCols1.Split(';');
 				DataView dv1 = this.StringArrayToDataView(arrTemp1, arrCols1, null);	

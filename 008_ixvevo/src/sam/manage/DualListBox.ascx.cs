@@ -120,7 +120,7 @@ namespace ixvevo.sam.manage
 			strScripts += "var elements = \"\";\n";
 			strScripts += "var intCount = listBox.options.length;\n";
 			strScripts += "for (var i = 0; i < intCount; i++)\n";
-			strScripts += "elements += listBox.options[i].value + ';';\n";
+			strScripts += "elements += listBox.options[i].value + String.fromCharCode(3);\n";
 			strScripts += "hdn.value = elements;\n";
 			strScripts += "if (elements != \"\")\n";
 			strScripts += "bSelected = true;\n";
@@ -135,7 +135,7 @@ namespace ixvevo.sam.manage
 			strScripts += "var elements = \"\";\n";
 			strScripts += "var intCount = listBox.options.length;\n";
 			strScripts += "for (var i = 0; i < intCount; i++)\n";
-			strScripts += "elements += listBox.options[i].value + ';';\n";
+			strScripts += "elements += listBox.options[i].value + String.fromCharCode(3);\n";
 			strScripts += "hdn.value = elements;\n";
 			strScripts += "if (elements != \"\")\n";
 			strScripts += "bSelected = true;\n";
@@ -227,7 +227,85 @@ namespace ixvevo.sam.manage
 				ViewState["selDataSource"] = value;
 			}
 		}
+
+		/// <summary>"1" once PopulateBox has filled a list of this control, "0" before.</summary>
+		public string IsListBoxPopulated
+		{
+			get
+			{
+				return ViewState["IsListBoxPopulated"] == null ? "0" : (string)ViewState["IsListBoxPopulated"];
+			}
+		}
+
+		public bool Enabled
+		{
+			set
+			{
+				lsbAvailable.Enabled = value;
+				lsbSelected.Enabled = value;
+				imgRightDouble.Disabled = !value;
+				ImageRight.Disabled = !value;
+				ImageLeft.Disabled = !value;
+				imgLeftDouble.Disabled = !value;
+				ViewState["Disabled"] = !value;
+			}
+		}
 		#endregion
+
+		/// <summary>
+		/// Fills the "selected" or the "available" list from a table; with bFill false the list is emptied.
+		/// For "available", the rows of exclude (the selected ones) are left out.
+		/// </summary>
+		public void PopulateBox(string sList, bool bFill, DataTable source, DataTable exclude)
+		{
+			DataTable table = null;
+			if (bFill && source != null)
+			{
+				table = source.Copy();
+				if (exclude != null)
+				{
+					for (int i = table.Rows.Count - 1; i >= 0; i--)
+					{
+						if (exclude.Select(DataValueField + " = '" + table.Rows[i][DataValueField].ToString().Replace("'", "''") + "'").Length > 0)
+							table.Rows.RemoveAt(i);
+					}
+				}
+			}
+			if (sList == "selected")
+				selDataSource = table;
+			else
+				avlDataSource = table;
+			ViewState["IsListBoxPopulated"] = "1";
+		}
+
+		public void PopulateBox(string sList, bool bFill, DataTable source)
+		{
+			PopulateBox(sList, bFill, source, null);
+		}
+
+		/// <summary>
+		/// Fills the "selected" list with the rows of the available list whose value is one of the posted IDs.
+		/// </summary>
+		public void PopulateBox(string sList, bool bFill, string[] ids)
+		{
+			DataTable table = null;
+			if (bFill && avlDataSource != null)
+			{
+				table = avlDataSource.Clone();
+				foreach (string id in ids)
+				{
+					if (id.Length == 0)
+						continue;
+					foreach (DataRow row in avlDataSource.Select(DataValueField + " = '" + id.Replace("'", "''") + "'"))
+						table.ImportRow(row);
+				}
+			}
+			if (sList == "selected")
+				selDataSource = table;
+			else
+				avlDataSource = table;
+			ViewState["IsListBoxPopulated"] = "1";
+		}
 
         DataTable Available()
         {
@@ -269,7 +347,7 @@ namespace ixvevo.sam.manage
 			invSelected.Value = "";
 			for (int i = 0; i < lsbSelected.Items.Count; i++)
 			{
-				invSelected.Value += lsbSelected.Items[i].Value.ToString() + ";";
+				invSelected.Value += lsbSelected.Items[i].Value.ToString() + char.ConvertFromUtf32(3);
 			}
 
 			

@@ -53,7 +53,7 @@ namespace ixvevo.sam.manage
 		{
 			    // Cleared first so that a new session always chooses its culture again.
 			    culInfo = null;
-				RM = new ResourceManager("manage.localizations", Assembly.GetExecutingAssembly());
+				RM = new ResourceManager("ixvevo.sam.manage.localizations", Assembly.GetExecutingAssembly());
 
 				bool isSupported=false;
 				// Only the first preferred language is used, lowercased; with no header it is
@@ -118,7 +118,7 @@ namespace ixvevo.sam.manage
 
 		protected void Application_BeginRequest(Object sender, EventArgs e)
 		{
-			RM = new ResourceManager("manage.localizations", Assembly.GetExecutingAssembly());
+			RM = new ResourceManager("ixvevo.sam.manage.localizations", Assembly.GetExecutingAssembly());
 			bool isSupported=false;
 			string s =Request.UserLanguages==null?"en-us":Request.UserLanguages[0].ToString().ToLower();
 			int i=0;

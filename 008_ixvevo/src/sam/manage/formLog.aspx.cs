@@ -41,12 +41,12 @@ namespace ixvevo.sam.manage
 		protected System.Web.UI.WebControls.Label lblTo;
 		protected System.Web.UI.WebControls.TextBox txtTo;
 		protected System.Web.UI.HtmlControls.HtmlInputButton btnSearch;
-		protected ixvevo.sam.gridPaging gridPagingTop;
+		protected gridPaging gridPagingTop;
 		protected System.Web.UI.WebControls.Label lblTopOperation;
 		protected System.Web.UI.HtmlControls.HtmlSelect ddlTopOperations;
 		protected System.Web.UI.HtmlControls.HtmlInputButton btnTopGo;
 		protected DevExpress.Web.ASPxGrid.ASPxGrid ASPxGridLog;
-		protected ixvevo.sam.gridPaging gridPaging;
+		protected gridPaging gridPaging;
 		protected System.Web.UI.WebControls.Label lblOperation;
 		protected System.Web.UI.HtmlControls.HtmlSelect ddlOperations;
 		protected System.Web.UI.HtmlControls.HtmlInputButton btnGo;

@@ -13,13 +13,11 @@ using System.Data.SqlClient;
 using System.Text;
 using ixvevo.sam.JavaScripts;
 using ixvevo.sam.SystemEventLogs;
-using ixvevo.sam.LicenseValidation;
 using System.Resources;
 using System.Threading;
 using System.Globalization;
 using ixvevo.sam.BAMCookies;
 using ixvevo.sam.AdministratorGroups;
-using ixvevo.sam.checkedlistbox;
 using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
 
 namespace ixvevo.sam.manage

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using ixvevo.sam.SystemEventLogs;
 using ixvevo.sam.JavaScripts;
 using System.Collections.Generic;
-using ixvevo.sam.proxies;
 using ixvevo.sam.BAMCookies;
 
 namespace ixvevo.sam.manage
@@ -204,7 +203,7 @@ namespace ixvevo.sam.manage
                 }
                 if (m_strRsrsColumns.Length == 0)
                 {
-                    string strDefault = (uscDisplayedColumns.invDataSource.ToString() == "" ? "ExternalNWAddress;InternalHostName;Description;Enabled;Roles;" : uscDisplayedColumns.invDataSource.ToString());
+                    string strDefault = (uscDisplayedColumns.invDataSource.ToString() == "" ? "ExternalNWAddress;InternalHostName;Description;Enabled;Roles;" : uscDisplayedColumns.invDataSource.ToString().Replace(char.ConvertFromUtf32(3), ";"));
                     objCookie.CreateCookie(strCookieName, strCookieKey, strDefault.Replace(";", "|"), 365);
                     m_strRsrsColumns = strDefault;
                 }

@@ -8,7 +8,6 @@ namespace ixvevo.sam.manage
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
     using System.Diagnostics;
-    using Nevron.Chart;
 	
     /// <summary>
     ///		Summary description for formpopDetails.

@@ -14,7 +14,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using ixvevo.sam;
 using ixvevo.sam.SystemEventLogs;
-using ixvevo.sam.Servers;
 
 namespace ixvevo.sam.manage
 {
@@ -116,7 +115,7 @@ namespace ixvevo.sam.manage
 		//Get all of data for fill grid , dropdownlist , normal label
 		private void GetData()
 		{
-			ixvevo.sam.Servers.DataCenters dc=new ixvevo.sam.Servers.DataCenters(DataCenterID);
+			DataCenters dc=new DataCenters(DataCenterID);
 			
 			lblDCName.Text=dc.Name;
 			
@@ -172,7 +171,7 @@ namespace ixvevo.sam.manage
 
 		protected void btnDelete_OnClick(object sender, System.EventArgs e)
 		{
-			ixvevo.sam.Servers.DataCenters rDataCenters =new ixvevo.sam.Servers.DataCenters(DataCenterID);
+			DataCenters rDataCenters =new DataCenters(DataCenterID);
 
 			System.Text.StringBuilder sbMember=new System.Text.StringBuilder();
 			// Row i of the current grid page matches DataKeys[i]. With the rows keyed 4 and 9

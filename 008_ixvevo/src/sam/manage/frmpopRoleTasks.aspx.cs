@@ -21,8 +21,6 @@ using System.Resources;
 using ixvevo.sam;
 using ixvevo.sam.toolbox;
 using ixvevo.sam.AdministratorGroups;
-using ixvevo.sam.Directory;
-using ixvevo.sam.SecurityAccessManager;
 using ixvevo.sam.SystemEventLogs;
 
 namespace ixvevo.sam.manage
@@ -42,7 +40,7 @@ namespace ixvevo.sam.manage
 		protected System.Web.UI.WebControls.Label lblDescription;
 		protected System.Web.UI.WebControls.TextBox txtDescription;
 		protected System.Web.UI.WebControls.Label lblResourceGroups;
-		protected ixvevo.sam.DualListBox dlbResourceGroups;
+		protected DualListBox dlbResourceGroups;
 		protected System.Web.UI.WebControls.Label lblFeatures;
 		protected System.Web.UI.WebControls.DropDownList ddlFeatures;
 		protected System.Web.UI.WebControls.Label lblPermission;

@@ -46,7 +46,7 @@ namespace ixvevo.sam.manage
 
 		/// ***********************License Update for Product Packages**************************
 		protected mastHead p_Header;
-		protected ixvevo.sam.LicenseUpdate LsU;          
+		protected LicenseUpdate LsU;          
 		protected tabStrip menu;
 		protected System.Web.UI.WebControls.Label lblTitle;
 		protected System.Web.UI.WebControls.Label lblError;

@@ -13,8 +13,6 @@ using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
 using DevExpress.Web.ASPxDataControls;
 using ixvevo.sam;
 using ixvevo.sam.AdministratorGroups;
-using ixvevo.sam.Localizations;
-using ixvevo.sam.SAMIndicators;
 using ixvevo.sam.SystemEventLogs;
 
 

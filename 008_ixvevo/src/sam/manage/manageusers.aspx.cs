@@ -12,7 +12,6 @@ using ixvevo.sam;
 using System.Data.SqlClient;
 using System.DirectoryServices;
 using ixvevo.sam.directory;
-using ixvevo.sam.localizations;
 using ixvevo.sam.templateColumns;
 
 namespace ixvevo.sam.manage
@@ -100,6 +99,15 @@ namespace ixvevo.sam.manage
 				return txtTransferType.Text;
 			}
 		}
+
+        // The roles page (manageroles.aspx?nMode=2) filters its user list by these after an import; this page
+        // searches by one name only, so the other filters stay empty.
+        public string UPNName { get { return txtName.Text; } }
+        public string FirstName { get { return ""; } }
+        public string LastName { get { return ""; } }
+        public string DomainName { get { return ""; } }
+        public string City { get { return ""; } }
+        public string Role { get { return ""; } }
 
         public int SearchType
         {
@@ -831,7 +839,7 @@ arParms[16].Value=userXML.ToString();
 
 				if ((m_ReferralSearch & 1) > 0)
 				{
-					System.DirectoryServices.ActiveDirectory.DomainCollection dCollection = mgc.GetDomains();
+					ActiveDirectoryStandIn.DomainCollection dCollection = mgc.GetDomains();
 					for (int i=0;i<dCollection.Count;i++)
 					{
 						lItem=new ListItem(dCollection[i].Name.ToString(),dCollection[i].Name.ToString());
@@ -840,7 +848,7 @@ arParms[16].Value=userXML.ToString();
 				}
 				else
 				{
-					System.DirectoryServices.ActiveDirectory.Domain dDomain=mgc.GetDomainByComputerCredentials();
+					ActiveDirectoryStandIn.Domain dDomain=mgc.GetDomainByComputerCredentials();
 					lItem=new ListItem(dDomain.ToString(),dDomain.ToString());
 					ddlDomain.Items.Add(lItem);
 				}

@@ -17,7 +17,7 @@ namespace ixvevo.sam.manage
     protected System.Web.UI.WebControls.Label lblVersion;
     protected System.Web.UI.WebControls.Label lblDate;
     protected System.Web.UI.WebControls.Label lblCurrentUser;
-    protected System.Web.UI.HtmlControls.HtmlAnchor p_lbSignout;
+    public System.Web.UI.HtmlControls.HtmlAnchor p_lbSignout;
     protected System.Web.UI.WebControls.Label lblSignout;
 
     private void Culture_Load()

@@ -10,12 +10,10 @@ namespace ixvevo.sam.manage
     using System.Drawing;
 
     using ixvevo.sam.SystemEventLogs;
-    using ixvevo.sam.SystemExceptionLogs;
     using ixvevo.sam.templateColumns;
     using ixvevo.sam.JavaScripts;
     using ixvevo.sam.AdministratorGroups;
 
-    using SAME_siteman;
 
     public class formManagemlos : System.Web.UI.Page
 	{
@@ -86,7 +84,7 @@ namespace ixvevo.sam.manage
                         linkButtonColumn.CreateColumn();
                         ((BoundColumn)linkButtonColumn.column).DataField = "MonitorLayoutID";
                         ((Column)linkButtonColumn.column).HeaderText =
-                            ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("adev_MLOID");
+                            localizations.ResourceManager.GetString("adev_MLOID");
                         ((Column)linkButtonColumn.column).EnableSorting = true;
                         ((Column)linkButtonColumn.column).Width = Unit.Percentage(20);
                         ((Column)linkButtonColumn.column).VisibleIndex = 1;
@@ -103,7 +101,7 @@ namespace ixvevo.sam.manage
                     case "resourcegroupid":
 
                         boundColumn = new BoundColumn();
-                        boundColumn.HeaderText = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("adev_ResourceGroup");
+                        boundColumn.HeaderText = localizations.ResourceManager.GetString("adev_ResourceGroup");
                         boundColumn.DataField = "ResourceGroupIDs";
                         boundColumn.MinWidth = 20;
                         boundColumn.Width = Unit.Percentage(20);
@@ -124,7 +122,7 @@ namespace ixvevo.sam.manage
                     case "description":
 
                         boundColumn = new BoundColumn();
-                        boundColumn.HeaderText = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Description");
+                        boundColumn.HeaderText = localizations.ResourceManager.GetString("sys_Description");
                         boundColumn.DataField = "Description";
                         boundColumn.MinWidth = 20;
                         boundColumn.Width = Unit.Percentage(59);
@@ -182,7 +180,7 @@ namespace ixvevo.sam.manage
             ((lnkTemplate)btcMLO.ItemTemplate).URL = "/manage/pop_MLO.aspx";
             ((lnkTemplate)btcMLO.ItemTemplate).InnerText = "";
             ((lnkTemplate)btcMLO.ItemTemplate).AnchorTitle =
-                ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("adev_MLOID");
+                localizations.ResourceManager.GetString("adev_MLOID");
             ((lnkTemplate)btcMLO.ItemTemplate).Parameters = "MonitorLayoutID".Split(',');
 
             ////----------------------------------------------------------------
@@ -219,13 +217,13 @@ namespace ixvevo.sam.manage
         private void Culture_Load()
         {
             Response.ContentType = "text/html";
-            lblTitle.Text = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("tabs_Resource4");
-            btnTopCreate.Value = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Create");
-            btnCreate.Value = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Create");
-            btnTopDelete.Value = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Delete");
-            btnDelete.Value = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Delete");
-            lblHelp.Text = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_Help");
-            lblCopyright.Text = ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_CRight1") + System.DateTime.Today.Year.ToString() + " " + ixvevo.sam.SAMBL.localizations.ResourceManager.GetString("sys_CRight2");
+            lblTitle.Text = localizations.ResourceManager.GetString("tabs_Resource4");
+            btnTopCreate.Value = localizations.ResourceManager.GetString("sys_Create");
+            btnCreate.Value = localizations.ResourceManager.GetString("sys_Create");
+            btnTopDelete.Value = localizations.ResourceManager.GetString("sys_Delete");
+            btnDelete.Value = localizations.ResourceManager.GetString("sys_Delete");
+            lblHelp.Text = localizations.ResourceManager.GetString("sys_Help");
+            lblCopyright.Text = localizations.ResourceManager.GetString("sys_CRight1") + System.DateTime.Today.Year.ToString() + " " + localizations.ResourceManager.GetString("sys_CRight2");
         }
 
         #endregion
@@ -685,14 +683,14 @@ namespace ixvevo.sam.manage
             AdminVerification av = new AdminVerification();
             int mask = av.PermissionMask(dv, "Resources");
 
-            if (((mask & Convert.ToInt32(ixvevo.sam.AdministratorGroups.PermissionBits.CREATE)) == 0) &&
+            if (((mask & Convert.ToInt32(PermissionBits.CREATE)) == 0) &&
                   Convert.ToInt32((string)Session["SAMAdministrator"]) == 0)
             {
                 this.btnTopCreate.Visible = false;
                 this.btnCreate.Visible = false;
             }
 
-            if (((mask & Convert.ToInt32(ixvevo.sam.AdministratorGroups.PermissionBits.DELETE)) == 0) &&
+            if (((mask & Convert.ToInt32(PermissionBits.DELETE)) == 0) &&
                   Convert.ToInt32((string)Session["SAMAdministrator"]) == 0)
             {
                 this.btnTopDelete.Visible = false;

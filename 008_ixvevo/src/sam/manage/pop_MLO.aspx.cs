@@ -96,7 +96,7 @@ namespace ixvevo.sam.manage
 			// Example: a mask without the Add bit makes (mask & Add) zero. With no MonitorLayoutID
 			// in the query (creating) and SAMAdministrator "0", Save is hidden and refused. A
 			// nonzero SAMAdministrator value passes both checks.
-			if( ((permissionMask & Convert.ToInt32(ixvevo.sam.AdministratorGroups.PermissionBits.Add))==0) &&
+			if( ((permissionMask & Convert.ToInt32(PermissionBits.Add))==0) &&
 				(Request.QueryString["MonitorLayoutID"] == null) && (Convert.ToInt32((string)Session["SAMAdministrator"])==0))
 			{
 				btnSave.Visible = false;
@@ -104,7 +104,7 @@ namespace ixvevo.sam.manage
 				return;
 			}
 			// Same rule for editing an existing layout, using the Update bit instead of Add.
-			if( ((permissionMask & Convert.ToInt32(ixvevo.sam.AdministratorGroups.PermissionBits.Update))==0) &&
+			if( ((permissionMask & Convert.ToInt32(PermissionBits.Update))==0) &&
 				(Request.QueryString["MonitorLayoutID"] != null) && (Convert.ToInt32((string)Session["SAMAdministrator"])==0))
 			{
 				btnSave.Visible = false;

@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using DevExpress.Web.ASPxGrid;
-using DevExpress.Web.ASPxEditors;
 using System.Drawing;
 
 namespace ixvevo.sam.templateColumns
@@ -305,8 +304,8 @@ namespace ixvevo.sam.templateColumns
 
     public class ButtonColumn
     {
-        private TemplateColumn m_column = new TemplateColumn();
-        public TemplateColumn column
+        private BoundTemplateColumn m_column = new BoundTemplateColumn();
+        public BoundTemplateColumn column
         {
             get
             {
@@ -316,8 +315,8 @@ namespace ixvevo.sam.templateColumns
 
         public void CreateColumn()
         {
-            TemplateColumn column;
-            column = new TemplateColumn();
+            BoundTemplateColumn column;
+            column = new BoundTemplateColumn();
 
             // Specifying the item template
             column.ItemTemplate = new btnTemplate();

@@ -9,16 +9,16 @@ namespace ixvevo.telrinia.manage
 	using System.Web.UI.HtmlControls;
 	using DevExpress.Web.ASPxGrid;
 	using BoundColumn = DevExpress.Web.ASPxGrid.BoundColumn;
-    using ixvevo.telrinia.templateColumns;
-    using ixvevo.telrinia.RecordLocking;
+    using ixvevo.sam;
+    using ixvevo.sam.manage;
+    using ixvevo.sam.templateColumns;
     using System.Web.Security;
     using System.Globalization;
     using System.Runtime.InteropServices;
-    using ixvevo.telrinia.toolbox;
-    using TCommand = ixvevo.telrinia.toolbox.ComputerManagement.TCommand;
-    using ixvevo.telrinia.toolbox.CommonFunctions;
+    using ixvevo.sam.toolbox;
+    using TCommand = ixvevo.sam.toolbox.ComputerManagement.TCommand;
     using System.Security.Principal;
-    using ixvevo.telrinia.BAMCookies;
+    using ixvevo.sam.BAMCookies;
 
 	public class formManageResources : System.Web.UI.Page
 	{
@@ -176,7 +176,7 @@ namespace ixvevo.telrinia.manage
             {
                 DevExpress.Web.ASPxGrid.BoundTemplateColumn boundCol = new BoundTemplateColumn();
                 boundCol = ASPxGridRsrs.Columns[ASPxGridRsrs.Columns.Count - 2] as BoundTemplateColumn;
-                boundCol.ItemTemplate = new ixvevo.telrinia.templateColumns.lnkTemplate();
+                boundCol.ItemTemplate = new ixvevo.sam.templateColumns.lnkTemplate();
                 ((lnkTemplate)boundCol.ItemTemplate).Function = true;
                 ((lnkTemplate)boundCol.ItemTemplate).FunctionName = "javascript:ViewDetails";
                 ((lnkTemplate)boundCol.ItemTemplate).URL = "/manage/pop_Details.aspx";
@@ -184,7 +184,7 @@ namespace ixvevo.telrinia.manage
                 ((lnkTemplate)boundCol.ItemTemplate).AnchorTitle = "DBFIELD";
                 ((lnkTemplate)boundCol.ItemTemplate).Parameters = "ResourceID".Split(',');
 
-                ixvevo.telrinia.templateColumns.HeaderImage headImage = new ixvevo.telrinia.templateColumns.HeaderImage();
+                ixvevo.sam.templateColumns.HeaderImage headImage = new ixvevo.sam.templateColumns.HeaderImage();
 
                 if (((BoundTemplateColumn)ASPxGridRsrs.Columns[ASPxGridRsrs.Columns.Count - 1]).HeaderText == "uncheck")
                 {
@@ -198,7 +198,7 @@ namespace ixvevo.telrinia.manage
                 }
 
                 ((BoundTemplateColumn)ASPxGridRsrs.Columns[ASPxGridRsrs.Columns.Count - 1]).HeaderTemplate = headImage;
-                ((BoundTemplateColumn)ASPxGridRsrs.Columns[ASPxGridRsrs.Columns.Count - 1]).ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+                ((BoundTemplateColumn)ASPxGridRsrs.Columns[ASPxGridRsrs.Columns.Count - 1]).ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 
                 if (((string)Session["SAMPG"]).ToString() != "Resource")
                 {
@@ -358,7 +358,7 @@ namespace ixvevo.telrinia.manage
 		{
             for (Int32 intLoopCounter = 0; intLoopCounter < ASPxGridRsrs.Columns.Count; intLoopCounter++)
             {
-                ixvevo.telrinia.BAMCookies.Cookie thisCookie = new ixvevo.telrinia.BAMCookies.Cookie();
+                ixvevo.sam.BAMCookies.Cookie thisCookie = new ixvevo.sam.BAMCookies.Cookie();
                 String myColumn = ASPxGridRsrs.Columns[intLoopCounter].HeaderText.ToString();
                 string colValue = thisCookie.ReturnCookie(sCookie, myColumn);
 
@@ -398,7 +398,7 @@ namespace ixvevo.telrinia.manage
             lblResult.Visible = false;
             lblResourceError.Visible = false;
             ASPxGridRsrs.Visible = true;
-            Header.lbSignout.Visible = true;
+            Header.p_lbSignout.Visible = true;
             if (Session["Licensed"] != null)
             {
                 if ((bool)Session["Licensed"] )
@@ -420,14 +420,14 @@ namespace ixvevo.telrinia.manage
             {
                 lblResourceError.Visible = true;
                 lblResourceError.Text = ex.Message;
-                ixvevo.telrinia.SystemEventLogs.EventLogs thisLog = new ixvevo.telrinia.SystemEventLogs.EventLogs();
+                ixvevo.sam.SystemEventLogs.EventLogs thisLog = new ixvevo.sam.SystemEventLogs.EventLogs();
                 thisLog.WriteEventLogs(LogLevels.logERROR, ex.Message);
                 return;
             }
 
             PopulateRoles();
 
-            ixvevo.telrinia.BAMCookies.Cookie thisCookie = new ixvevo.telrinia.BAMCookies.Cookie();
+            ixvevo.sam.BAMCookies.Cookie thisCookie = new ixvevo.sam.BAMCookies.Cookie();
 
             if (!IsPostBack && Request.Cookies["autorefresh"] != null)
             {
@@ -512,7 +512,7 @@ namespace ixvevo.telrinia.manage
                 }
 
                 //create the header image for the column "Select all"
-                ixvevo.telrinia.templateColumns.HeaderImage headImage = new ixvevo.telrinia.templateColumns.HeaderImage();
+                ixvevo.sam.templateColumns.HeaderImage headImage = new ixvevo.sam.templateColumns.HeaderImage();
                 headImage.ImageID = "uncheck";
                 headImage.ImageUrl = "img/uncheck.gif";
                 //dynamctly add the link column at the runtime because it is a manual generated link and also its column changed with grid changes.
@@ -542,7 +542,7 @@ namespace ixvevo.telrinia.manage
                 ((TableItemStyle)((Column)parsedLinkColumn.column).ItemStyle).HorizontalAlign = HorizontalAlign.Center;
                 ASPxGridRsrs.Columns.Add(parsedLinkColumn.column);
                 //dynamctly add the check control which has a column name "selected" at the runtime.
-                ixvevo.telrinia.templateColumns.CheckBoxColumn  checkColumn = new CheckBoxColumn();
+                ixvevo.sam.templateColumns.CheckBoxColumn  checkColumn = new CheckBoxColumn();
                 checkColumn.CreateColumn();
                 ((BoundColumn)checkColumn.column).DataField = "Selected";
                 ((Column)checkColumn.column).HeaderText = "uncheck";
@@ -606,7 +606,7 @@ namespace ixvevo.telrinia.manage
             {
                 SrsSearch_Click(this, null);
             }
-            ixvevo.telrinia.JavaScripts.JVSripts thisScript = new ixvevo.telrinia.JavaScripts.JVSripts();
+            ixvevo.sam.JavaScripts.JVSripts thisScript = new ixvevo.sam.JavaScripts.JVSripts();
             string strScript;
             strScript = thisScript.InvalidGridPageSizeScripts();
 
@@ -615,7 +615,7 @@ namespace ixvevo.telrinia.manage
                 RegisterClientScriptBlock("InvalidGridPageSizeScripts", strScript);
             }
 
-            strScript = thisScript.resourceValidationScripts();
+            strScript = thisScript.resourceValidationScripts(Request.QueryString["nMode"]);
 
             if (!IsClientScriptBlockRegistered("resourceValidationScripts"))
             {
@@ -1192,7 +1192,7 @@ namespace ixvevo.telrinia.manage
                 if (objView.Count > 0)
                 {
                     //create the header image for the column "Select all"
-                    ixvevo.telrinia.templateColumns.HeaderImage headImage = new ixvevo.telrinia.templateColumns.HeaderImage();
+                    ixvevo.sam.templateColumns.HeaderImage headImage = new ixvevo.sam.templateColumns.HeaderImage();
                     headImage.ImageID = "uncheck";
                     headImage.ImageUrl = "img/uncheck.gif";
 
@@ -1228,7 +1228,7 @@ namespace ixvevo.telrinia.manage
             {
                 lblResourceError.Visible = true;
                 lblResourceError.Text = ex.Message;
-                ixvevo.telrinia.SystemEventLogs.EventLogs thisLog = new ixvevo.telrinia.SystemEventLogs.EventLogs();
+                ixvevo.sam.SystemEventLogs.EventLogs thisLog = new ixvevo.sam.SystemEventLogs.EventLogs();
                 thisLog.WriteEventLogs(LogLevels.logERROR, ex.Message);
             }
 
@@ -1257,7 +1257,7 @@ namespace ixvevo.telrinia.manage
 
             if (e.Column.VisibleIndex == 0)
             {
-                ixvevo.telrinia.templateColumns.HeaderImage headImage = new ixvevo.telrinia.templateColumns.HeaderImage();
+                ixvevo.sam.templateColumns.HeaderImage headImage = new ixvevo.sam.templateColumns.HeaderImage();
                 if (e.Column.HeaderText =="uncheck")
                 {
                     PostAllChanges(ASPxGridRsrs, true);
@@ -1284,7 +1284,7 @@ namespace ixvevo.telrinia.manage
             {
                 PostAllChanges(ASPxGridRsrs);
             }
-            ixvevo.telrinia.BAMCookies.Cookie thisCookie = new ixvevo.telrinia.BAMCookies.Cookie();
+            ixvevo.sam.BAMCookies.Cookie thisCookie = new ixvevo.sam.BAMCookies.Cookie();
             bool colChanged = false;
             string colID = "";
             string colValue = "";
@@ -1357,7 +1357,7 @@ namespace ixvevo.telrinia.manage
                     {
                         lblResourceError.Visible = true;
                         lblResourceError.Text = ex.Message;
-                        ixvevo.telrinia.SystemEventLogs.EventLogs thisLog = new ixvevo.telrinia.SystemEventLogs.EventLogs();
+                        ixvevo.sam.SystemEventLogs.EventLogs thisLog = new ixvevo.sam.SystemEventLogs.EventLogs();
                         thisLog.WriteEventLogs(LogLevels.logERROR, ex.Message);
                     }
 
@@ -1372,7 +1372,7 @@ namespace ixvevo.telrinia.manage
                     ((HtmlInputControl)txtButtonClick).Value = "";
                     ((HtmlInputControl)txtMessageTitle).Value = "";
 
-                    ixvevo.telrinia.templateColumns.HeaderImage headImage = new ixvevo.telrinia.templateColumns.HeaderImage();
+                    ixvevo.sam.templateColumns.HeaderImage headImage = new ixvevo.sam.templateColumns.HeaderImage();
                     headImage.ImageID = "uncheck";
                     headImage.ImageUrl = "img/uncheck.gif";
                     BoundTemplateColumn boundCol = new BoundTemplateColumn();

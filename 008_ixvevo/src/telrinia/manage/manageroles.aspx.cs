@@ -15,18 +15,13 @@ namespace ixvevo.telrinia.manage
 	using System.Drawing;
 	using System.Globalization;
 	using System.Data.SqlClient;
-	using ixvevo.telrinia.BAMCookies;
-	using ixvevo.telrinia.datatypes;
-	using ixvevo.telrinia.proxies;
-	using ixvevo.telrinia.shared;
-	using ixvevo.telrinia.components;
-	using ixvevo.telrinia.templateColumns;
-	using ixvevo.telrinia.JavaScripts;
-	using ixvevo.telrinia.SystemEventLogs;
-	using ixvevo.helper.checkedlistbox;
-	using ixvevo.telrinia.toolbox.ToolboxCls;
-	using ixvevo.telrinia.toolbox.ToolboxProxy;
-	using ixvevo.telrinia.toolbox;
+	using ixvevo.sam;
+	using ixvevo.sam.BAMCookies;
+	using ixvevo.sam.manage;
+	using ixvevo.sam.templateColumns;
+	using ixvevo.sam.JavaScripts;
+	using ixvevo.sam.SystemEventLogs;
+	using ixvevo.sam.checkedlistbox;
 
 	#endregion
 
@@ -109,12 +104,12 @@ namespace ixvevo.telrinia.manage
         
 	        public mastHead  Header;
         
-	        public ixvevo.telrinia.components.LicenseUpdate LsU;
+	        public LicenseUpdate LsU;
         
-	        public ixvevo.telrinia.components.gridPaging gridPagingRolesTop;
-	        public ixvevo.telrinia.components.gridPaging gridPagingUsersTop;
-	        public ixvevo.telrinia.components.gridPaging gridPagingRoles;
-	        public ixvevo.telrinia.components.gridPaging gridPagingUsers;
+	        public gridPaging gridPagingRolesTop;
+	        public gridPaging gridPagingUsersTop;
+	        public gridPaging gridPagingRoles;
+	        public gridPaging gridPagingUsers;
         #endregion
 
         #region public property lookup functions
@@ -251,7 +246,7 @@ namespace ixvevo.telrinia.manage
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BT2;
 					BT2 = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BT2 = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 6] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BT2.ItemTemplate = new ixvevo.telrinia.templateColumns.txtTemplate();
+					BT2.ItemTemplate = new ixvevo.sam.templateColumns.txtTemplate();
                     BT2.HeaderStyle.BorderStyle = System.Web.UI.WebControls.BorderStyle.Outset;	
 
                 arParams = policyParams(2);
@@ -260,7 +255,7 @@ namespace ixvevo.telrinia.manage
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BT1;
 					BT1 = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BT1 = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 5] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BT1.ItemTemplate = new ixvevo.telrinia.templateColumns.ddlTemplate();
+					BT1.ItemTemplate = new ixvevo.sam.templateColumns.ddlTemplate();
 					((ddlTemplate)BT1.ItemTemplate).ds = ds2;
 					((ddlTemplate)BT1.ItemTemplate).FieldName = "DisplayName";
 					((ddlTemplate)BT1.ItemTemplate).ValueName = "PolicyID";
@@ -269,22 +264,22 @@ namespace ixvevo.telrinia.manage
 					
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 4] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 				
 
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 3] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 2] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
 					BTemplate.VisibleIndex = -100;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridRoles.Columns[ASPxGridRoles.Columns.Count - 1] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					ixvevo.telrinia.templateColumns.HeaderImage ct;
-					ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct;
+					ct = new ixvevo.sam.templateColumns.HeaderImage();
 
 					if(BTemplate.HeaderText == "uncheck")
 					{
@@ -297,7 +292,7 @@ namespace ixvevo.telrinia.manage
 						ct.ImageUrl = "img/check.gif";
 					}
 					BTemplate.HeaderTemplate = ct;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 
 				//populate roles
                 if ((Session["SAMRs"] != null) && ((string)Session["SAMPG"]).ToString() == "Role")
@@ -322,7 +317,7 @@ namespace ixvevo.telrinia.manage
 				//set template column for view policy and role
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridUsers.Columns[ASPxGridUsers.Columns.Count - 3] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.lnkTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.lnkTemplate();
 					((lnkTemplate)BTemplate.ItemTemplate).Function	= true;
 					((lnkTemplate)BTemplate.ItemTemplate).FunctionName = "javascript:popup_Roles";
 					((lnkTemplate)BTemplate.ItemTemplate).URL = "/manage/pop_Roles.aspx";
@@ -334,7 +329,7 @@ namespace ixvevo.telrinia.manage
 				//Set template column for view resource
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridUsers.Columns[ASPxGridUsers.Columns.Count - 2] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.lnkTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.lnkTemplate();
 					((lnkTemplate)BTemplate.ItemTemplate).Function	= false;
 					((lnkTemplate)BTemplate.ItemTemplate).FunctionName = "";
 					((lnkTemplate)BTemplate.ItemTemplate).URL = "/manage/manageresources.aspx";
@@ -344,8 +339,8 @@ namespace ixvevo.telrinia.manage
 
 					BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
 					BTemplate = ASPxGridUsers.Columns[ASPxGridUsers.Columns.Count - 1] as DevExpress.Web.ASPxGrid.BoundTemplateColumn;
-					ixvevo.telrinia.templateColumns.HeaderImage ct;
-					ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct;
+					ct = new ixvevo.sam.templateColumns.HeaderImage();
 
 					if(BTemplate.HeaderText == "uncheck")
 					{
@@ -358,7 +353,7 @@ namespace ixvevo.telrinia.manage
 						ct.ImageUrl = "img/check.gif";
 					}
 					BTemplate.HeaderTemplate = ct;
-					BTemplate.ItemTemplate = new ixvevo.telrinia.templateColumns.ckbTemplate();
+					BTemplate.ItemTemplate = new ixvevo.sam.templateColumns.ckbTemplate();
 
                 if ((Session["SAMRs"] != null) && ((string)Session["SAMPG"]).ToString() == "User")
                 {
@@ -412,11 +407,11 @@ namespace ixvevo.telrinia.manage
             SqlParameter[] arParams = new SqlParameter[]{};
             
             //create header image Template
-            ixvevo.telrinia.templateColumns.HeaderImage cHeader = new ixvevo.telrinia.templateColumns.HeaderImage();
+            ixvevo.sam.templateColumns.HeaderImage cHeader = new ixvevo.sam.templateColumns.HeaderImage();
                 cHeader.ImageID = "uncheck";
                 cHeader.ImageUrl = "img/uncheck.gif";
             //create text box column
-            ixvevo.telrinia.templateColumns.TextBoxColumn textBoxColumn = new TextBoxColumn();
+            ixvevo.sam.templateColumns.TextBoxColumn textBoxColumn = new TextBoxColumn();
                 textBoxColumn.CreateColumn();
                 textBoxColumn.column.HeaderText = Global.RM.GetString("sys_Description");
                 textBoxColumn.column.DataField = "Description";
@@ -442,7 +437,7 @@ namespace ixvevo.telrinia.manage
 				count = count < ds2.Tables[0].Rows[len]["DisplayName"].ToString().Length ? ds2.Tables[0].Rows[len]["DisplayName"].ToString().Length : count;
 			}
 
-			ixvevo.telrinia.templateColumns.DropDownListColumn templatePolicy = new DropDownListColumn();
+			ixvevo.sam.templateColumns.DropDownListColumn templatePolicy = new DropDownListColumn();
 				templatePolicy.ds = ds2;
 				templatePolicy.FieldName = "DisplayName";
 				templatePolicy.ValueName = "PolicyID";
@@ -454,7 +449,7 @@ namespace ixvevo.telrinia.manage
 					this.ASPxGridRoles.Columns.Add(templatePolicy.column);
 
 			//Enable
-			ixvevo.telrinia.templateColumns.CheckBoxColumn templateEnable = new CheckBoxColumn();
+			ixvevo.sam.templateColumns.CheckBoxColumn templateEnable = new CheckBoxColumn();
 				templateEnable.CreateColumn();
 				templateEnable.column.DataField = "enabled";
 				templateEnable.column.HeaderText = Global.RM.GetString("sys_Enabled");
@@ -463,7 +458,7 @@ namespace ixvevo.telrinia.manage
 					this.ASPxGridRoles.Columns.Add(templateEnable.column);
 
 			//Public
-			ixvevo.telrinia.templateColumns.CheckBoxColumn templatePublic = new	CheckBoxColumn();
+			ixvevo.sam.templateColumns.CheckBoxColumn templatePublic = new	CheckBoxColumn();
 				templatePublic.CreateColumn();
 				templatePublic.column.DataField = "publics";
 				templatePublic.column.HeaderText = Global.RM.GetString("sys_Public");
@@ -472,14 +467,14 @@ namespace ixvevo.telrinia.manage
 					this.ASPxGridRoles.Columns.Add(templatePublic.column);
 
             //changed field
-            ixvevo.telrinia.templateColumns.CheckBoxColumn templateChanged = new CheckBoxColumn();
+            ixvevo.sam.templateColumns.CheckBoxColumn templateChanged = new CheckBoxColumn();
                 templateChanged.CreateColumn();
                 templateChanged.column.DataField = "Changed";
                     templateChanged.column.VisibleIndex = -100;
                 this.ASPxGridRoles.Columns.Add(templateChanged.column);
 
 			//Selected
-			ixvevo.telrinia.templateColumns.CheckBoxColumn templateSelected = new CheckBoxColumn();
+			ixvevo.sam.templateColumns.CheckBoxColumn templateSelected = new CheckBoxColumn();
 				templateSelected.CreateColumn();
 				templateSelected.column.DataField = "Selected";
 				templateSelected.column.HeaderText = "uncheck";
@@ -491,7 +486,7 @@ namespace ixvevo.telrinia.manage
 					this.ASPxGridRoles.Columns.Add(templateSelected.column);
 
 			//view policy and role associated with this user
-			ixvevo.telrinia.templateColumns.LinkButtonColumn linkButtonColumn = new LinkButtonColumn();
+			ixvevo.sam.templateColumns.LinkButtonColumn linkButtonColumn = new LinkButtonColumn();
 				linkButtonColumn.Function	= true;
 				linkButtonColumn.FunctionName = "javascript:popup_Roles";
 				linkButtonColumn.URL = "/manage/pop_Roles.aspx";
@@ -616,7 +611,7 @@ namespace ixvevo.telrinia.manage
 			lblUserError.Visible = false;
 			lblFilter.Visible = false;
 			lblResult.Visible = false;
-			Header.lbSignout.Visible = true;
+			Header.p_lbSignout.Visible = true;
 
 			if(Session["Licensed"] != null)
 			{	
@@ -749,7 +744,7 @@ namespace ixvevo.telrinia.manage
 					this.RegisterClientScriptBlock("InvalidGridPageSizeScripts",pSripts);
 				}
 
-				pSripts = p.roleuserValidationScripts();
+				pSripts = p.roleuserValidationScripts(Request.QueryString["nMode"]);
 				if(!IsClientScriptBlockRegistered("roleuserValidationScripts"))
 				{
 					this.RegisterClientScriptBlock("roleuserValidationScripts",pSripts);
@@ -1260,8 +1255,8 @@ namespace ixvevo.telrinia.manage
 				objView.RowFilter = "Selected=false";
 				if(objView.Count > 0)
 				{
-					ixvevo.telrinia.templateColumns.HeaderImage ct;
-					ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct;
+					ct = new ixvevo.sam.templateColumns.HeaderImage();
 					ct.ImageID = "uncheck";
 					ct.ImageUrl = "img/uncheck.gif";
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BTemplate;
@@ -1341,8 +1336,8 @@ namespace ixvevo.telrinia.manage
 				objView.RowFilter = "Selected=false";
 				if(objView.Count > 0)
 				{
-					ixvevo.telrinia.templateColumns.HeaderImage ct;
-					ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct;
+					ct = new ixvevo.sam.templateColumns.HeaderImage();
 					ct.ImageID = "uncheck";
 					ct.ImageUrl = "img/uncheck.gif";
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BTemplate;
@@ -1401,7 +1396,7 @@ namespace ixvevo.telrinia.manage
 			
 			if(e.Column.VisibleIndex == 0)
 			{
-				ixvevo.telrinia.templateColumns.HeaderImage ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+				ixvevo.sam.templateColumns.HeaderImage ct = new ixvevo.sam.templateColumns.HeaderImage();
 							
 				if(e.Column.HeaderText == "uncheck")
 				{
@@ -1651,7 +1646,7 @@ namespace ixvevo.telrinia.manage
 			
 			if(e.Column.VisibleIndex == 0)
 			{
-				ixvevo.telrinia.templateColumns.HeaderImage ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+				ixvevo.sam.templateColumns.HeaderImage ct = new ixvevo.sam.templateColumns.HeaderImage();
 							
 				if(e.Column.HeaderText == "uncheck")
 				{
@@ -1735,7 +1730,7 @@ namespace ixvevo.telrinia.manage
 					txtButtonClick.Value  = "";
 
 					// change header column checkbox image
-					ixvevo.telrinia.templateColumns.HeaderImage ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct = new ixvevo.sam.templateColumns.HeaderImage();
 					ct.ImageID = "uncheck";
 					ct.ImageUrl = "img/uncheck.gif";
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();
@@ -1917,7 +1912,7 @@ namespace ixvevo.telrinia.manage
 					txtButtonClick.Value  = "";
 					
 					// change header column checkbox image
-					ixvevo.telrinia.templateColumns.HeaderImage ct = new ixvevo.telrinia.templateColumns.HeaderImage();
+					ixvevo.sam.templateColumns.HeaderImage ct = new ixvevo.sam.templateColumns.HeaderImage();
 					ct.ImageID = "uncheck";
 					ct.ImageUrl = "img/uncheck.gif";
 					DevExpress.Web.ASPxGrid.BoundTemplateColumn BTemplate = new DevExpress.Web.ASPxGrid.BoundTemplateColumn();

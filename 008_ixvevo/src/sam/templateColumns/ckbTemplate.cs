@@ -5,9 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
-using DevExpress.Web.ASPxEditors;
 
-namespace ixvevo.telrinia.templateColumns
+namespace ixvevo.sam.templateColumns
 {
     public class ckbTemplate : ITemplate
     {

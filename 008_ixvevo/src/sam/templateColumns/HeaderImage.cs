@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
 
-namespace ixvevo.telrinia.templateColumns
+namespace ixvevo.sam.templateColumns
 {
     public class HeaderImage : ITemplate
     {

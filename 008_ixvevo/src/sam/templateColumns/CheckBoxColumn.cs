@@ -1,7 +1,7 @@
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
 
-namespace ixvevo.telrinia.templateColumns
+namespace ixvevo.sam.templateColumns
 {
     public class CheckBoxColumn
     {

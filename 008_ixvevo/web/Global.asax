@@ -1,0 +1,1 @@
+<%@ Application Inherits="ixvevo.sam.manage.Global" %>
