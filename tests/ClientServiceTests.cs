@@ -46,6 +46,21 @@ namespace ixvevo.Tests
 				}
 			}
 
+			// The version 1 calls, as an older client makes them (no protocols; the role named, for ByRole).
+			public RedirectDocument RequestRedirectL(string uid, string role)
+			{
+				TIME_ZONE_INFORMATION tz = new TIME_ZONE_INFORMATION();
+				tz.StandardName = "UTC";
+				tz.DaylightName = "UTC";
+				tz.StandardDate = new SYSTEMTIME();
+				tz.DaylightDate = new SYSTEMTIME();
+				using (TelriniaServiceClient service = new TelriniaServiceClient())
+				{
+					service.Url = Url;
+					return role == null ? service.RequestRedirectL(uid, 1033, "WebClient", tz) : service.RequestRedirectByRoleL(uid, role, 1033, "WebClient", tz);
+				}
+			}
+
 			public WebClientConfigurationV3 GetWCConfigExV3(uint lcid, bool isForced)
 			{
 				using (TelriniaServiceClient service = new TelriniaServiceClient())
@@ -93,6 +108,20 @@ namespace ixvevo.Tests
 		{
 			RedirectDocument2 doc = RequestRedirect(@"SAMDOM\samadmin");
 
+			Assert.Equal(RedirectDocumentType.Error, doc.DocumentType);
+			Assert.Equal("The user has no role that grants a resource", doc.Fault);
+		}
+
+		// The version 1 calls hand a refusal on as a fault document too: the directory's for a locked account, the
+		// no-role fault for a role the user lacks.
+		[Fact]
+		public void RequestRedirectL_AndByRoleL_RefusedUsers_GetFaultDocuments()
+		{
+			RedirectDocument doc = Call(caller => caller.RequestRedirectL(@"SAMDOM\lockeduser", null));
+			Assert.Equal(RedirectDocumentType.Error, doc.DocumentType);
+			Assert.StartsWith("The user account is locked", doc.Fault);
+
+			doc = Call(caller => caller.RequestRedirectL(@"SAMDOM\samadmin", "Desktops"));
 			Assert.Equal(RedirectDocumentType.Error, doc.DocumentType);
 			Assert.Equal("The user has no role that grants a resource", doc.Fault);
 		}

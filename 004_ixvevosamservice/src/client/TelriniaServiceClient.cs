@@ -1047,7 +1047,7 @@ namespace ixvevo.sam.service.client
 				// If user has multiple roles, return role list
 				redir.RoleList		= tempRedir.RoleList;
 			}
-			else if(tempRedir.RedirectInformation.Length>0)
+			else if((tempRedir.RedirectInformation != null) && (tempRedir.RedirectInformation.Length>0))
 			{
 				// If redirect, package up
 				redir.RedirectPort = 3389;
@@ -1426,7 +1426,7 @@ namespace ixvevo.sam.service.client
 				// If user has multiple roles, return role list
 				redir.RoleList = tempRedir.RoleList;
 			}
-			else if(tempRedir.RedirectInformation.Length>0)
+			else if((tempRedir.RedirectInformation != null) && (tempRedir.RedirectInformation.Length>0))
 			{
 				// If redirect, package up
 				redir.RedirectPort = 3389;
