@@ -1,6 +1,6 @@
 #!/bin/bash
 # Starts the whole stack on 127.0.0.1, in order: MariaDB and the SQL Server stand-in, the directory
-# stand-in, SyncDAS, then the web host. Prints the URLs. ./stop.sh ends what this started.
+# stand-in, the enclosure stand-in, SyncDAS, then the web host. Prints the URLs. ./stop.sh ends what this started.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")" && pwd)"
 set -a; . "$ROOT/stack.env"; set +a
@@ -12,6 +12,8 @@ alive() { [ -f "$SAM_RUN/$1.pid" ] && kill -0 "$(cat "$SAM_RUN/$1.pid")" 2>/dev/
 [ -x "$ROOT/stubs/sqlserver/start.sh" ] && "$ROOT/stubs/sqlserver/start.sh"
 # 2. Directory stand-in (stubs/directory)
 [ -x "$ROOT/stubs/directory/start.sh" ] && "$ROOT/stubs/directory/start.sh"
+# Enclosure power-management stand-in (stubs/enclosure)
+[ -x "$ROOT/stubs/enclosure/start.sh" ] && "$ROOT/stubs/enclosure/start.sh"
 # SyncDAS, the synchronization service (012), under mono-service in its bin folder (mono-service looks for the
 # referenced assemblies in the folder it runs in): remoting on tcp 47776, datagrams on udp 47777, its log
 # syncdas.log beside it (SyncDAS.exe.config).

@@ -9,7 +9,8 @@ namespace ixvevo.sam.autogen.ia {
     // The device's data types, as iasoap.cs's signatures name them (schema iasoap.xsd). The repository holds
     // neither the device's schema nor a caller that reads them, so each carries only what those signatures
     // imply: the credentials a login and a password change send, the session key that a login hands out and
-    // every later call passes back, and the bay that a power-state change (which has no bay argument) names.
+    // every later call passes back, and the bay and its power ("ON" or "OFF") that a power-state change (which
+    // has no bay argument) sets and a power-state query answers.
     // Elements the device sends beyond these are skipped when a reply is read.
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
@@ -97,6 +98,27 @@ namespace ixvevo.sam.autogen.ia {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="iasoap.xsd")]
     public partial class powerStatus {
+        private int bayNumberField;
+        
+        public int bayNumber {
+            get {
+                return this.bayNumberField;
+            }
+            set {
+                this.bayNumberField = value;
+            }
+        }
+        
+        private string powerField;
+        
+        public string power {
+            get {
+                return this.powerField;
+            }
+            set {
+                this.powerField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
@@ -113,6 +135,17 @@ namespace ixvevo.sam.autogen.ia {
             }
             set {
                 this.bayNumberField = value;
+            }
+        }
+        
+        private string powerField;
+        
+        public string power {
+            get {
+                return this.powerField;
+            }
+            set {
+                this.powerField = value;
             }
         }
     }

@@ -1,8 +1,8 @@
 // STAND-IN: the enclosure power-management wrapper the API web service (010) power-cycles a blade through.
 // A plain stand-in over the generated enclosure SOAP client (006 iasoap): it logs in to the enclosure at the
-// address the database hands out, sets the bay's power state and logs out again. The device's own schema is
-// not in the repository, so it sends only what iasoap's signatures carry and reads no status back; a device
-// that refuses answers with a SOAP fault, which the caller catches.
+// address the database hands out, powers the bay off, waits (when asked) until the enclosure reports it off,
+// powers it on and logs out again. A refused login leaves it without a session, so the power cycle answers
+// false; a device that refuses a power change answers with a SOAP fault, which the caller catches.
 using System;
 using ixvevo.sam.autogen.ia;
 
@@ -23,8 +23,12 @@ namespace ixvevo.sam.ia
 				userCredentials credentials = new userCredentials();
 				credentials.username = username;
 				credentials.password = password;
-				loginStatus status = m_proxy.userLogin(credentials);
-				m_sessionKey = (status != null) ? status.sessionKey : null;
+				try
+				{
+					loginStatus status = m_proxy.userLogin(credentials);
+					m_sessionKey = (status != null) ? status.sessionKey : null;
+				}
+				catch (Exception) { m_sessionKey = null; }
 			}
 		}
 
@@ -32,10 +36,24 @@ namespace ixvevo.sam.ia
 		{
 			if (m_sessionKey == null)
 				return false;
+			SetPower(bay, "OFF");
+			for (int i = 0; wait && i < 60; i++)
+			{
+				powerStatus status = m_proxy.getBladePowerState(m_sessionKey, bay);
+				if (status != null && status.power == "OFF")
+					break;
+				System.Threading.Thread.Sleep(1000);
+			}
+			SetPower(bay, "ON");
+			return true;
+		}
+
+		private void SetPower(int bay, string power)
+		{
 			powerState state = new powerState();
 			state.bayNumber = bay;
+			state.power = power;
 			m_proxy.setBladePowerState(m_sessionKey, state);
-			return true;
 		}
 
 		public void Dispose()

@@ -1040,7 +1040,7 @@ namespace ixvevo.sam.service.api
                 // this is a speicified domain
                 MaximumSearch = System.Convert.ToInt32(LDAPConfiguration[4]);
 
-                string LDAPDomainPath = "LDAP://";
+                string LDAPDomainPath = "LDAP://" + Forest.GetCurrentForest().FindGlobalCatalog().Name + "/";
                 LDAPDomainPath += sSpecifiedDomain;
                 ADroot = new DirectoryEntry(LDAPDomainPath);
                 srcher = new DirectorySearcher(ADroot);

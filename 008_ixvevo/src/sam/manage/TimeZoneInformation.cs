@@ -25,7 +25,7 @@ namespace ixvevo.sam.manage
 			{
 				result[i] = new TimeZoneInformation();
 				result[i].m_Index = i;
-				result[i].m_DisplayName = zones[i].DisplayName;
+				result[i].m_DisplayName = "(UTC" + (zones[i].BaseUtcOffset < TimeSpan.Zero ? "-" : "+") + zones[i].BaseUtcOffset.ToString("hh\\:mm") + ") " + zones[i].Id;
 				result[i].m_Bias = -(int)zones[i].BaseUtcOffset.TotalMinutes;
 			}
 			return result;

@@ -129,6 +129,12 @@ namespace ixvevo.sam.manage
 			}
 			if (!IsPostBack)
 			{
+				m_zones = TimeZoneInformation.EnumZones();
+				Array.Sort(m_zones, new TimeZoneComparer());
+				foreach (TimeZoneInformation zone in m_zones)
+				{
+					ddlTimezone.Items.Add(new ListItem(zone.DisplayName, zone.Index.ToString()));
+				}
 				this.GetData();
 			}
 		}
@@ -180,7 +186,7 @@ namespace ixvevo.sam.manage
 			DataCenters singleObject = new DataCenters();
 			try
 			{
-				singleObject.UpdateDataCenter(DataCenterID, txtDataCenter.Text, 0, txtUsername.Text, txtPassword.Text, ((System.Globalization.CultureInfo)Session["culInfo"]).LCID);
+				singleObject.UpdateDataCenter(DataCenterID, txtDataCenter.Text, Int32.Parse(ddlTimezone.SelectedValue), txtUsername.Text, txtPassword.Text, ((System.Globalization.CultureInfo)Session["culInfo"]).LCID);
 				Body.Attributes["onload"] = "popupClose();";
 			}
 			catch (Exception ex)
