@@ -37,7 +37,8 @@ WEB_APPS=(
 export MONO_IOMAP=all   # lets the code's paths with backslashes resolve
 if ! alive fastcgi; then
   apps=""; for a in "${WEB_APPS[@]}"; do apps="$apps,${a%%:*}:$ROOT/${a#*:}"; done
-  setsid fastcgi-mono-server4 --applications="${apps#,}" --socket="tcp:$SAM_HOST:$SAM_FASTCGI_PORT" \
+  # The server runs in US English (the report chart page draws its charts for sessions in the server's language).
+  LANG=en_US.UTF-8 setsid fastcgi-mono-server4 --applications="${apps#,}" --socket="tcp:$SAM_HOST:$SAM_FASTCGI_PORT" \
     --printlog --loglevels=Standard </dev/null >>"$SAM_RUN/fastcgi.log" 2>&1 &
   echo $! > "$SAM_RUN/fastcgi.pid"
 fi

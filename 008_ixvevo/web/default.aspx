@@ -17,7 +17,7 @@
 <asp:Label id="lblReportError" runat="server" CssClass="error" Visible="false" />
 <dxg:ASPxGrid id="ASPxGridReport" runat="server" Width="100%" />
 <p><asp:Label id="lblTotalDesc" runat="server" /></p>
-<p><asp:Label id="lblHelp" runat="server" /> <asp:Label id="lblCopyright" runat="server" CssClass="copyright" /></p>
+<p><a href="javascript:popupModal('/manage/HelpPopUp.aspx', 'Help', '350', '320')"><asp:Label id="lblHelp" runat="server" /></a> <asp:Label id="lblCopyright" runat="server" CssClass="copyright" /></p>
 </form>
 </body>
 </html>

@@ -806,10 +806,12 @@ namespace ixvevo.sam.manage
 			{
 				try
 				{
-					if (this.txtButtonClick.Value.IndexOf("Delete:0")>=0)
+					if (this.txtButtonClick.Value.EndsWith(",0"))
 						DeleteGridItems(objView, "usp_Telrinia_DeleteLog");
 					else
 					{
+						if (this.txtButtonClick.Value.IndexOf("Delete:1")>=0)
+							BuildView("usp_Telrinia_SearchAuditLog", new SqlParameter[0]);
 						SqlParameter[] myParms = new SqlParameter[2];
 	
 						myParms[0] = new SqlParameter("@p_chrUpdater", SqlDbType.NVarChar);
@@ -820,6 +822,12 @@ namespace ixvevo.sam.manage
 
 						database myDatabase = new database();
 						myDatabase.ExecuteNonQuery("usp_Telrinia_DeleteLog", myParms);
+					}
+
+					if (this.txtButtonClick.Value.IndexOf("Delete:1")>=0)
+					{
+						objView.RowFilter = this.txtButtonClick.Value.EndsWith(",0") ? "Selected=true" : "";
+						SaveLog();
 					}
 
 					SqlParameter[] myParms1=auditlogParams();

@@ -987,7 +987,7 @@ namespace telrinia.manage
             {
                 System.Data.DataRowView dvRow = dataview[rowIndex];
 
-                buffer = ConvertStringToByteArray(dvRow.Row["hour"].ToString());
+                buffer = ConvertStringToByteArray(dvRow.Row[m_TimeInterval].ToString());
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
                 buffer = BitConverter.GetBytes(44);
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
@@ -1002,7 +1002,7 @@ namespace telrinia.manage
                 buffer = BitConverter.GetBytes(44);
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
 
-                int numMinAvailableP = Convert.ToInt32(dvRow.Row["Min_AvailableP"]) * 100;
+                int numMinAvailableP = Convert.ToInt32(Convert.ToDouble(dvRow.Row["Min_AvailableP"]) * 100);
                 buffer = ConvertStringToByteArray(numMinAvailableP.ToString() + "%");
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
                 buffer = BitConverter.GetBytes(44);
@@ -1013,7 +1013,7 @@ namespace telrinia.manage
                 buffer = BitConverter.GetBytes(44);
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
 
-                buffer = ConvertStringToByteArray((Convert.ToInt32(dvRow.Row["Max_ConsumedP"]) * 100).ToString() + "%");
+                buffer = ConvertStringToByteArray(Convert.ToInt32(Convert.ToDouble(dvRow.Row["Max_ConsumedP"]) * 100).ToString() + "%");
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
                 buffer = BitConverter.GetBytes(44);
                 Response.OutputStream.Write(buffer, 0 , buffer.Length);
