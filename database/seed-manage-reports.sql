@@ -20,7 +20,7 @@ INSERT INTO Roles (RID, RoleType, Description) VALUES
 INSERT INTO Resources (ResourceID, Hostname, Address, InternalHostName, Roles, Event, Enabled, UserName, SessionState, LastUpdate) VALUES
     ('rptlab01', 'rptlab01', '10.7.0.1', 'rptlab01', 'ReportsLab;', 1, 1, NULL, NULL, '2020-01-31 12:00:00'),
     ('rptlab02', 'rptlab02', '10.7.0.2', 'rptlab02', 'ReportsLab;ReportsKiosk;', 1, 1, 'labuser2', 0, '2020-01-31 12:00:00'),
-    ('rptlab03', 'rptlab03', '10.7.0.3', 'rptlab03', 'ReportsKiosk;ReportsLab;', 1, 1, 'labuser3', 4, '2020-01-31 12:00:00'),
+    ('rptlab03', 'rptlab03', '10.7.0.3', 'rptlab03', 'ReportsKiosk;ReportsLab;', 1, 1, 'labuser3', 3, '2020-01-31 12:00:00'),
     ('rptlab04', 'rptlab04', '10.7.0.4', 'rptlab04', 'ReportsLab;', 2, 1, NULL, NULL, '2020-01-31 12:00:00');
 
 INSERT INTO RoleHistory (RID, HistoryDate, Off_line, Disabled, Available, Disconnected, In_Use, Total) VALUES

@@ -4,7 +4,7 @@
 -- (p_intStatus 1) or not (0) and public (p_intRoleType 1) or not (0); -1 or NULL = either. Role_Name holds a
 -- link to the role's resource list.
 -- 'RUS' (resource usage summary): the role's resources now (Resources.Roles holds "a;b;") by state - offline
--- (shut down, Event 2), manually disabled, available, disconnected (SessionState 4), in use - and their
+-- (shut down, Event 2), manually disabled, available, disconnected (SessionState 3), in use - and their
 -- total. p_intLogicalCount 1 counts a resource in every role it serves (logical), else in its first role
 -- only (physical).
 -- 'RCC' (role capacity summary) over the history (RoleHistory) from p_chrFrom to p_chrTo (yyyy/mm/dd, both
@@ -57,8 +57,8 @@ BEGIN
                SUM(CASE WHEN res.ResourceID IS NOT NULL AND IFNULL(res.Event, 0) = 2 THEN 1 ELSE 0 END) AS Off_line,
                SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 0 THEN 1 ELSE 0 END) AS Manually_Disabled,
                SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1 AND IFNULL(res.UserName, '') = '' THEN 1 ELSE 0 END) AS Available,
-               SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1 AND IFNULL(res.UserName, '') <> '' AND res.SessionState = 4 THEN 1 ELSE 0 END) AS Disconnected,
-               SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1 AND IFNULL(res.UserName, '') <> '' AND IFNULL(res.SessionState, 0) <> 4 THEN 1 ELSE 0 END) AS In_Use,
+               SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1 AND IFNULL(res.UserName, '') <> '' AND res.SessionState = 3 THEN 1 ELSE 0 END) AS Disconnected,
+               SUM(CASE WHEN IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1 AND IFNULL(res.UserName, '') <> '' AND IFNULL(res.SessionState, 0) <> 3 THEN 1 ELSE 0 END) AS In_Use,
                COUNT(res.ResourceID) AS Total
         FROM Roles r
         LEFT JOIN Resources res ON IF(IFNULL(p_intLogicalCount, 0) <> 0,

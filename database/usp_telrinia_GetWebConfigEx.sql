@@ -1,5 +1,6 @@
--- The web client's settings in one row (004 GetWCConfigEx), read from the administrator settings;
--- switches and numbers as INT, texts never NULL.
+-- The web client's settings in one row (004 GetWCConfigEx), read from the administrator settings (the
+-- message of the day in language LCID, else the one for every language); switches and numbers as INT, texts
+-- never NULL.
 DROP PROCEDURE IF EXISTS usp_telrinia_GetWebConfigEx;
 DELIMITER //
 CREATE PROCEDURE usp_telrinia_GetWebConfigEx(
@@ -26,7 +27,9 @@ BEGIN
            autoDisconnect AS WCSCAutoDisconnect, loginMode AS WCLoginMode, userField AS WCSCUserField,
            showDomain AS WCDomain, showPassword AS WCPassword, showOptions AS WCOptions,
            showResolutions AS WCResolutions,
-           IFNULL((SELECT FieldValue FROM Configuration WHERE FieldName = 'motd'), '') AS WCMotd,
+           IFNULL((SELECT FieldValue FROM Configuration
+                   WHERE FieldName = 'motd' AND Configuration.LCID IN (0, LCID)
+                   ORDER BY Configuration.LCID DESC LIMIT 1), '') AS WCMotd,
            IFNULL((SELECT FieldValue FROM Configuration WHERE FieldName = 'WebClientDefaultDomain'), '') AS WCDefaultDomain;
 END//
 DELIMITER ;

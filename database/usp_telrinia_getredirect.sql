@@ -2,7 +2,7 @@
 -- "DOMAIN\user") or to a group or OU of membership ("dn1|dn2|"), administrative roles left out; with role
 -- set, only that one. Several roles and Flags bit 0 set with no role given: the role list (RID, REXT,
 -- PUBLIC). Otherwise a registered resource (Resources, as its agent reported it) that serves one of those
--- roles (its Roles "a;b;"), is not shut down (Event 2), has no other user logged on (the user's own first)
+-- roles (its Roles "a;b;"), is enabled and not shut down (Event 2), has no other user logged on (the user's own first)
 -- and offers one of Protocols ("RDP,RDP6,RGS,"; any when empty) in its ProtocolsList ("protocol:port$version;",
 -- protocol as the SessionProtocol number): its assignment (address or host name as the administrator
 -- settings ConnectionMethod, AddressType, NetworkAddress and NetworkMask say), the role's policy and the
@@ -63,7 +63,7 @@ BEGIN
         SELECT ro.RID, res.ResourceID INTO chosenRole, chosenResource
         FROM redirect_roles ro
         JOIN Resources res ON LOCATE(CONCAT(';', ro.RID, ';'), CONCAT(';', IFNULL(res.Roles, ''))) > 0
-        WHERE IFNULL(res.Event, 0) <> 2
+        WHERE IFNULL(res.Event, 0) <> 2 AND res.Enabled = 1
           AND (res.UserName IS NULL OR res.UPN = TRIM(uid)
                OR CONCAT(IFNULL(res.Domain, ''), '\\', res.UserName) = TRIM(LegacyName))
           AND (wanted = ','

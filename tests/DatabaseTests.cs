@@ -66,7 +66,7 @@ namespace ixvevo.Tests
 					new SqlParameter("@p_chrFieldValue", SqlDbType.VarChar) { Value = "" },
 					new SqlParameter("@p_intLang", SqlDbType.Int) { Value = 1033 } });
 			}
-			Assert.Single(all.Tables);
+			Assert.Equal(2, all.Tables.Count);   // the settings, then the resource list's columns (ResourceView)
 			DataView view = all.Tables[0].DefaultView;
 			foreach (string field in new[] { "LDAPPageSize", "LDAPTimeLimit", "ReferralSearch", "ExpiredPW", "TZSync", "RetrySync", "IntervalSync" })
 			{

@@ -3,7 +3,7 @@
 <tr>
   <td><asp:Label id="lblLeftTextBox" runat="server" /></td>
   <td></td>
-  <td><asp:Label id="lblRightTextBox" runat="server" /><input type="hidden" id="invSelected" runat="server" /></td>
+  <td><asp:Label id="lblRightTextBox" runat="server" /><input type="text" id="invSelected" runat="server" style="display:none" /></td>
 </tr>
 <tr>
   <td><asp:Panel id="pnlUnselected" runat="server"><asp:ListBox id="lsbAvailable" runat="server" SelectionMode="Multiple" Rows="8" Width="200px" /></asp:Panel></td>

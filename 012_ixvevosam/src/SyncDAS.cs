@@ -558,6 +558,7 @@ namespace ixvevo.sam {
 				drAutoSyncTimeView["Values"] = oValue.ToString();
 				drAutoSyncTimeView.EndEdit();
 			}
+			rk2.Close();
 
 			{
 				{
@@ -688,6 +689,7 @@ namespace ixvevo.sam {
 				if (sKey == "Types")
 					intTypes = Convert.ToInt32(oValue);
 			}
+			rk2.Close();
 
 			{
 				{
@@ -802,6 +804,7 @@ namespace ixvevo.sam {
                 if (sKey == "KeepDays")
                     intKeepDays = Convert.ToInt32(oValue);
             }
+            rk2.Close();
 
             {
                 {
@@ -1584,21 +1587,22 @@ namespace ixvevo.sam {
 
 		private void LogCleanup(string userName, int intClearOption, int intTypes, int intKeepDays, string strFilePath)
 		{
-			/*intTypes values: 
-			LogType_Error = 1,
-			LogType_Information = 2,
-			LogType_Warning = 4*/
+			/*intTypes bits, as the admin console writes them: 
+			Error = 1,
+			Warning = 2,
+			Information = 4*/
 
 			string strTypes = "";
 
-			// Types is a bitmask of 1 Error, 2 Information and 4 Warning. A value of 5 yields the
-			// LogType_Error and LogType_Warning values joined by a comma, and 0 yields an empty
-			// list.
+			// Types is a bitmask of 1 Error, 2 Warning and 4 Information; each set bit adds that
+			// type's LogTypes value (the severity the audit log stores). A value of 5 yields the
+			// LogType_Error and LogType_Information values joined by a comma, and 0 yields an
+			// empty list.
 			if ((intTypes & 1) > 0)
 				strTypes += strTypes == "" ? ((int)LogTypes.LogType_Error).ToString() : "," + ((int)LogTypes.LogType_Error).ToString();
-			if ((intTypes & 2) > 0)
-				strTypes += strTypes == "" ? ((int)LogTypes.LogType_Information).ToString() : "," + ((int)LogTypes.LogType_Information).ToString();
 			if ((intTypes & 4) > 0)
+				strTypes += strTypes == "" ? ((int)LogTypes.LogType_Information).ToString() : "," + ((int)LogTypes.LogType_Information).ToString();
+			if ((intTypes & 2) > 0)
 				strTypes += strTypes == "" ? ((int)LogTypes.LogType_Warning).ToString() : "," + ((int)LogTypes.LogType_Warning).ToString();
 
 			DataSet ds;
@@ -1624,7 +1628,7 @@ namespace ixvevo.sam {
 
 				// The file is opened in append mode, so each run adds another header block and set
 				// of rows to the same AuditLog.csv in FilePath.
-				using (FileStream fs = new FileStream(strFilePath + "\\" + strFileName + ".csv", FileMode.Append, FileAccess.Write, FileShare.Read, 255, false))
+				using (FileStream fs = new FileStream(Path.Combine(strFilePath, strFileName + ".csv"), FileMode.Append, FileAccess.Write, FileShare.Read, 255, false))
 				{
 					using (BinaryWriter bw = new BinaryWriter(fs))
 					{

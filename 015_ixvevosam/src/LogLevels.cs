@@ -45,13 +45,14 @@ namespace ixvevo.sam
 	}
 
 	/// <summary>
-	/// Audit-log entry types; the log cleanup settings store them as a bit mask of the same values.
+	/// Audit-log entry types as the log cleanup passes them to the log procedures: the severities the
+	/// entries store (Logs).
 	/// </summary>
 	public enum LogTypes
 	{
 		LogType_Error = 1,
-		LogType_Information = 2,
-		LogType_Warning = 4
+		LogType_Information = 3,
+		LogType_Warning = 2
 	}
 
 	/// <summary>

@@ -171,6 +171,7 @@ namespace DevExpress.Web.ASPxGrid {
 		/// <summary>Builds the header item and one item per record of the current page; each control gets an id from its place, so posted values find it again.</summary>
 		void CreateItems() {
 			Controls.Clear();
+			ClearChildViewState();   // the new items take no state of the ones they replace
 			items.Clear();
 			templatePatterns.Clear();
 			Table table = new Table();

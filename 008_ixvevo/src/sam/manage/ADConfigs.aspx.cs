@@ -269,7 +269,7 @@ namespace ixvevo.sam.manage
 	    private void PopulateSchedule(string sKey)
 	    {
 		    int tempType1 = 0;
-		    string tempKey1 = "SOFTWARE\\Velvito-Calmelix\\SAM\\" + sKey;
+		    string tempKey1 = "SOFTWARE\\MellaDor\\SAM\\" + sKey;
 		    string strTimes;
 		    string[] arrValues;
 
@@ -288,6 +288,7 @@ namespace ixvevo.sam.manage
 			    return;
 		    }
 		    arrValues = objRgKey.GetValueNames();  //This is all the values as Strings
+		    tempType1 = Convert.ToInt32(objRgKey.GetValue("Frequency"));  //RecurTime needs it, in whatever order the values come
 		    foreach(string strVal in arrValues)
 		    {
 			    object tempValue = objRgKey.GetValue(strVal);
@@ -757,11 +758,11 @@ namespace ixvevo.sam.manage
 					this.UpdateField("HistoryEnabled", this.chkEnabledHistory.Checked ? "1" : "0");
 				}
 				RegistryKey _hkey = Microsoft.Win32.Registry.LocalMachine;
-				RegistryKey _subKey = _hkey.OpenSubKey("SOFTWARE\\Velvito-Calmelix\\SAM\\autoHistory_Time", true);
+				RegistryKey _subKey = _hkey.OpenSubKey("SOFTWARE\\MellaDor\\SAM\\autoHistory_Time", true);
 				if (_subKey == null) 
 				{
 					this.UpdateSchedule("autoHistory_Time"); //For New
-					_subKey = _hkey.OpenSubKey("SOFTWARE\\Velvito-Calmelix\\SAM\\autoHistory_Time", true);
+					_subKey = _hkey.OpenSubKey("SOFTWARE\\MellaDor\\SAM\\autoHistory_Time", true);
 				}
 				object objOld1 =_subKey.GetValue("KeepDays");
 				if (objOld1.ToString() != this.ddlRollupDays.SelectedValue)
@@ -819,7 +820,7 @@ namespace ixvevo.sam.manage
 		private void UpdateSchedule(string sKey)
 		{
 			object objNew;
-			string strTempKey = "SOFTWARE\\Velvito-Calmelix\\SAM\\" + sKey;
+			string strTempKey = "SOFTWARE\\MellaDor\\SAM\\" + sKey;
 			int msgId = 0;
 			if (sKey == "autologs_Time") 
 			{

@@ -480,6 +480,7 @@ namespace ixvevo.sam.manage
 					{
 						ManageWCCSP("WebClientCSP0" + Convert.ToString(I+1), lsbWCCSP.Items[I].Text.Trim(), 0);
 					}
+					lsbWCCSP.Items[I].Value = "WebClientCSP0" + Convert.ToString(I+1);
 			}
 		  }
 
@@ -833,6 +834,7 @@ namespace ixvevo.sam.manage
 			for (int I = 0; I < lsbWCCSP.Items.Count; I++)
 			{
 				ManageWCCSP("WebClientCSP0" + Convert.ToString(I+1), lsbWCCSP.Items[I].Text.Trim(), 0);
+				lsbWCCSP.Items[I].Value = "WebClientCSP0" + Convert.ToString(I+1);
 				sz = g.MeasureString(lsbWCCSP.Items[I].Text.ToString(), aFont); 
 				maxWidth = maxWidth < sz.Width ? sz.Width : maxWidth; 
 			}

@@ -77,8 +77,9 @@ namespace ixvevo.sam.manage
 
 			lblMessage.Text=localizations.ResourceManager.GetString("rsrs_popMsg");
 			lblTitle.Text=localizations.ResourceManager.GetString("rsrs_popMsgTitle");
-			txtMessageTitle.Text=localizations.ResourceManager.GetString("rsrs_popMsgDefault")+
-				" ("+Session["TelriniaUsername"].ToString()+")";
+			if(!IsPostBack)
+				txtMessageTitle.Text=localizations.ResourceManager.GetString("rsrs_popMsgDefault")+
+					" ("+Session["TelriniaUsername"].ToString()+")";
 			lblMessageL.Text=localizations.ResourceManager.GetString("rsrs_popMsgMessage");
 			btnSend.Text=localizations.ResourceManager.GetString("sys_Send");
 			btnCancel.Value=localizations.ResourceManager.GetString("sys_Cancel");

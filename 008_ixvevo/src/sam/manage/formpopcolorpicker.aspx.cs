@@ -112,7 +112,6 @@ namespace ixvevo.sam.manage
 			else
 			{
 				close += "top.opener.document.getElementById(\"txtButtonClick\").value =\"Refresh\";\n"
-					+ "top.opener.ManageLicenses(5);\n"
 					+ "top.window.close();";
 			}
 			close += "} </script>"; 

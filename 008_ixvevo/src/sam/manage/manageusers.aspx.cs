@@ -875,9 +875,9 @@ arParms[16].Value=userXML.ToString();
 					sSearchFilter="(objectCategory=group)";
 					break;
 				case 0:	 //User
-					sSearchFilter="(|(";
+					sSearchFilter="(|";
 					sSearchFilter +="(&(objectclass=user)(userPrincipalName="+ EscapeCharacters(sSearchText.Trim())  +"))";
-					sSearchFilter +="(&(objectclass=person)(uid="+ EscapeCharacters(sSearchText.Trim()) +"))))";
+					sSearchFilter +="(&(objectclass=person)(uid="+ EscapeCharacters(sSearchText.Trim()) +")))";
 					break;
 			}
 			return sSearchFilter;

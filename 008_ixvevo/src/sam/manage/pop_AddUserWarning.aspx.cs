@@ -508,8 +508,8 @@ namespace ixvevo.sam.manage
             {
                 // For other browsers, the action is written into the opener's txtButtonClick
                 // field, the popup closes, and the opener's popup_RsrsToUsers is called with the
-                // action.
-                strReturnScript += "top.opener.document.getElementById(\"txtButtonClick\").value = \"" + sCloseWith + "\";\ntop.window.close();\ntop.opener.popup_RsrsToUsers(\"" + sCloseWith + "\");\n";
+                // URL.
+                strReturnScript += "top.opener.document.getElementById(\"txtButtonClick\").value = \"" + sCloseWith + "\";\ntop.window.close();\ntop.opener.popup_RsrsToUsers(\"" + sUrl + "\");\n";
             }
 
             strReturnScript += "} </script>";

@@ -254,9 +254,9 @@ namespace ixvevo.sam.manage
 			string	sFilterStr = "";
 			if(System.Convert.ToInt32(Request.QueryString["TypeInt"]) == 2)
 			{
-				sFilterStr = "(|(";
+				sFilterStr = "(|";
 				sFilterStr += "(&(objectclass=user)(userPrincipalName=*))";
-				sFilterStr += "(&(objectclass=person)(uid=*))))";
+				sFilterStr += "(&(objectclass=person)(uid=*)))";
 			}
 		
 			else if(System.Convert.ToInt32(Request.QueryString["TypeInt"]) == 1)
@@ -265,9 +265,9 @@ namespace ixvevo.sam.manage
 			}
 			else if(System.Convert.ToInt32(Request.QueryString["TypeInt"]) == 0)
 			{
-				sFilterStr = "(|(";
+				sFilterStr = "(|";
 				sFilterStr = sFilterStr + "(&(objectclass=user)(userPrincipalName=" + sSearchText.Trim() + "))";
-				sFilterStr = sFilterStr + "(&(objectclass=person)(uid=" + sSearchText.Trim() + "))))";
+				sFilterStr = sFilterStr + "(&(objectclass=person)(uid=" + sSearchText.Trim() + ")))";
 			
 			}
 			return sFilterStr;
@@ -340,7 +340,7 @@ namespace ixvevo.sam.manage
             if (Request["browser"].ToString() == "ie")
                 sMessage = sMessage + "var return_Value = new Array();\nreturn_Value[0] = \"" + sCloseWith + "\";\nwindow.returnValue = return_Value;\nwindow.close();\n";
             else
-                sMessage = sMessage + "top.opener.document.getElementById(\"txtButtonClick\").value = \"" + sCloseWith + "\";\ntop.opener.Refresh();\ntop.window.close();";
+                sMessage = sMessage + "top.opener.document.getElementById(\"txtButtonClick\").value = \"" + sCloseWith + "\";\ntop.opener.Refresh(-1);\ntop.window.close();";
 			sMessage += "} </script>";
 			return sMessage; 
 		}

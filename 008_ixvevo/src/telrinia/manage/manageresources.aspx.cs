@@ -326,6 +326,7 @@ namespace ixvevo.telrinia.manage
             ddlTopOperations.Items[6].Text = Global.RM.GetString("rsrs_Opts5");
             ddlTopOperations.Items[7].Text = Global.RM.GetString("rsrs_Opts6");
             ddlTopOperations.Items[8].Text = Global.RM.GetString("rsrs_Opts7");
+            ddlTopOperations.Items[9].Text = Global.RM.GetString("rsrs_AssignResourceGroups");
             ddlOperations.Items[0].Text = Global.RM.GetString("rsrs_Opts1");
             ddlOperations.Items[1].Text = Global.RM.GetString("sys_Delete");
             ddlOperations.Items[2].Text = Global.RM.GetString("sys_Disable");
@@ -335,6 +336,7 @@ namespace ixvevo.telrinia.manage
             ddlOperations.Items[6].Text = Global.RM.GetString("rsrs_Opts5");
             ddlOperations.Items[7].Text = Global.RM.GetString("rsrs_Opts6");
             ddlOperations.Items[8].Text = Global.RM.GetString("rsrs_Opts7");
+            ddlOperations.Items[9].Text = Global.RM.GetString("rsrs_AssignResourceGroups");
             ASPxGridRsrs.Columns.ColumnByFieldName("InternalHostName").HeaderText = Global.RM.GetString("sys_HostName");
             ASPxGridRsrs.Columns.ColumnByFieldName("ExternalNWAddress").HeaderText = Global.RM.GetString("sys_Address");
             ASPxGridRsrs.Columns.ColumnByFieldName("Description").HeaderText = Global.RM.GetString("sys_Description");
@@ -926,7 +928,7 @@ namespace ixvevo.telrinia.manage
                     case "Logoff":
                         arParms[0].Value = (ActiveUser[i] == "" ? Global.RM.GetString("rsrs_Opts3Msg").Replace("RESOURCE", ResourceName[i] + "/" + SyncID[i].ToString()) : Global.RM.GetString("rsrs_Opts3Msg").Replace("RESOURCE", ResourceName[i] + "/" + SyncID[i].ToString()) + " " + strState);
                         break;
-                    case "Reboot":
+                    case "Restart":
                         arParms[0].Value = (ActiveUser[i] == "" ? Global.RM.GetString("rsrs_Opts4Msg").Replace("RESOURCE", ResourceName[i] + "/" + SyncID[i].ToString()) : Global.RM.GetString("rsrs_Opts4Msg").Replace("RESOURCE", ResourceName[i] + "/" + SyncID[i].ToString()) + " " + strState);
                         break;
                     case "Shutdown":
@@ -1017,6 +1019,7 @@ namespace ixvevo.telrinia.manage
             switch (storeProcedure)
             {
                 case "usp_Telrinia_UpdateResource":
+                case "usp_sam_AddResourceResourceGroups":
                     dataview.RowFilter = "Selected=true";
                     break;
                 case "usp_Telrinia_DeleteResource":
@@ -1103,6 +1106,33 @@ namespace ixvevo.telrinia.manage
                         ForcedOperationProcess(commands, force, ExternalNWAddress, ResourceName, ActiveUser, State, SessionState, Enable);
 
                         break;
+                    case "usp_sam_AddResourceResourceGroups":
+                        // the groups chosen in pop_RsrsResourceGroups.aspx replace those of each selected resource
+                        arParms = new System.Data.SqlClient.SqlParameter[] {
+                            new System.Data.SqlClient.SqlParameter("@p_chrResourceID",System.Data.SqlDbType.NVarChar),
+                            new System.Data.SqlClient.SqlParameter("@p_chrUpdater",System.Data.SqlDbType.NVarChar),
+                            new System.Data.SqlClient.SqlParameter("@p_intLang",System.Data.SqlDbType.Int)};
+                        arParms[0].Value = row["ResourceID"].ToString().Trim();
+                        arParms[1].Value = Session["TelriniaUsername"]==null?"":Session["TelriniaUsername"];
+                        arParms[2].Value = ((CultureInfo)Session["culInfo"]).LCID;
+                        dbObj.ExecuteNonQuery("usp_sam_DeleteResourceResourceGroups", arParms);
+
+                        foreach (string groupID in (Session["hpSAMPopupData"] == null ? "" : Session["hpSAMPopupData"].ToString()).Split(';'))
+                        {
+                            if (groupID.Length == 0)
+                                continue;
+                            arParms = new System.Data.SqlClient.SqlParameter[] {
+                                new System.Data.SqlClient.SqlParameter("@p_chrResourceID",System.Data.SqlDbType.NVarChar),
+                                new System.Data.SqlClient.SqlParameter("@p_chrResourceGroupID",System.Data.SqlDbType.NVarChar),
+                                new System.Data.SqlClient.SqlParameter("@p_chrUpdater",System.Data.SqlDbType.NVarChar),
+                                new System.Data.SqlClient.SqlParameter("@p_intLang",System.Data.SqlDbType.Int)};
+                            arParms[0].Value = row["ResourceID"].ToString().Trim();
+                            arParms[1].Value = groupID;
+                            arParms[2].Value = Session["TelriniaUsername"]==null?"":Session["TelriniaUsername"];
+                            arParms[3].Value = ((CultureInfo)Session["culInfo"]).LCID;
+                            dbObj.ExecuteNonQuery(storeProcedure, arParms);
+                        }
+                        break;
                     default:
 
                         if (storeProcedure == "usp_Telrinia_DeleteResource")
@@ -1172,6 +1202,7 @@ namespace ixvevo.telrinia.manage
             clientScript += "var resource_Enable = new Array();\n";
             clientScript += "var resource_Select = new Array();\n";
             clientScript += "var resource_Offline = new Array();\n";
+            clientScript += "var resource_SerialNumber = new Array();\n";
 
             for (int intLoopCounter = 0; intLoopCounter < Grid.Items.Count; intLoopCounter++)
             {
@@ -1179,6 +1210,7 @@ namespace ixvevo.telrinia.manage
                 {
                     DevExpress.Web.ASPxGrid.ASPxGridItem item = Grid.Items[intLoopCounter];
                     string strChk = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index;
+                    gridSelectedScript = gridSelectedScript + "resource_SerialNumber[" + count + "] = \"" + ((CheckBox)item.FindControl(strChk)).ClientID + ";" + JsStringContent(item.Row.DataControllerRow["ResourceID"].ToString()) + "\";\n";
                     gridSelectedCbScript = gridSelectedCbScript + "resource_Select[" + count + "] = \"" + ((CheckBox)item.FindControl(strChk)).ClientID + ";" + item.Row.DataControllerRow["Selected"] + "\";\n";
                     gridOfflineScript = gridOfflineScript + "resource_Offline[" + count + "] = \"" + ((CheckBox)item.FindControl(strChk)).ClientID + ";" + item.Row.DataControllerRow["InUsed"] + "\";\n";
                     count++;
@@ -1277,8 +1309,27 @@ namespace ixvevo.telrinia.manage
             }
         }
 
+        // Shows only the columns chosen on ResourceView.aspx (cookie RsrsColumns), once that page has set them.
+        private void ASPxGrid_SetDisplayedColumns()
+        {
+            if (Request.Cookies["RsrsColumns"] == null)
+                return;
+            string strShown = "|" + new ixvevo.sam.BAMCookies.Cookie().ReturnCookie("RsrsColumns", "displayedColumns").ToLower() + "|";
+            for (int intLoopCounter = 0; intLoopCounter < ASPxGridRsrs.Columns.Count; intLoopCounter++)
+            {
+                string strField = ((BoundColumn)ASPxGridRsrs.Columns[intLoopCounter]).DataField;
+                if (strField == "Selected" || strField == "ResourceImg")
+                    continue;
+                if (strShown.IndexOf("|" + strField.ToLower() + "|") < 0 || (strField == "REB" && m_REBShow == 0))
+                    ASPxGridRsrs.Columns[intLoopCounter].VisibleIndex = -100;
+                else if (ASPxGridRsrs.Columns[intLoopCounter].VisibleIndex < 0)
+                    ASPxGridRsrs.Columns[intLoopCounter].VisibleIndex = intLoopCounter;
+            }
+        }
+
         private void ASPxGridRsrs_PreRender(object sender, EventArgs e)
         {
+            ASPxGrid_SetDisplayedColumns();
 
             if (ASPxGridRsrs.Rows.Count>0)
             {
@@ -1327,7 +1378,7 @@ namespace ixvevo.telrinia.manage
                     ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Delete" || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Synchronize" || 
                     ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Disconnect User" || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Logoff User"
                     || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Restart" || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value=="Shutdown" 
-                    || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Send Message")
+                    || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Send Message" || ((System.Web.UI.HtmlControls.HtmlInputControl)txtButtonClick).Value == "Asset Group Assignment")
                 {
                     String strStore = "";
 
@@ -1347,6 +1398,10 @@ namespace ixvevo.telrinia.manage
                     else if (((HtmlInputControl)txtButtonClick).Value == "Enable" || ((HtmlInputControl)txtButtonClick).Value == "Disable")
                     {
                         strStore = "usp_Telrinia_UpdateResource";
+                    }
+                    else if (((HtmlInputControl)txtButtonClick).Value == "Asset Group Assignment")
+                    {
+                        strStore = "usp_sam_AddResourceResourceGroups";
                     }
                     
                    try

@@ -664,6 +664,7 @@ namespace ixvevo.telrinia.manage
 						ds1.Dispose();
 						Session.Contents.Remove("SAMRs");
 						Session["SAMRs"] = null;
+						objView = new DataView();
 					}
 
                     CreateTemplateColumns();
@@ -1099,24 +1100,27 @@ namespace ixvevo.telrinia.manage
 
         private void AssignRoles(DataView dataview, string storeProcedure)
         {
-            string strPolicies = "";
+            DataView dvPopup = (txtButtonClick.Value == "Roles assignment") ? (DataView)Session["hpSAMPopupData"] : null;
+            string strPolicies = (dvPopup == null) ? "" : dvPopup[0]["RemainRoles"].ToString();
 
             SqlParameter[] arParms;
             for (int i = 0; i < dataview.Count; i++)
             {
                 DataRowView r = dataview[i];
                 database db = new database();
-                arParms = new SqlParameter[5];
+                arParms = new SqlParameter[6];
                 arParms[0] = new SqlParameter("@p_chrUserID", SqlDbType.NVarChar);
                 arParms[0].Value = r["UserID"].ToString().Trim();
                 arParms[1] = new SqlParameter("@p_chrRoles", SqlDbType.NVarChar);
                 arParms[1].Value = (txtMode.Value == "2") ? (strPolicies) : (r["Roles"].ToString().Trim());
                 arParms[2] = new SqlParameter("@p_intPolicyID", SqlDbType.Int);
-                arParms[2].Value = 0;
+                arParms[2].Value = (dvPopup == null) ? 0 : Convert.ToInt32(dvPopup[0]["PolicyID"]);
                 arParms[3] = new SqlParameter("@p_chrUpdater", SqlDbType.NVarChar);
                 arParms[3].Value = (Session["TelriniaUsername"] == null) ? ("") : (Session["TelriniaUsername"]);
                 arParms[4] = new SqlParameter("@p_intLang", SqlDbType.Int);
                 arParms[4].Value = ((CultureInfo)Session["culInfo"]).LCID;
+                arParms[5] = new SqlParameter("@p_chrResourceGroups", SqlDbType.NVarChar);
+                arParms[5].Value = (dvPopup == null) ? DBNull.Value : dvPopup[0]["ResourceGroups"];
                 db.ExecuteNonQuery(storeProcedure, arParms);
             }
         }
@@ -1216,6 +1220,7 @@ namespace ixvevo.telrinia.manage
 				strClientValidate += "var role_Enable = new Array();\n";
 				strClientValidate += "var role_Public = new Array();\n";
 				strClientValidate += "var role_Select = new Array();\n";
+				strClientValidate += "var role_IsLinkedToMlo = new Array();\n";
 			
 			int i;
 			for(i=0;i<Grid.Items.Count;i++)
@@ -1244,7 +1249,8 @@ namespace ixvevo.telrinia.manage
 
 					// select
 					strName = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index.ToString();
-						chkSelected = chkSelected + "role_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+"\";\n";					
+						chkSelected = chkSelected + "role_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+";"+gridRow.Row.DataControllerRow["UserCount"]+"\";\n";					
+						chkSelected = chkSelected + "role_IsLinkedToMlo["+count+"] = \""+gridRow.Row.DataControllerRow["IsLinkedToMlo"]+";"+JsStringEncode(gridRow.Row.DataControllerRow["Role"].ToString())+"\";\n";
 
 					count++;
 				}
@@ -1314,14 +1320,16 @@ namespace ixvevo.telrinia.manage
 
 					// select
 					strName = "chk" + Grid.Columns.ColumnByFieldName("Selected").Index.ToString();
+					string strResources = gridRow.Row.DataControllerRow["Resources"].ToString();
+					string strUser = ";" + JsStringEncode(gridRow.Row.DataControllerRow["UserID"].ToString()) + ";" + gridRow.Row.DataControllerRow["TypeInt"] + ";" + (strResources == "" ? "False;0" : "True;" + strResources.Split(new string[]{"<br>"}, StringSplitOptions.None).Length);
 
 					if(gridRow.Row.DataControllerRow["Roles"].ToString().IndexOf("Administrator") >= 0)
 					{
-						checkRoles = checkRoles + "user_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+";True\";\n";					
+						checkRoles = checkRoles + "user_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+";True"+strUser+"\";\n";					
 					}
 					else
 					{
-						checkRoles = checkRoles + "user_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+";False\";\n";					
+						checkRoles = checkRoles + "user_Select["+count+"] = \""+((CheckBox)gridRow.FindControl(strName)).ClientID+";"+gridRow.Row.DataControllerRow["Selected"]+";False"+strUser+"\";\n";					
 					}
 
 					count++;
@@ -1330,6 +1338,18 @@ namespace ixvevo.telrinia.manage
 			
 			objView.RowFilter = "Selected=true";
 			strClientValidate = strClientValidate + "var hidden_Selected = "+objView.Count+";\n";
+			strClientValidate = strClientValidate + "var hidden_SelectedUser = \""+(objView.Count == 1 ? JsStringEncode(objView[0]["UserID"].ToString()) : "")+"\";\n";
+			strClientValidate = strClientValidate + "var hidden_SelectedType = "+(objView.Count == 1 ? objView[0]["TypeInt"] : 0)+";\n";
+			int nAssigned = 0, nUsed = 0;
+			for(i=0;i<objView.Count;i++)
+			{
+				if(objView[i]["Resources"].ToString() != "")
+				{
+					nAssigned++;
+					nUsed += objView[i]["Resources"].ToString().Split(new string[]{"<br>"}, StringSplitOptions.None).Length;
+				}
+			}
+			strClientValidate = strClientValidate + "var hidden_AssignedCount = "+nAssigned+";\nvar hidden_UsedCount = "+nUsed+";\n";
 			
 			if(objView.Count > 0)
 			{
@@ -1835,11 +1855,11 @@ namespace ixvevo.telrinia.manage
 
 			if(txtMode.Value == "2")
 			{
-                if ((txtButtonClick.Value == "Save") || (txtButtonClick.Value == "Delete") || (txtButtonClick.Value == "Remove"))
+                if ((txtButtonClick.Value == "Save") || (txtButtonClick.Value == "Roles assignment") || (txtButtonClick.Value == "Delete") || (txtButtonClick.Value == "Remove"))
 				{
 					string	storeProcedure = "";
 					
-					if(txtButtonClick.Value == "Save")
+					if((txtButtonClick.Value == "Save") || (txtButtonClick.Value == "Roles assignment"))
 					{
 						// update selected users roles and policies
 						storeProcedure = "usp_Telrinia_UpdateUserRoles";

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
+using ixvevo.sam;
+using Xunit;
+
+namespace ixvevo.Tests
+{
+	// The admin console's policies and web client settings (008 managepolicies.aspx, pop_HPolicies.aspx,
+	// pop_DriveFilter.aspx, pop_mergedpolicies.aspx, ManageWebClient.aspx), as a signed-in administrator uses them.
+	public class ManagePoliciesTests
+	{
+		const string List = "managepolicies.aspx?nMode=1";
+
+		static object Sql(string sql, params object[] values)
+		{
+			using (SqlConnection connection = new SqlConnection(database.GetConnectionString()))
+			using (SqlCommand command = new SqlCommand(sql, connection))
+			{
+				for (int i = 0; i < values.Length; i++)
+					command.Parameters.AddWithValue("@p" + i, values[i]);
+				connection.Open();
+				return command.ExecuteScalar();
+			}
+		}
+
+		static string Editor(string id)
+		{
+			return "pop_HPolicies.aspx?PolicyID=" + id + "&browser=other";
+		}
+
+		// Saves the policy editor (page: as it was opened) as its script does: the settings (seed FieldIDs 2 color depth,
+		// 8 drive redirection) as <Field/> elements in txtResults.
+		static string SavePolicy(ManageConsole console, string id, string page, string name, string fields)
+		{
+			return console.Post(Editor(id), page ?? console.Get(Editor(id)), new Dictionary<string, string> {
+				{ "txtPolicyName", name }, { "txtResults", fields }, { "txtButtonClick", "Save" } });
+		}
+
+		static string PolicyID(string list, string name)
+		{
+			return Regex.Match(list, "PolicyID=(\\d+)[^>]*>" + Regex.Escape(name) + "<").Groups[1].Value;
+		}
+
+		[Fact]
+		public void Policy_IsCreatedWithADriveFilter_Edited_AndDeleted()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string name = "Policy " + Guid.NewGuid().ToString("N").Substring(0, 8), popup = console.Get(Editor("0"));
+			Assert.Contains("fieldid=\"8\"", popup);
+
+			// The drive filter popup: drive C (the fourth row, after "drives added later", A and B) forced on.
+			string filter = console.Get("pop_DriveFilter.aspx?browser=other");
+			string c = Regex.Matches(filter, "<select name=\"([^\"]*ddlOption)\"")[3].Groups[1].Value;
+			console.Post("pop_DriveFilter.aspx?browser=other", filter, new Dictionary<string, string> { { c, "1" }, { "btnSave", "Save" } });
+
+			Assert.Contains("popupClose();", SavePolicy(console, "0", popup, name, "<Field ID=\"2\" Value=\"24\" NOvr=\"1\"/><Field ID=\"8\" Value=\"1\" NOvr=\"0\"/>"));
+			string list = console.Get(List), id = PolicyID(list, name);
+			Assert.Contains("Redirect drives: %:2;A:2;B:2;C:1;D:2;", list);
+
+			string edited = name + " & co";
+			popup = console.Get(Editor(id));
+			Assert.Contains("value=\"" + WebUtility.HtmlEncode(name) + "\"", popup);
+			Assert.Contains("popupClose();", SavePolicy(console, id, popup, edited, "<Field ID=\"2\" Value=\"16\" NOvr=\"0\"/><Field ID=\"8\" Value=\"0\" NOvr=\"0\"/>"));
+			list = console.Get(List);
+			Assert.Equal(id, PolicyID(list, WebUtility.HtmlEncode(edited)));
+			Assert.Contains("Color depth: High color (16 bit)", list);
+
+			string row = Regex.Match(list, "<tr(?:(?!<tr).)*?PolicyID=" + id + "\\D(?:(?!<tr).)*", RegexOptions.Singleline).Value;
+			string box = Regex.Match(row, "name=\"(ASPxGridPolicies\\$[^\"]*chk\\d+)\"").Groups[1].Value;
+			list = console.Post(List, list, new Dictionary<string, string> { { box, "on" }, { "txtButtonClick", "Delete" } });
+			Assert.Contains(">Global Policy<", list);
+			Assert.DoesNotContain("PolicyID=" + id + "&quot;", list);
+		}
+
+		[Fact]
+		public void PolicyName_MustBeGiven_AndNotTaken()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			Assert.Contains("The policy name cannot be blank.", SavePolicy(console, "0", null, " ", "<Field ID=\"2\" Value=\"\" NOvr=\"0\"/>"));
+			string page = SavePolicy(console, "0", null, "Global Policy", "<Field ID=\"2\" Value=\"\" NOvr=\"0\"/>");
+			Assert.Contains("A policy named \"Global Policy\" already exists.", WebUtility.HtmlDecode(page));
+			Assert.DoesNotContain("popupClose();", page);
+		}
+
+		// The merged policy of plainuser (its UPN given the role here) for a role shows the role's policy and its value in effect.
+		[Fact]
+		public void MergedPolicy_OfARole_ShowsItsPolicysValues()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Merged " + suffix, role = "Role" + suffix, upn = "plainuser@samdom.test";
+			SavePolicy(console, "0", null, name, "<Field ID=\"2\" Value=\"32\" NOvr=\"1\"/>");
+			Sql("INSERT IGNORE INTO Users (UserID, TypeInt) VALUES (@p0, 0)", upn);
+			Sql("INSERT INTO Roles (RID, PolicyID) SELECT @p0, PolicyID FROM policies WHERE DisplayName = @p1", role, name);
+			Sql("INSERT INTO UserRoles (UserID, RID) VALUES (@p0, @p1)", upn, role);
+			try
+			{
+				string page = console.Get("pop_mergedpolicies.aspx");
+				page = console.Post("pop_mergedpolicies.aspx", page, new Dictionary<string, string> { { "txtName", upn }, { "btnGo", "Go" } });
+				page = console.Post("pop_mergedpolicies.aspx", page, new Dictionary<string, string> { { "ddlRoles", role }, { "__EVENTTARGET", "ddlRoles" } });
+				Assert.Contains(name, page);
+				Assert.Contains("<b>Highest quality (32 bit) *</b>", page);
+			}
+			finally
+			{
+				Sql("DELETE FROM Roles WHERE RID = @p0", role);
+				Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
+			}
+		}
+
+		static void SaveWebClient(ManageConsole console, bool showDomain, string domain, string motd)
+		{
+			string page = console.Get("ManageWebClient.aspx?nMode=6");
+			console.Post("ManageWebClient.aspx?nMode=6", page, new Dictionary<string, string> {
+				{ "chkWebclientShowDomain", showDomain ? "on" : null }, { "txtDefaultDomain", Uri.EscapeDataString(domain) },
+				{ "ddlWCLanguages", "1033" }, { "txtWCText", Uri.EscapeDataString(motd) }, { "txtButtonClick", "SaveGen" } });
+		}
+
+		// The default domain (shown with the domain field) and the English message of the day reach the web client.
+		[Fact]
+		public void WebClientSettings_ReachTheClientServiceAndTheWebClientLoginPage()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string motd = "Maintenance tonight " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			SaveWebClient(console, true, "SAMTEST", motd);
+			AppDomain domain = AppDomain.CreateDomain("client-service", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				ClientServiceTests.Caller caller = (ClientServiceTests.Caller)domain.CreateInstanceAndUnwrap(
+					typeof(ClientServiceTests.Caller).Assembly.FullName, typeof(ClientServiceTests.Caller).FullName);
+				caller.Url = "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/client/query.asmx";
+				ixvevo.sam.autogen.client.WebClientConfigurationV3 config = caller.GetWCConfigExV3(1033, false);
+				Assert.Equal("SAMTEST", config.DefaultDomain);
+				Assert.Equal(motd, config.BannerText);
+				Assert.Equal(0x20u | 0x400u, config.UserInterfaceFlags & (0x20u | 0x400u));
+
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://" + Stack.Setting("SAM_HOST") + ":" +
+					Stack.Setting("SAM_HTTP_PORT") + "/webclient/webclient.aspx?sX=1024&sY=768&sZ=16");
+				request.UserAgent = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
+				request.Headers["Accept-Language"] = "en-US";
+				string login;
+				using (WebResponse response = request.GetResponse())
+				using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+					login = reader.ReadToEnd();
+				Assert.Contains(motd, login);
+				Assert.Matches("id=\"fldDOMAIN\"[^>]*value=\"SAMTEST\"|value=\"SAMTEST\"[^>]*id=\"fldDOMAIN\"", login);
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+				SaveWebClient(console, false, "", "");
+			}
+		}
+	}
+}
