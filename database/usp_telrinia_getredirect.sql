@@ -5,8 +5,9 @@
 -- roles (its Roles "a;b;"), is enabled and not shut down (Event 2), has no other user logged on (the user's own first)
 -- and offers one of Protocols ("RDP,RDP6,RGS,"; any when empty) in its ProtocolsList ("protocol:port$version;",
 -- protocol as the SessionProtocol number): its assignment (address or host name as the administrator
--- settings ConnectionMethod, AddressType, NetworkAddress and NetworkMask say), the role's policy and the
--- resource's matching protocols (ResourceName, Protocol as a SessionProtocol name, ServicePort).
+-- settings ConnectionMethod, AddressType, NetworkAddress and NetworkMask say), the role's policy (RolePolicies
+-- or its console policy) and the resource's matching protocols (ResourceName, Protocol as a SessionProtocol
+-- name, ServicePort).
 -- No role: ERRTAG_USER_NOROLE; no resource: ERRTAG_USER_OOR. The client's hardware parameters are not used.
 DROP PROCEDURE IF EXISTS usp_telrinia_getredirect;
 DELIMITER //
@@ -92,17 +93,63 @@ BEGIN
         FROM Resources res
         WHERE res.ResourceID = chosenResource;
 
-        SELECT IFNULL(p.OverrideBits, 0) AS OverrideBits, IFNULL(p.OverallBits, 0) AS OverallBits,
-               p.ScreenDepth, p.SmartSizing, p.FullScreen, p.EffectiveX, p.EffectiveY, p.ConnWarningColor,
-               p.ImageCodecQuality, p.SoundLocation, p.AudioQuality, p.KeysLocation, p.HotkeySequence,
-               p.ErrorTimeout, p.WarningTimeout, p.DialogTimeout, p.DriveFilter, p.WindowBorders,
-               p.WindowSnapping, p.LoggingEnabled, p.LogLevel, p.LogFilename, p.LogFileMaxSize,
-               p.LogNumBackups, p.AudioFollowsFocus, p.ScreenUpdateAlgorithm, p.PromptCredentials,
-               p.SendCadToSender, p.SendFirstKeyToSender, p.SendCaeAsCad, p.KeyRepeat, p.UsbRemoteEnabled,
-               p.Restart, p.Logoff, p.Powercycle, p.Microphone, p.MatchClientDisplays,
-               res.Description AS FriendlyName
-        FROM Resources res LEFT JOIN RolePolicies p ON p.RID = chosenRole
-        WHERE res.ResourceID = chosenResource;
+        -- A role given a console policy (Roles.PolicyID) gets the policy the console shows in effect for the user
+        -- and the role (usp_telrinia_GetEffectivePolicy) on RolePolicies' columns: a setting it gives sets its
+        -- column or, "1" (the drive redirection: a drive filter), its bit of OverallBits; one left to the client
+        -- ('') sets its bit of OverrideBits, as do the settings the console has none of (compression, connection
+        -- bar, smart sizing, font smoothing, span, composition, update algorithm, hot key and stereo settings);
+        -- a resolution given and no timer given set theirs.
+        IF EXISTS (SELECT 1 FROM Roles r JOIN policies po ON po.PolicyID = r.PolicyID WHERE r.RID = chosenRole) THEN
+            CALL usp_telrinia_MergePolicies(uid, membership, chosenRole);
+            SELECT 530710816 + SUM(IF(e.v = '', CASE e.f WHEN 'REDIRECTPRINTERS' THEN 1024 WHEN 'REDIRECTPORTS' THEN 2048
+                       WHEN 'RDP6REDIRECTDRIVES' THEN 4096 WHEN 'REDIRECTSMARTCARDS' THEN 8192
+                       WHEN 'REDIRECTCLIPBOARD' THEN 536870912 WHEN 'ANIMATION' THEN 2 WHEN 'FULLDRAG' THEN 4
+                       WHEN 'THEMES' THEN 8 WHEN 'WALLPAPER' THEN 16 WHEN 'CACHING' THEN 64 WHEN 'AUTORECONNECT' THEN 512
+                       WHEN 'SOUNDLOCATION' THEN 262144 WHEN 'KEYSLOCATION' THEN 524288 ELSE 0 END,
+                       IF(e.f = 'RESOLUTION', 128, 0)))
+                   + IF(SUM(e.f LIKE '%TIMEOUT' AND e.v <> '') = 0, 1048576, 0) AS OverrideBits,
+                   SUM(IF(e.v = '1' OR (e.f = 'RDP6REDIRECTDRIVES' AND e.v <> ''), CASE e.f
+                       WHEN 'REDIRECTPRINTERS' THEN 1024 WHEN 'REDIRECTPORTS' THEN 2048 WHEN 'REDIRECTSMARTCARDS' THEN 4096
+                       WHEN 'RDP6REDIRECTDRIVES' THEN 8192 WHEN 'REDIRECTCLIPBOARD' THEN 536870912
+                       WHEN 'AUTORECONNECT' THEN 8 WHEN 'THEMES' THEN 32 WHEN 'ANIMATION' THEN 64 WHEN 'WALLPAPER' THEN 256
+                       WHEN 'FULLDRAG' THEN 512 WHEN 'CACHING' THEN 16384 ELSE 0 END, 0)) AS OverallBits,
+                   MAX(IF(e.f = 'SCREENDEPTH', NULLIF(e.v, ''), NULL)) AS ScreenDepth, NULL AS SmartSizing,
+                   MAX(IF(e.f = 'RESOLUTION', e.v = 'FULLSCREEN', NULL)) AS FullScreen,
+                   MAX(IF(e.f = 'RESOLUTION' AND e.v LIKE '%x%', SUBSTRING_INDEX(e.v, 'x', 1), NULL)) AS EffectiveX,
+                   MAX(IF(e.f = 'RESOLUTION' AND e.v LIKE '%x%', SUBSTRING_INDEX(e.v, 'x', -1), NULL)) AS EffectiveY,
+                   MAX(IF(e.f = 'CONNECTIONWARNINGCOLOR', e.v, NULL)) AS ConnWarningColor,
+                   MAX(IF(e.f = 'IMAGECODECQUALITY', e.v, NULL)) AS ImageCodecQuality,
+                   MAX(IF(e.f = 'SOUNDLOCATION', NULLIF(e.v, ''), NULL)) AS SoundLocation,
+                   MAX(IF(e.f = 'AUDIOQUALITY', e.v, NULL)) AS AudioQuality,
+                   MAX(IF(e.f = 'KEYSLOCATION', NULLIF(e.v, ''), NULL)) AS KeysLocation,
+                   MAX(IF(e.f = 'HOTKEYSEQUENCE', e.v, NULL)) AS HotkeySequence,
+                   MAX(IF(e.f = 'ERRORTIMEOUT', e.v, NULL)) AS ErrorTimeout,
+                   MAX(IF(e.f = 'WARNINGTIMEOUT', e.v, NULL)) AS WarningTimeout,
+                   MAX(IF(e.f = 'DIALOGTIMEOUT', e.v, NULL)) AS DialogTimeout,
+                   MAX(IF(e.f = 'RDP6REDIRECTDRIVES', e.v, NULL)) AS DriveFilter,
+                   NULL AS WindowBorders, NULL AS WindowSnapping, NULL AS LoggingEnabled, NULL AS LogLevel,
+                   NULL AS LogFilename, NULL AS LogFileMaxSize, NULL AS LogNumBackups, NULL AS AudioFollowsFocus,
+                   NULL AS ScreenUpdateAlgorithm, NULL AS PromptCredentials, NULL AS SendCadToSender,
+                   NULL AS SendFirstKeyToSender, NULL AS SendCaeAsCad, NULL AS KeyRepeat, NULL AS UsbRemoteEnabled,
+                   NULL AS Restart, NULL AS Logoff, NULL AS Powercycle, NULL AS Microphone, NULL AS MatchClientDisplays,
+                   (SELECT Description FROM Resources WHERE ResourceID = chosenResource) AS FriendlyName
+            FROM (SELECT f.EngFieldName AS f, IFNULL(mv.Value, '') AS v FROM PolicyFields f
+                  LEFT JOIN merged_values mv ON mv.FieldID = f.FieldID AND mv.Selected = 1) e;
+            DROP TEMPORARY TABLE IF EXISTS merged_policies;
+            DROP TEMPORARY TABLE IF EXISTS merged_values;
+        ELSE
+            SELECT IFNULL(p.OverrideBits, 0) AS OverrideBits, IFNULL(p.OverallBits, 0) AS OverallBits,
+                   p.ScreenDepth, p.SmartSizing, p.FullScreen, p.EffectiveX, p.EffectiveY, p.ConnWarningColor,
+                   p.ImageCodecQuality, p.SoundLocation, p.AudioQuality, p.KeysLocation, p.HotkeySequence,
+                   p.ErrorTimeout, p.WarningTimeout, p.DialogTimeout, p.DriveFilter, p.WindowBorders,
+                   p.WindowSnapping, p.LoggingEnabled, p.LogLevel, p.LogFilename, p.LogFileMaxSize,
+                   p.LogNumBackups, p.AudioFollowsFocus, p.ScreenUpdateAlgorithm, p.PromptCredentials,
+                   p.SendCadToSender, p.SendFirstKeyToSender, p.SendCaeAsCad, p.KeyRepeat, p.UsbRemoteEnabled,
+                   p.Restart, p.Logoff, p.Powercycle, p.Microphone, p.MatchClientDisplays,
+                   res.Description AS FriendlyName
+            FROM Resources res LEFT JOIN RolePolicies p ON p.RID = chosenRole
+            WHERE res.ResourceID = chosenResource;
+        END IF;
 
         -- The resource's protocols the client asked for, one row each.
         DROP TEMPORARY TABLE IF EXISTS redirect_protocols;

@@ -111,6 +111,45 @@ namespace ixvevo.Tests
 			}
 		}
 
+		// Calls the client service in an application domain of its own (see ClientServiceTests).
+		static T Client<T>(Func<ClientServiceTests.Caller, T> call)
+		{
+			AppDomain domain = AppDomain.CreateDomain("client-service", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				ClientServiceTests.Caller caller = (ClientServiceTests.Caller)domain.CreateInstanceAndUnwrap(
+					typeof(ClientServiceTests.Caller).Assembly.FullName, typeof(ClientServiceTests.Caller).FullName);
+				caller.Url = "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/client/query.asmx";
+				return call(caller);
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+			}
+		}
+
+		// A console policy given to plainuser's role (Desktops, for the test) reaches its redirect: the color depth and
+		// printer redirection it sets; the serial ports it leaves to the client.
+		[Fact]
+		public void PolicyOfARole_ReachesTheRedirectOfItsUser()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string name = "Session " + Guid.NewGuid().ToString("N").Substring(0, 8);
+			object before = Sql("SELECT PolicyID FROM Roles WHERE RID = 'Desktops'");
+			try
+			{
+				SavePolicy(console, "0", null, name, "<Field ID=\"2\" Value=\"24\" NOvr=\"0\"/><Field ID=\"5\" Value=\"1\" NOvr=\"0\"/>");
+				Sql("UPDATE Roles SET PolicyID = (SELECT PolicyID FROM policies WHERE DisplayName = @p0) WHERE RID = 'Desktops'", name);
+				ixvevo.sam.autogen.client.Policy policy = Client(caller => caller.RequestRedirectL2(@"SAMDOM\plainuser")).Policy;
+				Assert.Equal(new[] { 24, 1, 0, 1 }, new[] { policy.Display.Depth, policy.Redirect.Printers, policy.Redirect.PrintersO, policy.Redirect.PortsO });
+			}
+			finally
+			{
+				Sql("UPDATE Roles SET PolicyID = @p0 WHERE RID = 'Desktops'", before);
+				Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
+			}
+		}
+
 		static void SaveWebClient(ManageConsole console, bool showDomain, string domain, string motd)
 		{
 			string page = console.Get("ManageWebClient.aspx?nMode=6");
@@ -126,13 +165,9 @@ namespace ixvevo.Tests
 			ManageConsole console = ManageConsole.SignInAdministrator();
 			string motd = "Maintenance tonight " + Guid.NewGuid().ToString("N").Substring(0, 8);
 			SaveWebClient(console, true, "SAMTEST", motd);
-			AppDomain domain = AppDomain.CreateDomain("client-service", null, AppDomain.CurrentDomain.SetupInformation);
 			try
 			{
-				ClientServiceTests.Caller caller = (ClientServiceTests.Caller)domain.CreateInstanceAndUnwrap(
-					typeof(ClientServiceTests.Caller).Assembly.FullName, typeof(ClientServiceTests.Caller).FullName);
-				caller.Url = "http://" + Stack.Setting("SAM_HOST") + ":" + Stack.Setting("SAM_HTTP_PORT") + "/client/query.asmx";
-				ixvevo.sam.autogen.client.WebClientConfigurationV3 config = caller.GetWCConfigExV3(1033, false);
+				ixvevo.sam.autogen.client.WebClientConfigurationV3 config = Client(caller => caller.GetWCConfigExV3(1033, false));
 				Assert.Equal("SAMTEST", config.DefaultDomain);
 				Assert.Equal(motd, config.BannerText);
 				Assert.Equal(0x20u | 0x400u, config.UserInterfaceFlags & (0x20u | 0x400u));
@@ -150,7 +185,6 @@ namespace ixvevo.Tests
 			}
 			finally
 			{
-				AppDomain.Unload(domain);
 				SaveWebClient(console, false, "", "");
 			}
 		}
