@@ -962,9 +962,9 @@ namespace ixvevo.sam.service.api
                 case 0: // person search
                     if (prefixText.Trim().IndexOf(".") >= 0 || prefixText.Trim().IndexOf("@") >= 0)
                     {
-                        sFilter = "(|(";
+                        sFilter = "(|";
                         sFilter += "(&(objectclass=user)(userPrincipalName=" + EscapeCharacters(prefixText.Trim()) + "*))";
-                        sFilter += "(&(objectclass=person)(uid=" + EscapeCharacters(prefixText.Trim()) + "*))))";
+                        sFilter += "(&(objectclass=person)(uid=" + EscapeCharacters(prefixText.Trim()) + "*)))";
                     }
                     else
                     {

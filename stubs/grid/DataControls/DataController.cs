@@ -112,7 +112,7 @@ namespace DevExpress.Web.ASPxDataControls {
 			}
 			if (record == null) return null;
 			DataRowView view = record as DataRowView;
-			if (view != null) return view.Row[fieldName];
+			if (view != null) return view.Row.Table.Columns.Contains(fieldName) ? view.Row[fieldName] : null;
 			PropertyDescriptor prop = TypeDescriptor.GetProperties(record).Find(fieldName, true);
 			if (prop == null) throw new ArgumentException("No field \"" + fieldName + "\" in the data source.");
 			return prop.GetValue(record);

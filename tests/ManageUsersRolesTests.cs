@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace ixvevo.Tests
+{
+	// The admin console's users and roles screens (008: manageusers.aspx, manageroles.aspx, ManageAdminAccess.aspx and
+	// their popups) over https as the signed-in administrator (tests/ManageConsole.cs), on the directory stand-in's
+	// seed domain.
+	public class ManageUsersRolesTests
+	{
+		const string Users = "manageusers.aspx?nMode=3";
+		const string AdminRoles = "ManageAdminAccess.aspx?nMode=8";
+		const string Helpdesk = "CN%253DSAM%2520Helpdesk%252COU%253DSAM%2520Users%252CDC%253Dsamdom%252CDC%253Dtest";
+
+		static object Scalar(string sql, string value)
+		{
+			return ManageConsole.Scalar(sql, new SqlParameter("@p", value));
+		}
+
+		// The check box of the grid row that shows text.
+		static string RowBox(string page, string grid, string text)
+		{
+			foreach (Match row in Regex.Matches(page, "<tr[^>]*>(?:(?!</tr>).)*</tr>", RegexOptions.Singleline))
+				if (row.Value.Contains(text))
+					return Regex.Match(row.Value, "name=\"(" + grid + "\\$R\\d+C\\d+\\$chk\\d+)\"").Groups[1].Value;
+			throw new Exception(text + " is not in the list");
+		}
+
+		[Fact]
+		public void DirectoryUser_ImportedWithRole_IsInUsersList()
+		{
+			Scalar("delete from Users where UserID = @p", "plainuser@samdom.test");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = console.Post(Users, console.Get(Users), new Dictionary<string, string> {
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "plainuser@samdom.test" } });
+			Assert.Contains("SAMDOM\\plainuser", page);
+
+			page = console.Post(Users + "&Override=1", page, new Dictionary<string, string> {
+				{ "txtButtonClick", "Save" }, { "uscAssignRoles$invSelected", "Desktops\u0003" } });
+			Assert.Contains("plainuser@samdom.test", page);
+			Assert.Equal("Desktops", Scalar("select RID from UserRoles where UserID = @p", "plainuser@samdom.test"));
+		}
+
+		[Fact]
+		public void Group_ExpandedToMembers_AddsThemToImport()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string users = console.Get(Users);
+			string popup = "pop_UserDetails.aspx?nMode=3&TypeInt=1&UserID=" + Helpdesk + "&browser=other";
+			string page = console.Get(popup);
+			Assert.Contains("samadmin@samdom.test", page);
+			// Every member comes ticked; the administrator unticks one.
+			string box = Regex.Match(page, "name=\"([^\"]*chkSelected)\"[^>]*>(?:(?!</tr>).)*samadmin@samdom.test", RegexOptions.Singleline).Groups[1].Value;
+			page = console.Post(popup, page, new Dictionary<string, string> { { "txtButtonClick", "Save" }, { box, null } });
+			Assert.Contains("AddMemberUsers", page);
+
+			page = console.Post(Users, users, new Dictionary<string, string> { { "txtButtonClick", "AddMemberUsers" } });
+			Assert.Contains("SAMDOM\\plainuser", page);
+			Assert.DoesNotContain("Sam Admin", page);
+		}
+
+		[Fact]
+		public void AdminRole_WithPermissionsAndResourceGroups_IsCreatedEditedDeleted()
+		{
+			Scalar("insert ignore into ResourceGroups (ResourceGroupID, Description) values (@p, 'Test group')", "rgtest9");
+			Scalar("delete from Roles where RID = @p", "Auditors9");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string popup = "pop_AdminAccesses.aspx?browser=other";
+			string page = console.Post(popup, console.Get(popup), new Dictionary<string, string> {
+				{ "txtRoleName", "Auditors9" }, { "txtDescription", "Audit" }, { "chkPermissions$0", "101" },
+				{ "dlbResourceGroups$invSelected", "rgtest9\u0003" }, { "txtButtonClick", "Save" } });
+			Assert.Contains("popupClose", page);
+			Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from RoleSecurity where RID = @p and SecurityConstant = 101", "Auditors9")));
+			Assert.Equal("rgtest9", Scalar("select ResourceGroupID from RoleResourceGroups where RID = @p", "Auditors9"));
+
+			popup = "pop_AdminAccesses.aspx?Role=Auditors9&browser=other";
+			page = console.Get(popup);
+			Assert.Matches("id=\"chkPermissions_0\"[^>]*checked", page);
+			console.Post(popup, page, new Dictionary<string, string> { { "txtDescription", "Audit all" }, { "chkPermissions$1", "102" }, { "txtButtonClick", "Save" } });
+			Assert.Equal("Audit all", Scalar("select Description from Roles where RID = @p", "Auditors9"));
+			Assert.Equal(2L, Convert.ToInt64(Scalar("select count(*) from RoleSecurity where RID = @p", "Auditors9")));
+
+			page = console.Get(AdminRoles);
+			page = console.Post(AdminRoles, page, new Dictionary<string, string> { { "txtButtonClick", "Delete" }, { RowBox(page, "ASPxGridAdminAccesses", "Auditors9"), "on" } });
+			Assert.DoesNotContain("Auditors9", page);
+			Assert.Null(Scalar("select RID from Roles where RID = @p", "Auditors9"));
+		}
+
+		[Fact]
+		public void Roles_AssignedThroughPopup_LandOnUser()
+		{
+			Scalar("delete from Users where UserID = @p", "rolesuser@samdom.test");
+			Scalar("insert into Users (UserID, TypeInt, DisplayName) values (@p, 0, 'Roles User')", "rolesuser@samdom.test");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string list = console.Post("manageroles.aspx?nMode=2", console.Get("manageroles.aspx?nMode=2"),
+				new Dictionary<string, string> { { "txtDBName", "rolesuser" }, { "UserSearch", "Search" } });
+			Assert.Contains("Roles User", list);
+
+			string popup = "pop_Roles.aspx?UserID=rolesuser%2540samdom.test&TypeInt=0&browser=other";
+			string page = console.Post(popup, console.Get(popup), new Dictionary<string, string> {
+				{ "uscAssignRoles$invSelected", "Desktops\u0003" }, { "txtButtonClick", "Save" } });
+			Assert.Contains("Roles assignment", page);
+
+			page = console.Post("manageroles.aspx?nMode=2", list, new Dictionary<string, string> {
+				{ "txtButtonClick", "Roles assignment" }, { RowBox(list, "ASPxGridUsers", "Roles User"), "on" } });
+			Assert.Equal("Desktops", Scalar("select RID from UserRoles where UserID = @p", "rolesuser@samdom.test"));
+		}
+
+		// The checks the screens make: a role needs a name; the built-in Administrator role is not deleted.
+		[Fact]
+		public void BlankRoleName_AndAdministratorRoleDelete_AreRefused()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string popup = "pop_CreateRole.aspx?browser=other";
+			string page = console.Post(popup, console.Get(popup), new Dictionary<string, string> { { "txtRoleName", " " }, { "txtButtonClick", "Save" } });
+			Assert.Contains("Please enter a role name.", page);
+
+			page = console.Get(AdminRoles);
+			page = console.Post(AdminRoles, page, new Dictionary<string, string> { { "txtButtonClick", "Delete" }, { RowBox(page, "ASPxGridAdminAccesses", "Built-in administrator role"), "on" } });
+			Assert.Contains("The Administrator role cannot be deleted.", page);
+			Assert.Equal("Administrator", Scalar("select RID from Roles where RID = @p", "Administrator"));
+		}
+	}
+}
