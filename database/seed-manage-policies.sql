@@ -63,6 +63,3 @@ INSERT INTO Configuration (FieldName, FieldValue, LCID) VALUES
     ('motd', '', 1033), ('motd', '', 1036), ('motd', '', 1031), ('motd', '', 1043), ('motd', '', 1041),
     ('motd', '', 1042), ('motd', '', 2052);
 
--- The web client's interface flags follow these settings (sam_webclientcfg): a fresh installation shows
--- neither the domain field nor the resolution list (as WebClientConfigurationFlags of seed-client.sql).
-UPDATE Configuration SET FieldValue = '0' WHERE FieldName IN ('WebclientShowDomain', 'WebclientShowResolution');

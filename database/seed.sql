@@ -36,9 +36,9 @@ INSERT INTO Configuration (FieldName, FieldValue) VALUES
     ('WebClientDefaultDomain', ''),
     ('WebclientLoginMode', '0'),
     ('WebclientAutoconnect', '0'),
-    ('WebclientShowDomain', '1'),
+    ('WebclientShowDomain', '0'),
     ('WebclientShowOptions', '1'),
-    ('WebclientShowResolution', '1'),
+    ('WebclientShowResolution', '0'),
     ('WebclientSmartCardCertificateUID', '1');
 
 INSERT INTO Roles (RID, RoleType, Description) VALUES
