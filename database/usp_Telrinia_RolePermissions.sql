@@ -19,22 +19,8 @@ BEGIN
         END IF;
         INSERT INTO Roles (RID, RoleType, Description, Updater, LastUpdate) VALUES (p_chrRole, 1, p_chrDescription, p_chrUpdater, NOW());
     ELSE
-        IF NOT EXISTS (SELECT 1 FROM Roles WHERE RID = oldRole) THEN
-            SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'The role does not exist.';
-        END IF;
-        IF oldRole <> p_chrRole THEN
-            IF EXISTS (SELECT 1 FROM Roles WHERE RID = p_chrRole) THEN
-                SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'A role of that name already exists.';
-            END IF;
-            INSERT INTO Roles (RID, RoleType, Description, Enabled, Publics, PolicyID)
-                SELECT p_chrRole, RoleType, Description, Enabled, Publics, PolicyID FROM Roles WHERE RID = oldRole;
-            UPDATE UserRoles SET RID = p_chrRole WHERE RID = oldRole;
-            UPDATE RoleSecurity SET RID = p_chrRole WHERE RID = oldRole;
-            UPDATE RolePolicies SET RID = p_chrRole WHERE RID = oldRole;
-            UPDATE RoleResourceGroups SET RID = p_chrRole WHERE RID = oldRole;
-            DELETE FROM Roles WHERE RID = oldRole;
-        END IF;
-        UPDATE Roles SET Description = p_chrDescription, Updater = p_chrUpdater, LastUpdate = NOW() WHERE RID = p_chrRole;
+        -- the rename and the description as the roles page saves them (flags and policy stay)
+        CALL usp_Telrinia_UpdateRole(p_chrRole, p_chrDescription, NULL, NULL, p_chrUpdater, oldRole, NULL, p_intLang);
     END IF;
 
     DELETE FROM RoleSecurity WHERE RID = p_chrRole;

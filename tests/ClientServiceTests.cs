@@ -31,14 +31,20 @@ namespace ixvevo.Tests
 		{
 			public string Url;
 
-			// As the web client asks: its LCID, the "install" flag, agent "WebClient", RDP, its time zone.
-			public RedirectDocument2 RequestRedirectL2(string uid)
+			static TIME_ZONE_INFORMATION Utc()
 			{
 				TIME_ZONE_INFORMATION tz = new TIME_ZONE_INFORMATION();
 				tz.StandardName = "UTC";
 				tz.DaylightName = "UTC";
 				tz.StandardDate = new SYSTEMTIME();
 				tz.DaylightDate = new SYSTEMTIME();
+				return tz;
+			}
+
+			// As the web client asks: its LCID, the "install" flag, agent "WebClient", RDP, its time zone.
+			public RedirectDocument2 RequestRedirectL2(string uid)
+			{
+				TIME_ZONE_INFORMATION tz = Utc();
 				using (TelriniaServiceClient service = new TelriniaServiceClient())
 				{
 					service.Url = Url;
@@ -49,11 +55,7 @@ namespace ixvevo.Tests
 			// The version 1 calls, as an older client makes them (no protocols; the role named, for ByRole).
 			public RedirectDocument RequestRedirectL(string uid, string role)
 			{
-				TIME_ZONE_INFORMATION tz = new TIME_ZONE_INFORMATION();
-				tz.StandardName = "UTC";
-				tz.DaylightName = "UTC";
-				tz.StandardDate = new SYSTEMTIME();
-				tz.DaylightDate = new SYSTEMTIME();
+				TIME_ZONE_INFORMATION tz = Utc();
 				using (TelriniaServiceClient service = new TelriniaServiceClient())
 				{
 					service.Url = Url;

@@ -57,6 +57,15 @@ namespace ixvevo.Tests
 			}
 		}
 
+		// The same, with the values as @p0, @p1, ...
+		public static object Sql(string sql, params object[] values)
+		{
+			SqlParameter[] parameters = new SqlParameter[values.Length];
+			for (int i = 0; i < values.Length; i++)
+				parameters[i] = new SqlParameter("@p" + i, values[i]);
+			return Scalar(sql, parameters);
+		}
+
 		public string Get(string page)
 		{
 			return Send(page, null);

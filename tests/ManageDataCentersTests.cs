@@ -54,17 +54,6 @@ namespace ixvevo.Tests
 			Assert.Equal("0", answer.GetElementsByTagName("ResultCode")[0].InnerText);
 		}
 
-		static object Sql(string sql, params object[] values)
-		{
-			using (SqlConnection connection = new SqlConnection(ixvevo.sam.database.GetConnectionString()))
-			using (SqlCommand command = new SqlCommand(sql, connection))
-			{
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				connection.Open();
-				return command.ExecuteScalar();
-			}
-		}
 
 		static string Changes()
 		{
@@ -101,8 +90,8 @@ namespace ixvevo.Tests
 			page = console.Post("managedatacenters.aspx?nMode=5", page, new Dictionary<string, string> { { "ddlOperations", "Delete" },
 				{ Regex.Match(page, "name=\"(gridDC\\$ctl\\d+\\$chkSelect)\"[^>]*SelectDataCenter\\(this, " + dc + "\\)").Groups[1].Value, "on" } });
 			Assert.DoesNotContain(name, page);
-			Assert.Equal(0, Convert.ToInt32(Sql("select DataCenterID from Enclosures where SerialNumber = @p0", serial)));
-			Sql("delete from Resources where ResourceID = @p0; delete from Enclosures where SerialNumber = @p1", "blade" + id, serial);
+			Assert.Equal(0, Convert.ToInt32(ManageConsole.Sql("select DataCenterID from Enclosures where SerialNumber = @p0", serial)));
+			ManageConsole.Sql("delete from Resources where ResourceID = @p0; delete from Enclosures where SerialNumber = @p1", "blade" + id, serial);
 		}
 
 		// A user whose role the blade serves power-cycles it: its bay is powered off and on at its enclosure, with
@@ -111,13 +100,13 @@ namespace ixvevo.Tests
 		public void DoCommandPowercycle_PowersBayOffAndOn()
 		{
 			string id = Guid.NewGuid().ToString("N").Substring(0, 8), role = "Blades" + id, serial = "ENC" + id;
-			Sql("insert into Roles (RID, RoleType) values (@p0, 0); insert into UserRoles (UserID, RID) values ('SAMDOM:plainuser', @p0)", role);
+			ManageConsole.Sql("insert into Roles (RID, RoleType) values (@p0, 0); insert into UserRoles (UserID, RID) values ('SAMDOM:plainuser', @p0)", role);
 			try
 			{
 				RegisterBlade("blade" + id, serial, role);
-				Sql("call usp_telrinia_UpdateDataCenter(0, @p0, 0, @p1, @p2, 1033)", "DC " + id, Stack.Setting("SAM_ENCLOSURE_USER"), Stack.Setting("SAM_ENCLOSURE_PASSWORD"));
-				Sql("call usp_telrinia_SearchEnclosures(null, '', null, 0, '', @p0, '', 1)", serial);
-				Sql("update Enclosures set DataCenterID = (select DataCenterID from DataCenters where DataCenter = @p0) where SerialNumber = @p1", "DC " + id, serial);
+				ManageConsole.Sql("call usp_telrinia_UpdateDataCenter(0, @p0, 0, @p1, @p2, 1033)", "DC " + id, Stack.Setting("SAM_ENCLOSURE_USER"), Stack.Setting("SAM_ENCLOSURE_PASSWORD"));
+				ManageConsole.Sql("call usp_telrinia_SearchEnclosures(null, '', null, 0, '', @p0, '', 1)", serial);
+				ManageConsole.Sql("update Enclosures set DataCenterID = (select DataCenterID from DataCenters where DataCenter = @p0) where SerialNumber = @p1", "DC " + id, serial);
 				int before = Changes().Length;
 
 				XmlDocument answer = Soap(Web(true) + "/api/query.asmx", "http://www.hp.com-cci-samapi", "DoCommandPowercycle",
@@ -131,7 +120,7 @@ namespace ixvevo.Tests
 			}
 			finally
 			{
-				Sql("delete from Roles where RID = @p0; delete from Resources where ResourceID = @p1; delete from DataCenters where DataCenter = @p2; " +
+				ManageConsole.Sql("delete from Roles where RID = @p0; delete from Resources where ResourceID = @p1; delete from DataCenters where DataCenter = @p2; " +
 					"delete from Enclosures where SerialNumber = @p3", role, "blade" + id, "DC " + id, serial);
 			}
 		}

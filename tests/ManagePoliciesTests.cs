@@ -15,17 +15,6 @@ namespace ixvevo.Tests
 	{
 		const string List = "managepolicies.aspx?nMode=1";
 
-		static object Sql(string sql, params object[] values)
-		{
-			using (SqlConnection connection = new SqlConnection(database.GetConnectionString()))
-			using (SqlCommand command = new SqlCommand(sql, connection))
-			{
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				connection.Open();
-				return command.ExecuteScalar();
-			}
-		}
 
 		static string Editor(string id)
 		{
@@ -93,9 +82,9 @@ namespace ixvevo.Tests
 			ManageConsole console = ManageConsole.SignInAdministrator();
 			string suffix = Guid.NewGuid().ToString("N").Substring(0, 8), name = "Merged " + suffix, role = "Role" + suffix, upn = "plainuser@samdom.test";
 			SavePolicy(console, "0", null, name, "<Field ID=\"2\" Value=\"32\" NOvr=\"1\"/>");
-			Sql("INSERT IGNORE INTO Users (UserID, TypeInt) VALUES (@p0, 0)", upn);
-			Sql("INSERT INTO Roles (RID, PolicyID) SELECT @p0, PolicyID FROM policies WHERE DisplayName = @p1", role, name);
-			Sql("INSERT INTO UserRoles (UserID, RID) VALUES (@p0, @p1)", upn, role);
+			ManageConsole.Sql("INSERT IGNORE INTO Users (UserID, TypeInt) VALUES (@p0, 0)", upn);
+			ManageConsole.Sql("INSERT INTO Roles (RID, PolicyID) SELECT @p0, PolicyID FROM policies WHERE DisplayName = @p1", role, name);
+			ManageConsole.Sql("INSERT INTO UserRoles (UserID, RID) VALUES (@p0, @p1)", upn, role);
 			try
 			{
 				string page = console.Get("pop_mergedpolicies.aspx");
@@ -106,8 +95,8 @@ namespace ixvevo.Tests
 			}
 			finally
 			{
-				Sql("DELETE FROM Roles WHERE RID = @p0", role);
-				Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
+				ManageConsole.Sql("DELETE FROM Roles WHERE RID = @p0", role);
+				ManageConsole.Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
 			}
 		}
 
@@ -135,18 +124,18 @@ namespace ixvevo.Tests
 		{
 			ManageConsole console = ManageConsole.SignInAdministrator();
 			string name = "Session " + Guid.NewGuid().ToString("N").Substring(0, 8);
-			object before = Sql("SELECT PolicyID FROM Roles WHERE RID = 'Desktops'");
+			object before = ManageConsole.Sql("SELECT PolicyID FROM Roles WHERE RID = 'Desktops'");
 			try
 			{
 				SavePolicy(console, "0", null, name, "<Field ID=\"2\" Value=\"24\" NOvr=\"0\"/><Field ID=\"5\" Value=\"1\" NOvr=\"0\"/>");
-				Sql("UPDATE Roles SET PolicyID = (SELECT PolicyID FROM policies WHERE DisplayName = @p0) WHERE RID = 'Desktops'", name);
+				ManageConsole.Sql("UPDATE Roles SET PolicyID = (SELECT PolicyID FROM policies WHERE DisplayName = @p0) WHERE RID = 'Desktops'", name);
 				ixvevo.sam.autogen.client.Policy policy = Client(caller => caller.RequestRedirectL2(@"SAMDOM\plainuser")).Policy;
 				Assert.Equal(new[] { 24, 1, 0, 1 }, new[] { policy.Display.Depth, policy.Redirect.Printers, policy.Redirect.PrintersO, policy.Redirect.PortsO });
 			}
 			finally
 			{
-				Sql("UPDATE Roles SET PolicyID = @p0 WHERE RID = 'Desktops'", before);
-				Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
+				ManageConsole.Sql("UPDATE Roles SET PolicyID = @p0 WHERE RID = 'Desktops'", before);
+				ManageConsole.Sql("DELETE FROM policies WHERE DisplayName = @p0", name);
 			}
 		}
 

@@ -17,17 +17,6 @@ namespace ixvevo.Tests
 	// as a signed-in administrator uses them, and what the services do with what was saved.
 	public class ManageSettingsTests
 	{
-		static object Sql(string sql, params object[] values)
-		{
-			using (SqlConnection connection = new SqlConnection(database.GetConnectionString()))
-			using (SqlCommand command = new SqlCommand(sql, connection))
-			{
-				for (int i = 0; i < values.Length; i++)
-					command.Parameters.AddWithValue("@p" + i, values[i]);
-				connection.Open();
-				return command.ExecuteScalar();
-			}
-		}
 
 		static void SaveCommPort(ManageConsole console, int port)
 		{
@@ -41,7 +30,7 @@ namespace ixvevo.Tests
 		public async Task GeneralSettingIsReadByTheClientServiceAfterReconfigure()
 		{
 			ManageConsole console = ManageConsole.SignInAdministrator();
-			Sql("UPDATE Configuration SET FieldValue = '1' WHERE FieldName = 'ClientPreconnectCheck'");
+			ManageConsole.Sql("UPDATE Configuration SET FieldValue = '1' WHERE FieldName = 'ClientPreconnectCheck'");
 			AppDomain domain = AppDomain.CreateDomain("client-service", null, AppDomain.CurrentDomain.SetupInformation);
 			try
 			{
@@ -69,7 +58,7 @@ namespace ixvevo.Tests
 			finally
 			{
 				AppDomain.Unload(domain);
-				Sql("UPDATE Configuration SET FieldValue = '0' WHERE FieldName = 'ClientPreconnectCheck'");
+				ManageConsole.Sql("UPDATE Configuration SET FieldValue = '0' WHERE FieldName = 'ClientPreconnectCheck'");
 				SaveCommPort(console, 47777);
 			}
 		}
@@ -82,7 +71,7 @@ namespace ixvevo.Tests
 			ManageConsole console = ManageConsole.SignInAdministrator();
 			string text = "cleanup probe " + Guid.NewGuid(), folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(folder);
-			Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, Description) VALUES (NOW() - INTERVAL 3 DAY, 3, 3, 'tester', @p0)", text);
+			ManageConsole.Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, Description) VALUES (NOW() - INTERVAL 3 DAY, 3, 3, 'tester', @p0)", text);
 			Func<int, string> at = minutes => DateTime.Now.AddMinutes(minutes).ToString("hh:mm tt", CultureInfo.InvariantCulture) + "\u0003";
 			Dictionary<string, string> schedule = new Dictionary<string, string> {
 				{ "chkSchEnable", "on" }, { "txtStartDate", DateTime.Today.ToString("yyyy/MM/dd") }, { "Frequency", "rdbDaily" },
@@ -93,10 +82,10 @@ namespace ixvevo.Tests
 			try
 			{
 				string csv = Path.Combine(folder, "AuditLog.csv");
-				for (int i = 0; i < 200 && !(File.Exists(csv) && Convert.ToInt32(Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)) == 0); i++)
+				for (int i = 0; i < 200 && !(File.Exists(csv) && Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)) == 0); i++)
 					Thread.Sleep(1000);
 				Assert.Contains(text, Encoding.Unicode.GetString(File.ReadAllBytes(csv)));
-				Assert.Equal(0, Convert.ToInt32(Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)));
+				Assert.Equal(0, Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)));
 			}
 			finally
 			{
@@ -111,12 +100,12 @@ namespace ixvevo.Tests
 		public void AddingALicenceKeyIsRefusedAndAddsNoRow()
 		{
 			ManageConsole console = ManageConsole.SignInAdministrator();
-			object before = Sql("SELECT COUNT(*) FROM Licenses");
+			object before = ManageConsole.Sql("SELECT COUNT(*) FROM Licenses");
 			string page = console.Post("pop_Licenses.aspx?browser=other", console.Get("pop_Licenses.aspx?browser=other"), new Dictionary<string, string> {
 				{ "txtKey1", "AB12C" }, { "txtKey2", "DE34F" }, { "txtKey3", "GH56J" }, { "txtKey4", "KL78M" }, { "txtKey5", "NP90Q" } });
 			Assert.Contains("The license key file holds no valid key data.", page);
 			Assert.DoesNotContain("popupClose()", page);
-			Assert.Equal(before, Sql("SELECT COUNT(*) FROM Licenses"));
+			Assert.Equal(before, ManageConsole.Sql("SELECT COUNT(*) FROM Licenses"));
 		}
 	}
 }
