@@ -9,9 +9,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using ixvevo.telrinia.database;
-using ixvevo.telrinia.toolbox;
-using ixvevo.telrinia.exception;
+using ixvevo.sam;
+using ixvevo.sam.toolbox;
 
 namespace ixvevo.telrinia.manage
 {

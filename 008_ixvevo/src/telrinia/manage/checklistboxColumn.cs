@@ -6,7 +6,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using DevExpress.Web.ASPxGrid;
-using ixvevo.helper.checkedlistbox;
+using ixvevo.sam.checkedlistbox;
 namespace ixvevo.telrinia.manage
 {
     public class checklistboxColumn

@@ -24,7 +24,7 @@ namespace ixvevo.telrinia.manage
         #region ITemplate Members
         void ITemplate.InstantiateIn(System.Web.UI.Control container)
         {
-            ixvevo.helper.checkedlistbox.CheckedListBox box = new ixvevo.helper.checkedlistbox.CheckedListBox();
+            ixvevo.sam.checkedlistbox.CheckedListBox box = new ixvevo.sam.checkedlistbox.CheckedListBox();
             box.DataSource = m_ds;
             box.DataTextField = "Role";
             box.DataValueField = "Role";
@@ -38,7 +38,7 @@ namespace ixvevo.telrinia.manage
         #endregion
         private void BindControl(object sender, System.EventArgs e)
         {
-            ixvevo.helper.checkedlistbox.CheckedListBox box = (ixvevo.helper.checkedlistbox.CheckedListBox)sender;
+            ixvevo.sam.checkedlistbox.CheckedListBox box = (ixvevo.sam.checkedlistbox.CheckedListBox)sender;
             ASPxGridCell cell = (ASPxGridCell)box.NamingContainer;
             box.Width = cell.Width;
             box.ID = "chkList" + cell.ColumnIndex.ToString();
