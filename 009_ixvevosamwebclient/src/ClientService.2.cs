@@ -5,6 +5,7 @@ using System.Web;
 
 namespace ixvevo.sam.webclient
 {
+#if REPEATS_CLIENTSERVICE // the same members as ClientService.cs, which is built
     public class ClientService : ixvevo.sam.autogen.client.TelriniaServiceClient
     {
         protected override WebRequest GetWebRequest(Uri uri)
@@ -43,6 +44,7 @@ namespace ixvevo.sam.webclient
             }
         }
     }
+#endif
 
     public enum TExecuteResult
     {

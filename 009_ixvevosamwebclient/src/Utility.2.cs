@@ -6,11 +6,13 @@ namespace ixvevo.sam.webclient
 	/// Provides Utility function for the  
 	/// Shared Application Model Web Client.
 	/// </summary>
-	public class Utility
+	public partial class Utility
 	{
+#if REPEATS_UTILITY // Utility.cs has the parameterless constructor
 		public Utility()
 		{
 		}
+#endif
         /// <summary>
         /// This methods sets the Resolution to the one chosen by the user if it fits within the screen,
         /// otherwise to the largest supported resolution that fits.

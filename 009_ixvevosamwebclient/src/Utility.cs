@@ -17,7 +17,7 @@ using ixvevo.sam.autogen.client;
 
 namespace ixvevo.sam.webclient
 {
-	public class Utility
+	public partial class Utility
 	{
 		/// <summary>
 		/// Static, so every Utility instance shares it, and each constructor call resets it for all
