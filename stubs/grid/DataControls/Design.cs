@@ -132,7 +132,3 @@ namespace DevExpress.Web.ASPxDataControls.Design.WinControls.Utils {
 		public string Text;
 	}
 }
-
-// A namespace Design/WinControls/Utils/Frames/NotePanelSizes.cs imports without using a type of it (its
-// types are in the left-out Drawing files).
-namespace DevExpress.Web.ASPxDataControls.Design.WinControls.Utils.Drawing { }
