@@ -3,7 +3,8 @@
 -- resource groups of roles and users, and the resources dedicated to a user.
 
 -- An imported user, group or OU: the directory attributes the users page reads, the policy the roles page
--- gives it, and who changed it last.
+-- gives it, and who changed it last. A user is kept under both forms of its name: an imported one under its
+-- UPN (UserID) and "DOMAIN\name" (DomainUserName), a seed one under "DOMAIN:name" (UserID) and its UPN.
 ALTER TABLE Users
     ADD COLUMN IF NOT EXISTS FirstName      VARCHAR(255) NULL,
     ADD COLUMN IF NOT EXISTS LastName       VARCHAR(255) NULL,
@@ -12,6 +13,7 @@ ALTER TABLE Users
     ADD COLUMN IF NOT EXISTS City           VARCHAR(255) NULL,
     ADD COLUMN IF NOT EXISTS Country        VARCHAR(255) NULL,
     ADD COLUMN IF NOT EXISTS DomainUserName VARCHAR(450) NULL,
+    ADD COLUMN IF NOT EXISTS UPN            VARCHAR(450) NULL,
     ADD COLUMN IF NOT EXISTS PolicyID       INT          NOT NULL DEFAULT 0,
     ADD COLUMN IF NOT EXISTS Updater        VARCHAR(450) NULL,
     ADD COLUMN IF NOT EXISTS LastUpdate     DATETIME     NULL;

@@ -12,8 +12,8 @@ INSERT INTO Configuration (FieldName, FieldValue) VALUES
 INSERT INTO Roles (RID, RoleType, Description) VALUES
     ('Desktops', 0, 'Desktop users');
 
-INSERT INTO Users (UserID, TypeInt, DisplayName) VALUES
-    ('SAMDOM:plainuser', 0, 'Plain User');
+INSERT INTO Users (UserID, TypeInt, DisplayName, UPN) VALUES
+    ('SAMDOM:plainuser', 0, 'Plain User', 'plainuser@samdom.test');
 
 INSERT INTO UserRoles (UserID, RID) VALUES
     ('SAMDOM:plainuser', 'Desktops');

@@ -4,10 +4,10 @@
 -- an administrative role of its own. The Administrator role comes from seed.sql, which may load after
 -- this file: the session checks no foreign keys while it loads.
 SET FOREIGN_KEY_CHECKS = 0;
-INSERT INTO Users (UserID, TypeInt, DisplayName) VALUES
-    ('SAMDOM:samadmin', 0, 'Sam Admin'),
-    ('cn=sam operators,ou=sam users,dc=samdom,dc=test', 1, 'SAM Operators'),
-    ('ou=sam users,dc=samdom,dc=test', 2, 'SAM Users');
+INSERT INTO Users (UserID, TypeInt, DisplayName, UPN) VALUES
+    ('SAMDOM:samadmin', 0, 'Sam Admin', 'samadmin@samdom.test'),
+    ('cn=sam operators,ou=sam users,dc=samdom,dc=test', 1, 'SAM Operators', NULL),
+    ('ou=sam users,dc=samdom,dc=test', 2, 'SAM Users', NULL);
 
 INSERT INTO Roles (RID, RoleType, Description) VALUES
     ('Operators', 1, 'Console operators');

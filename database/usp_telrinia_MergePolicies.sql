@@ -1,5 +1,5 @@
--- The merged policy of a user (p_chrUserID), its groups and OUs (p_chrOUGroups, "dn1|dn2") and a role
--- (p_chrRole, '' none), left in temporary tables for usp_telrinia_GetEffectivePolicy and
+-- The merged policy of a user (p_chrUserID, either form of its name), its groups and OUs (p_chrOUGroups,
+-- "dn1|dn2") and a role (p_chrRole, '' none), left in temporary tables for usp_telrinia_GetEffectivePolicy and
 -- usp_telrinia_getredirect: merged_policies, the policies that apply, weakest first: 'Global Policy', those
 -- given to the groups and OUs, the user's own, the role's; merged_values, their values (Value as stored,
 -- TranslatedValue as the editor shows it). A setting takes its value from the strongest policy that sets it,
@@ -22,7 +22,7 @@ BEGIN
         ORDER BY u.TypeInt DESC, u.UserID;
     INSERT INTO merged_policies (PolicyID, GroupName)
         SELECT u.PolicyID, IFNULL(u.DisplayName, u.UserID) FROM Users u
-        WHERE u.PolicyID <> 0 AND u.TypeInt = 0 AND u.UserID = TRIM(p_chrUserID);
+        WHERE u.PolicyID <> 0 AND u.TypeInt = 0 AND TRIM(p_chrUserID) IN (u.UserID, u.UPN, REPLACE(u.DomainUserName, '\\', ':'));
     INSERT INTO merged_policies (PolicyID, GroupName)
         SELECT r.PolicyID, r.RID FROM Roles r WHERE r.PolicyID <> 0 AND r.RID = TRIM(p_chrRole);
 

@@ -123,5 +123,48 @@ namespace ixvevo.Tests
 			Assert.Contains("The Administrator role cannot be deleted.", page);
 			Assert.Equal("Administrator", Scalar("select RID from Roles where RID = @p", "Administrator"));
 		}
+
+		// An imported user is kept under its UPN and its DOMAIN\name, a seed user under DOMAIN:name and its UPN: the
+		// imported plainuser, given the Administrator role, signs in as SAMDOM\plainuser (its group's role Operators made
+		// non-administrative meanwhile), and the merged policy popup lists the seed plainuser's role under its UPN.
+		[Fact]
+		public void User_IsFoundUnderEitherFormOfItsName()
+		{
+			Scalar("delete from Users where UserID = @p", "plainuser@samdom.test");
+			ManageConsole.Sql("insert into Users (UserID, TypeInt, DomainUserName) values (@p0, 0, @p1); insert into UserRoles (UserID, RID) values (@p0, 'Administrator')",
+				"plainuser@samdom.test", "SAMDOM\\plainuser");
+			ManageConsole.Sql("update Roles set RoleType = 0 where RID = 'Operators'");
+			try
+			{
+				string page;
+				ManageConsole console = ManageConsole.SignIn("SAMDOM\\plainuser", Stack.Setting("SAM_AD_SEED_PASSWORD"), out page);
+				Assert.EndsWith("/manage/default.aspx", console.LastUrl);
+				page = console.Post("pop_mergedpolicies.aspx", console.Get("pop_mergedpolicies.aspx"),
+					new Dictionary<string, string> { { "txtName", "plainuser@samdom.test" }, { "btnGo", "Go" } });
+				Assert.Contains("<option value=\"Desktops\">", page);
+			}
+			finally
+			{
+				ManageConsole.Sql("update Roles set RoleType = 1 where RID = 'Operators'");
+				Scalar("delete from Users where UserID = @p", "plainuser@samdom.test");
+			}
+		}
+
+		// Saving the roles list after one description is edited saves that row only; a role without a policy keeps none.
+		[Fact]
+		public void RolesList_SavedAfterOneEdit_ChangesThatRowOnly()
+		{
+			const string roles = "manageroles.aspx?nMode=1", others = "select group_concat(RID, PolicyID, IFNULL(Updater, '') order by RID) from Roles where RID <> @p";
+			Scalar("delete from Roles where RID = @p", "NoPolicy18");
+			Scalar("insert into Roles (RID, Description) values (@p, 'No policy')", "NoPolicy18");
+			object before = Scalar(others, "NoPolicy18");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = console.Get(roles);
+			string text = Regex.Match(page, ">NoPolicy18</td>.*?name=\"([^\"]*txt\\d+)\"", RegexOptions.Singleline).Groups[1].Value;
+			console.Post(roles, page, new Dictionary<string, string> { { text, "No policy, edited" }, { "txtButtonClick", "Save" } });
+			Assert.Equal("No policy, edited 0", Scalar("select concat(Description, ' ', PolicyID) from Roles where RID = @p", "NoPolicy18"));
+			Assert.Equal(before, Scalar(others, "NoPolicy18"));
+			Scalar("delete from Roles where RID = @p", "NoPolicy18");
+		}
 	}
 }
