@@ -1,7 +1,7 @@
 -- Seed rows of the audit log and reports (schema-manage-reports.sql): the texts of the audit messages the
--- admin console's sign-in (164-172) and the API service's relayed commands (1000) write, and a small sample
--- for the reports: the roles ReportsLab and ReportsKiosk, four lab machines serving them in every state, and
--- their history for January 2020.
+-- admin console's sign-in (164-172) and schedule settings (319-335) and the API service's relayed commands
+-- (1000) write, and a small sample for the reports: the roles ReportsLab and ReportsKiosk, four lab machines
+-- serving them in every state, and their history for January 2020.
 INSERT INTO AuditMessages (MessageID, Message) VALUES
     (164, 'Sign-in of {1} to the administrative console refused: the user name or password is incorrect.'),
     (166, 'Sign-in to the administrative console refused: the user {1} was not found in the directory.'),
@@ -11,6 +11,22 @@ INSERT INTO AuditMessages (MessageID, Message) VALUES
     (170, 'Sign-in to the administrative console refused: the account {1} has expired.'),
     (171, 'Sign-in to the administrative console refused: {1} is neither a local administrator nor a member of an administrative role.'),
     (172, '{1} signed in to the administrative console.'),
+    (319, 'The frequency (daily or weekly) of the audit log clean-up schedule was changed.'),
+    (320, 'The recurrence of the audit log clean-up schedule was changed.'),
+    (321, 'The days of the week of the audit log clean-up schedule were changed.'),
+    (322, 'The audit log clean-up schedule was enabled or disabled.'),
+    (323, 'The times of day of the audit log clean-up schedule were changed.'),
+    (324, 'The start date of the audit log clean-up schedule was changed.'),
+    (325, 'The days of entries the audit log clean-up keeps were changed.'),
+    (326, 'The entry types the audit log clean-up handles were changed.'),
+    (327, 'The audit log clean-up option (clear only, or save to file then clear) was changed.'),
+    (328, 'The folder the audit log clean-up saves to was changed.'),
+    (329, 'The frequency (daily or weekly) of the resource synchronization schedule was changed.'),
+    (331, 'The recurrence of the resource synchronization schedule was changed.'),
+    (332, 'The days of the week of the resource synchronization schedule were changed.'),
+    (333, 'The resource synchronization or history roll-up schedule was enabled or disabled.'),
+    (334, 'The times of day of the resource synchronization schedule were changed.'),
+    (335, 'The start date of the resource synchronization or history roll-up schedule was changed.'),
     (1000, '{2} of {3} asked by {1} failed: {4}');
 
 INSERT INTO Roles (RID, RoleType, Description) VALUES

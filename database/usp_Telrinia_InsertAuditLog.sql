@@ -1,5 +1,6 @@
 -- Writes an audit entry (008 admin login): the message's parameters, resource, user, category,
 -- severity and message id. p_intLang is taken and not used.
+-- Nothing is written while the setting LogEnabled is 0.
 DROP PROCEDURE IF EXISTS usp_Telrinia_InsertAuditLog;
 DELIMITER //
 CREATE PROCEDURE usp_Telrinia_InsertAuditLog(
@@ -12,6 +13,7 @@ CREATE PROCEDURE usp_Telrinia_InsertAuditLog(
     IN p_intLang     INT)
 BEGIN
     INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, MessageID, Source, UserID, Description)
-    VALUES (NOW(), p_intCategory, p_intSeverity, p_intMsgID, p_chrResource, p_chrUser, p_chrParas);
+    SELECT NOW(), p_intCategory, p_intSeverity, p_intMsgID, p_chrResource, p_chrUser, p_chrParas
+    FROM Configuration WHERE FieldName = 'LogEnabled' AND FieldValue <> '0';
 END//
 DELIMITER ;

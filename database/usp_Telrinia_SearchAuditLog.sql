@@ -5,6 +5,7 @@
 -- parameters it returns every entry. Description is the message text of the entry's message id with {1},
 -- {2} ... for the '|'-separated MsgParameters, or the entry's own text when the id has none. At most 1000
 -- entries come back; the second result's LimitExceed is then 1000, else 0. p_intLang is taken and not used.
+-- Type, Source, UserID, DateTime and Description come in the order SyncDAS's export writes its rows.
 DROP PROCEDURE IF EXISTS usp_Telrinia_SearchAuditLog;
 DELIMITER //
 CREATE PROCEDURE usp_Telrinia_SearchAuditLog(
@@ -36,7 +37,7 @@ BEGIN
 
     SELECT COUNT(*) INTO v_count FROM tmp_AuditLog;
 
-    SELECT LogID AS ID, Description, MsgParameters,
+    SELECT LogID AS ID, MsgParameters,
            CASE SeverityID WHEN 1 THEN 'Error' WHEN 2 THEN 'Warning' WHEN 3 THEN 'Information' ELSE '' END AS Type,
            CASE SeverityID WHEN 1 THEN 'Error' WHEN 2 THEN 'Warning' WHEN 3 THEN 'Information' ELSE '' END AS TypeDescription,
            CASE CategoryID WHEN 1 THEN 'Directory connection' WHEN 2 THEN 'Directory service'
@@ -44,7 +45,7 @@ BEGIN
            IFNULL(UserID, '') AS UserID,
            DATE_FORMAT(LogDate, '%Y/%m/%d') AS Date,
            DATE_FORMAT(LogDate, '%H:%i:%s') AS Time,
-           DATE_FORMAT(LogDate, '%Y/%m/%d %H:%i:%s') AS DateTime
+           DATE_FORMAT(LogDate, '%Y/%m/%d %H:%i:%s') AS DateTime, Description
     FROM tmp_AuditLog
     ORDER BY LogDate DESC, LogID DESC
     LIMIT v_limit;

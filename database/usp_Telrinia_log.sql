@@ -1,4 +1,5 @@
 -- Writes an event entry with a plain description (008 telrinia pages); it has no message id.
+-- Nothing is written while the setting LogEnabled is 0.
 DROP PROCEDURE IF EXISTS usp_Telrinia_log;
 DELIMITER //
 CREATE PROCEDURE usp_Telrinia_log(
@@ -9,6 +10,7 @@ CREATE PROCEDURE usp_Telrinia_log(
     IN severity   INT)
 BEGIN
     INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, MessageID, Source, UserID, Description)
-    VALUES (NOW(), category, severity, NULL, resource, user, event_desc);
+    SELECT NOW(), category, severity, NULL, resource, user, event_desc
+    FROM Configuration WHERE FieldName = 'LogEnabled' AND FieldValue <> '0';
 END//
 DELIMITER ;

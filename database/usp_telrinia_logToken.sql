@@ -1,5 +1,6 @@
 -- Writes an audit entry from the services (002, 004, 010, 008): the message's parameters, resource,
 -- user, category, severity and message id.
+-- Nothing is written while the setting LogEnabled is 0.
 DROP PROCEDURE IF EXISTS usp_telrinia_logToken;
 DELIMITER //
 CREATE PROCEDURE usp_telrinia_logToken(
@@ -11,6 +12,7 @@ CREATE PROCEDURE usp_telrinia_logToken(
     IN MsgID      INT)
 BEGIN
     INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, MessageID, Source, UserID, Description)
-    VALUES (NOW(), category, severity, MsgID, resource, user, parameters);
+    SELECT NOW(), category, severity, MsgID, resource, user, parameters
+    FROM Configuration WHERE FieldName = 'LogEnabled' AND FieldValue <> '0';
 END//
 DELIMITER ;

@@ -1,6 +1,7 @@
 -- Registers a resource event from the resource service (002 RegisterEventL/L2): inserts the resource
 -- or replaces what is stored of it with the new report (LastUpdate = @Timestamp, the service's time); its
 -- host name and address are also those the client service redirects users to (Hostname, Address).
+-- A new resource is stored enabled or not as the setting ResourceEnabled says; a known one keeps its own.
 DROP PROCEDURE IF EXISTS usp_telrinia_register;
 DELIMITER //
 CREATE PROCEDURE usp_telrinia_register(
@@ -50,12 +51,13 @@ BEGIN
         InternalNWAddress, ExternalNWAddress, SerialNumber, AssetTag, HardwareAddress, SubnetMasks, Gateways,
         Roles, LastUpdate, Rack, Enclosure, Bay, Agent, LCID, ProtocolsList, Flags, OSBootTime, OSInstallTime,
         OSName, OSCSD, OSLCID, UserName, Domain, ClientAddress, ClientName, Line, SessionID, LoginTime,
-        IdleTime, SessionState, UPN, UserProtocol, EnclosureNWAddress, EnclosureSerial, ResourceGroups)
+        IdleTime, SessionState, UPN, UserProtocol, EnclosureNWAddress, EnclosureSerial, ResourceGroups, Enabled)
     VALUES (TRIM(ResourceID), InternalHostName, InternalNWAddress, Event, Reason, Description, InternalHostName, ExternalHostName,
         InternalNWAddress, TRIM(ExternalNWAddress), TRIM(SerialNumber), TRIM(AssetTag), HardwareAddress, SubnetMasks, Gateways,
         Roles, `Timestamp`, Rack, Enclosure, Bay, Agent, LCID, ProtocolsList, Flags, OSBootTime, OSInstallTime,
         OSName, OSCSD, OSLCID, UserName, Domain, TRIM(ClientAddress), ClientName, Line, SessionID, LoginTime,
-        IdleTime, SessionState, UPN, UserProtocol, EIP, ESN, ResourceGroups)
+        IdleTime, SessionState, UPN, UserProtocol, EIP, ESN, ResourceGroups,
+        (SELECT c.FieldValue FROM Configuration c WHERE c.FieldName = 'ResourceEnabled'))
     ON DUPLICATE KEY UPDATE Hostname = VALUES(Hostname), Address = VALUES(Address), Event = VALUES(Event), Reason = VALUES(Reason), Description = VALUES(Description),
         InternalHostName = VALUES(InternalHostName), ExternalHostName = VALUES(ExternalHostName),
         InternalNWAddress = VALUES(InternalNWAddress), ExternalNWAddress = VALUES(ExternalNWAddress),

@@ -102,6 +102,19 @@ namespace ixvevo.Tests
 			Assert.Contains("No items match the search.", SearchLog(console, page, "2", "chkError", host));
 		}
 
+		// "Save all entries" with an entry whose user is empty: the file holds that entry too.
+		[Fact]
+		public void AuditLog_SaveAll_WritesEntryWithEmptyUser()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string text = "empty user probe " + Guid.NewGuid();
+			ManageConsole.Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, Description) VALUES (NOW(), 3, 3, '', @p0)", text);
+			string page = console.Post("Log.aspx?nMode=1", console.Get("Log.aspx?nMode=1"), new Dictionary<string, string> {
+				{ "txtButtonClick", "Save" }, { "ddlOperations", "saveall" } });
+			Assert.Matches("\nInformation,Management service,,[0-9/: ]+," + Regex.Escape(text) + ",\n",
+				File(console, "Log.aspx?nMode=1", page, new Dictionary<string, string> { { "txtButtonClick", "saveall:1" } }));
+		}
+
 		[Fact]
 		public void Reports_UsageAndCapacitySummaries_ShowCountsPerRoleAsGridAndCsv()
 		{

@@ -95,6 +95,60 @@ namespace ixvevo.Tests
 			}
 		}
 
+		// "New resources: Enabled" off: a machine registering for the first time is stored disabled, and it keeps
+		// that state when it registers again with the setting back on.
+		[Fact]
+		public void NewResourcesSwitchedOffAreRegisteredDisabled()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string host = "new" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			console.Post("adconfigs.aspx?nMode=1", console.Get("adconfigs.aspx?nMode=1"), new Dictionary<string, string> {
+				{ "chkRsrEnabled", null }, { "txtButtonClick", "SaveGen" } });
+			try
+			{
+				ResourceServiceTests.RegisterEventL(host, 1033, "");
+			}
+			finally
+			{
+				ManageConsole.Sql("UPDATE Configuration SET FieldValue = '1' WHERE FieldName = 'ResourceEnabled'");
+			}
+			ResourceServiceTests.RegisterEventL(host, 1033, "");
+			Assert.Equal(0, Convert.ToInt32(ManageConsole.Sql("SELECT Enabled FROM Resources WHERE InternalHostName = @p0", host)));
+		}
+
+		// "Audit log: Enabled" off: a refused sign-in writes no audit row (the other tests need the log back on).
+		[Fact]
+		public void AuditLogSwitchedOffRecordsNoRefusedSignIn()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			console.Post("adconfigs.aspx?nMode=1", console.Get("adconfigs.aspx?nMode=1"), new Dictionary<string, string> {
+				{ "chkEnabledLog", null }, { "txtButtonClick", "SaveGen" } });
+			try
+			{
+				object before = ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog");
+				string page;
+				ManageConsole.SignIn("SAMDOM\\nosuchadmin", "not-the-password", out page);
+				Assert.Equal(before, ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog"));
+			}
+			finally
+			{
+				ManageConsole.Sql("UPDATE Configuration SET FieldValue = '1' WHERE FieldName = 'LogEnabled'");
+			}
+		}
+
+		// A changed start date of the (disabled) synchronization schedule is audited, and Log.aspx shows the entry's text.
+		[Fact]
+		public void ChangedScheduleIsListedWithItsText()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			foreach (string day in new[] { "2030/01/01", "2030/01/02" })
+				console.Post("adconfigs.aspx?nMode=3", console.Get("adconfigs.aspx?nMode=3"), new Dictionary<string, string> {
+					{ "chkSchEnable", null }, { "txtStartDate", day }, { "txtButtonClick", "UpdateSch" } });
+			Assert.Contains("The start date of the resource synchronization or history roll-up schedule was changed.",
+				console.Post("Log.aspx?nMode=1", console.Get("Log.aspx?nMode=1"), new Dictionary<string, string> {
+					{ "txtButtonClick", "Search" }, { "chkInfo", "on" }, { "txtLogDesc", "start date of the resource synchronization" } }));
+		}
+
 		// The licensing library stand-in refuses every key: the popup shows its refusal and no licence is recorded.
 		[Fact]
 		public void AddingALicenceKeyIsRefusedAndAddsNoRow()

@@ -17,7 +17,7 @@ namespace ixvevo.Tests
 		const string Ns = "http://www.hp.com-cci-telrinia";
 
 		// A V1 registration as an agent sends it; sessions is the ActiveUsers content.
-		static XmlElement RegisterEventL(string hostname, uint lcid, string sessions)
+		internal static XmlElement RegisterEventL(string hostname, uint lcid, string sessions)
 		{
 			string envelope =
 				"<?xml version=\"1.0\" encoding=\"utf-8\"?>" +

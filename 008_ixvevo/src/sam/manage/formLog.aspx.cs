@@ -607,17 +607,20 @@ namespace ixvevo.sam.manage
 				DataRowView rowView = dataview[i];
 
 				b = ConvertStringToByteArray(rowView.Row["TypeDescription"].ToString());
-				Response.OutputStream.Write(b, 0, b.Length);
+				if (b.Length > 0)
+					Response.OutputStream.Write(b, 0, b.Length);
 				b= BitConverter.GetBytes((char)44);
 				Response.OutputStream.Write(b, 0, b.Length);
 
 				b = ConvertStringToByteArray(rowView.Row["Source"].ToString());
-				Response.OutputStream.Write(b, 0, b.Length);
+				if (b.Length > 0)
+					Response.OutputStream.Write(b, 0, b.Length);
 				b= BitConverter.GetBytes((char)44);
 				Response.OutputStream.Write(b, 0, b.Length);
 
 				b = ConvertStringToByteArray(rowView.Row["UserID"].ToString());
-				Response.OutputStream.Write(b, 0, b.Length);
+				if (b.Length > 0)
+					Response.OutputStream.Write(b, 0, b.Length);
 				b= BitConverter.GetBytes((char)44);
 				Response.OutputStream.Write(b, 0, b.Length);
 
@@ -627,7 +630,8 @@ namespace ixvevo.sam.manage
 				Response.OutputStream.Write(b, 0, b.Length);
 
 				b = ConvertStringToByteArray(rowView.Row["Description"].ToString());
-				Response.OutputStream.Write(b, 0, b.Length);
+				if (b.Length > 0)
+					Response.OutputStream.Write(b, 0, b.Length);
 				b= BitConverter.GetBytes((char)44);
 				Response.OutputStream.Write(b, 0, b.Length);
 
