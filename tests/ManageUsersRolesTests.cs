@@ -123,5 +123,63 @@ namespace ixvevo.Tests
 			Assert.Contains("The Administrator role cannot be deleted.", page);
 			Assert.Equal("Administrator", Scalar("select RID from Roles where RID = @p", "Administrator"));
 		}
+
+		[Fact]
+		public void DirectorySearch_ByGroupOrOU_ListsIt()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = console.Post(Users, console.Get(Users), new Dictionary<string, string> { { "SearchType", "1" },
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "CN=SAM Operators,OU=SAM Users,DC=samdom,DC=test" } });
+			Assert.Contains(">SAM Operators</td>", page);
+
+			page = console.Post(Users, page, new Dictionary<string, string> { { "SearchType", "2" },
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "OU=SAM Users,DC=samdom,DC=test" } });
+			Assert.Contains(">SAM Users</td>", page);
+		}
+
+		// The box keeps the earlier rows when checked, and says so.
+		[Fact]
+		public void KeepPreviousResults_KeepsEarlierRows()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = console.Post(Users, console.Get(Users), new Dictionary<string, string> {
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "plainuser@samdom.test" } });
+			Assert.Contains("<label for=\"cbClearFirst\">Keep previous results</label>", page);
+			page = console.Post(Users, page, new Dictionary<string, string> {
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "samadmin@samdom.test" }, { "cbClearFirst", "on" } });
+			Assert.Contains("SAMDOM\\plainuser", page);
+			Assert.Contains("SAMDOM\\samadmin", page);
+		}
+
+		// A copied assignment with no free resource left is refused with the console's message.
+		[Fact]
+		public void Import_CopyingRoleWithoutFreeResource_SaysNotEnough()
+		{
+			Scalar("delete from Users where UserID = @p", "plainuser@samdom.test");
+			Scalar("insert ignore into Roles (RID, Description) values (@p, 'No resource')", "Spare9");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = console.Post(Users, console.Get(Users), new Dictionary<string, string> {
+				{ "txtButtonClick", "AddToGrid" }, { "txtCompletionElem", "plainuser@samdom.test" } });
+			page = console.Post(Users + "&Override=1", page, new Dictionary<string, string> {
+				{ "txtButtonClick", "Save" }, { "RsrsAssign", "3" }, { "ddlRole", "Spare9" } });
+			Assert.Contains("There are not enough available resources for this assignment.", page);
+		}
+
+		[Fact]
+		public void BackupRole_OfDedicatedResource_IsKept()
+		{
+			Scalar("delete from Users where UserID = @p", "backupuser@samdom.test");
+			Scalar("insert into Users (UserID, TypeInt, DisplayName) values (@p, 0, 'Backup User')", "backupuser@samdom.test");
+			Scalar("insert ignore into Resources (ResourceID, InternalHostName) values (@p, 'dedicated9.samdom.test')", "dedicated9");
+			Scalar("insert into UserResources (UserID, ResourceID) values (@p, 'dedicated9')", "backupuser@samdom.test");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string popup = "RoleAllocation.aspx?ResourceID=dedicated9&BkID=&UserID=backupuser%2540samdom.test&browser=other";
+			string page = console.Post(popup, console.Get(popup), new Dictionary<string, string> {
+				{ "ddlPrimaryRole", "Desktops" }, { "txtButtonClick", "Save" } });
+			Assert.Contains("Roles assignment", page);
+
+			page = console.Get("pop_RsrsAssignment.aspx?UserID=backupuser%2540samdom.test&browser=other");
+			Assert.Matches("dedicated9.samdom.test.*Desktops", page.Replace("\n", ""));
+		}
 	}
 }

@@ -323,6 +323,21 @@ namespace ixvevo.sam
 
 
         /// <summary>
+        /// A failure's message as .NET gives it; for a SqlException, the server's messages, one a
+        /// line (Mono's SqlException.Message puts its own message, the first of them, ahead).
+        /// </summary>
+        private static string ServerMessage(Exception Ex)
+        {
+            SqlException SEx = Ex as SqlException;
+            if (SEx == null)
+                return Ex.Message;
+            string[] Messages = new string[SEx.Errors.Count];
+            for (int i = 0; i < Messages.Length; i++)
+                Messages[i] = SEx.Errors[i].Message;
+            return string.Join(Environment.NewLine, Messages);
+        }
+
+        /// <summary>
         /// Execute a non-query (insert, update, delete)
         /// </summary>
         /// <param name="cmdText"></param>
@@ -392,7 +407,7 @@ namespace ixvevo.sam
             catch (Exception Ex) {
                 // Wraps every failure, including rethrown SqlExceptions, so callers cannot see
                 // SqlException.Number.
-                throw new EDAE_DatabaseException(Ex.Message);
+                throw new EDAE_DatabaseException(ServerMessage(Ex));
             }
             finally {
                 // Disposing a command does not close its connection, so the connection is closed
@@ -455,7 +470,7 @@ namespace ixvevo.sam
                 return Result;
             }
             catch (SqlException SEx) {
-                throw new EDAE_DatabaseException(SEx.Message);
+                throw new EDAE_DatabaseException(ServerMessage(SEx));
             }
             catch (Exception Ex) {
                 throw new EDAE_DatabaseException(Ex.Message);
@@ -529,7 +544,7 @@ namespace ixvevo.sam
                 return Result;
             }
             catch (SqlException SEx) {
-                throw new EDAE_DatabaseException(SEx.Message);
+                throw new EDAE_DatabaseException(ServerMessage(SEx));
             }
             catch (Exception Ex) {
                 throw new EDAE_DatabaseException(Ex.Message);
@@ -582,7 +597,7 @@ namespace ixvevo.sam
             catch (SqlException SqlEx) {
                 // The message names the field looked up, as in "(QueryAdminValue SomeField): "
                 // followed by the provider's message.
-                throw new EDAE_DatabaseException(localizations.db_Error3 + " (QueryAdminValue " + adminFieldName + "): " + SqlEx.Message);
+                throw new EDAE_DatabaseException(localizations.db_Error3 + " (QueryAdminValue " + adminFieldName + "): " + ServerMessage(SqlEx));
             }
             catch (Exception Ex) {
                 throw new EDAE_DatabaseException(localizations.db_Error3 + " (QueryAdminValue " + adminFieldName + "): " + Ex.Message);

@@ -5,7 +5,9 @@
  * choices across postbacks. A bit of 0 means not chosen, 1 means an alternate and 2 means the
  * primary. The first request discards any earlier view, so every bit starts at 0, while a Refresh
  * postback reloads roles but keeps bits for roles that still exist. Saving copies the checkbox
- * states into the view, marks the primary row 2 and closes the pop-up through a script.
+ * states into the view, marks the primary row 2 and closes the pop-up through a script. Opened
+ * for the backup of a user's dedicated resource (BkID), saving also keeps the primary role as
+ * that resource's backup.
  */
 using System;
 using System.Collections.Generic;
@@ -309,6 +311,9 @@ namespace ixvevo.sam.manage
 								
 								((DataView)Session["hpSAMPopupData"]).RowFilter="";
 
+								if (Request.QueryString["BkID"] != null)
+									SaveBackup();
+
 								// Registers the close script, which hands Roles assignment back to
 								// the opener.
 								btnSave_Click(this, null);
@@ -384,6 +389,26 @@ namespace ixvevo.sam.manage
 		}
 		#endregion
 		
+		/// <summary>
+		/// Stores the primary role as the backup of the dedicated resource ResourceID of UserID, as
+		/// pop_Resources stores a backup resource.
+		/// </summary>
+		private void SaveBackup()
+		{
+			SqlParameter[] arParms = new SqlParameter[5];
+			arParms[0] = new SqlParameter("@p_chrUserID", SqlDbType.NVarChar);
+			arParms[0].Value = UserHelper.ConvertUserIdForDatabaseAccess(Request.QueryString["UserID"]);
+			arParms[1] = new SqlParameter("@p_chrResourceID", SqlDbType.NVarChar);
+			arParms[1].Value = Request.QueryString["ResourceID"].Replace(";amp;", "&");
+			arParms[2] = new SqlParameter("@p_chrBackupResourceID", SqlDbType.NVarChar);
+			arParms[2].Value = ddlPrimaryRole.SelectedValue;
+			arParms[3] = new SqlParameter("@p_chrUpdater", SqlDbType.NVarChar);
+			arParms[3].Value = Session["TelriniaUsername"];
+			arParms[4] = new SqlParameter("@p_intLang", SqlDbType.Int);
+			arParms[4].Value = ((System.Globalization.CultureInfo)Session["culInfo"]).LCID;
+			new database().ExecuteNonQuery("usp_SAM_DedicatedResource", arParms);
+		}
+
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{				
 			ClientScript.RegisterClientScriptBlock(this.GetType(), "closeScript", CloseScript("Roles assignment"));
