@@ -64,7 +64,7 @@ namespace ixvevo.Tests
 		}
 
 		// A daily clean-up for the coming minutes, keeping one day, all types, saving first: SyncDAS (012) appends the
-		// older entries to AuditLog.csv in the folder given, then deletes them.
+		// older entries to AuditLog.csv in the folder given, under a header naming the columns of its rows, then deletes them.
 		[Fact]
 		public void LogCleanupScheduleMakesSyncDasExportAndClearTheAuditLog()
 		{
@@ -84,7 +84,9 @@ namespace ixvevo.Tests
 				string csv = Path.Combine(folder, "AuditLog.csv");
 				for (int i = 0; i < 200 && !(File.Exists(csv) && Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)) == 0); i++)
 					Thread.Sleep(1000);
-				Assert.Contains(text, Encoding.Unicode.GetString(File.ReadAllBytes(csv)));
+				string file = Encoding.Unicode.GetString(File.ReadAllBytes(csv));
+				Assert.Contains(text, file);
+				Assert.Contains("\nType,Source,UserID,DateTime,Description,\n", file.Replace("\0", ""));
 				Assert.Equal(0, Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)));
 			}
 			finally

@@ -1,17 +1,12 @@
 using System;
 using System.Collections;
-using System.Globalization;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
-using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using ixvevo.sam;
-using Microsoft.Win32;
 using Xunit;
 
 namespace ixvevo.Tests
@@ -68,35 +63,6 @@ namespace ixvevo.Tests
 				agent.Client.ReceiveTimeout = 7000;
 				SocketException quiet = Assert.Throws<SocketException>(() => Receive(agent));
 				Assert.Equal(SocketError.TimedOut, quiet.SocketErrorCode);
-			}
-		}
-
-		// The audit-log clean-up schedule, as the console writes it to the registry (daily, the coming minutes, keeping one
-		// day, all types, saving first): the header of the AuditLog.csv the service appends names the columns of its rows.
-		[Fact]
-		public void LogExportHeaderNamesTheColumnsOfItsRows()
-		{
-			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), csv = Path.Combine(folder, "AuditLog.csv");
-			Directory.CreateDirectory(folder);
-			ManageConsole.Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, Description) VALUES (NOW() - INTERVAL 3 DAY, 3, 3, 'exporter', 'export probe')");
-			Func<int, string> at = minutes => DateTime.Now.AddMinutes(minutes).ToString("hh:mm tt", CultureInfo.InvariantCulture) + ";";
-			RegistryKey schedule = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\MellaDor\SAM\autologs_Time");
-			foreach (string[] value in new[] { new[] { "Frequency", "4" }, new[] { "RecurTime", "1" }, new[] { "SchdDays", "0" },
-				new[] { "StartDate", DateTime.Today.ToString("yyyy/MM/dd") }, new[] { "SchdTime", at(1) + at(2) }, new[] { "ClearOption", "1" },
-				new[] { "FilePath", folder }, new[] { "KeepDays", "1" }, new[] { "Types", "7" }, new[] { "SchdEnable", "1" } })
-				schedule.SetValue(value[0], value[1]);
-			try
-			{
-				for (int i = 0; i < 200 && !(File.Exists(csv) && Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE UserID = 'exporter'")) == 0); i++)
-					Thread.Sleep(1000);
-				string file = Encoding.Unicode.GetString(File.ReadAllBytes(csv)).Replace("\0", "");
-				Assert.Contains("\nType,Source,UserID,DateTime,Description,\n", file);
-				Assert.Contains("\nInformation,Management service,exporter,", file);
-			}
-			finally
-			{
-				schedule.SetValue("SchdEnable", "0");
-				schedule.Close();
 			}
 		}
 
