@@ -60,7 +60,7 @@ namespace ixvevo.sam.webclient
 		/// </summary>
 		public string		CodeBase = "";
 		/// <summary>
-		/// Set only on a first (non-postback) load and emptied on WinCE; IsDisclaimerFileExists and
+		/// Set on a first (non-postback) load and on a language change, emptied on WinCE; IsDisclaimerFileExists and
 		/// the banner image URLs use it as a folder prefix.
 		/// </summary>
 		private string		ImagePath = "";
@@ -1040,6 +1040,7 @@ namespace ixvevo.sam.webclient
 		protected void objLanguage_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			doLanguageChange(int.Parse(objLanguage.SelectedValue));
+			ImagePath = "/webclient/images/" + ConvertCultureIdToLang(System.Threading.Thread.CurrentThread.CurrentCulture.LCID);
 			ConfigureUI();
 		}
 

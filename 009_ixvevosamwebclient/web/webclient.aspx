@@ -21,6 +21,8 @@ function onLoginConnect_Click() {
     if (f.fldUSER) f.hidfldUSER.value = f.fldUSER.value;
     f.timezone_ctrl.value = timeZoneHex();
 }
+// The smart card settings: a smart card only login, connect when a card is put in, disconnect when it is taken out.
+var onlySC = <%= onlySC %>, autoConnectSC = <%= autoConnectSC %>, autoDisconnectSC = <%= autoDisconnectSC %>;
 function showFrame(id, url) { var e = document.getElementById(id); if (e) { e.src = url; e.style.display = "block"; } }
 function onLoad() {
     var action = "<%= PopupAction %>";
@@ -29,6 +31,8 @@ function onLoad() {
     else if (action == "ShowRDP") {
         if (window.open("Connect.aspx", "_blank", "resizable=yes") == null) alert("<%= GetLocalizedString("wcsPOPUPBLOCKER") %>");
     }
+    // The first smart card provider and certificate field (a comment when the login takes no smart card).
+    <%= HookSC %>
 }
 </script>
 </head>

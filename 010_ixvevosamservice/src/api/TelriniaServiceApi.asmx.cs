@@ -608,7 +608,7 @@ namespace ixvevo.sam.service.api
                 }
 
                 if (ReturnCodes.returnCodes[u].ErrorCode != ERRORCODE_NOERROR)
-                    LogCommandFailure(UserId, ConnectionFriendlyName.FriendlyNames[u], system_localization.ResourceManager.GetString("OPERATION_LOGOFF"), ReturnCodes.returnCodes[u].ErrorCode);
+                    LogCommandFailure(UserId, differentDimensions ? ResourceId.ResourceIds[u] : ConnectionFriendlyName.FriendlyNames[u], system_localization.ResourceManager.GetString("OPERATION_LOGOFF"), ReturnCodes.returnCodes[u].ErrorCode);
             }
             return ReturnCodes;
         }
@@ -664,7 +664,7 @@ namespace ixvevo.sam.service.api
                 }
 
                 if (ReturnCodes.returnCodes[u].ErrorCode != ERRORCODE_NOERROR)
-                    LogCommandFailure(UserId, ConnectionFriendlyName.FriendlyNames[u], system_localization.ResourceManager.GetString("OPERATION_RESTART"), ReturnCodes.returnCodes[u].ErrorCode);
+                    LogCommandFailure(UserId, differentDimensions ? ResourceId.ResourceIds[u] : ConnectionFriendlyName.FriendlyNames[u], system_localization.ResourceManager.GetString("OPERATION_RESTART"), ReturnCodes.returnCodes[u].ErrorCode);
             }
             return ReturnCodes;
         }
@@ -721,7 +721,7 @@ namespace ixvevo.sam.service.api
 
                 if (ReturnCodes.returnCodes[u].ErrorCode != ERRORCODE_NOERROR)
                     LogCommandFailure(	UserId, 
-                                        ConnectionFriendlyName.FriendlyNames[u], 
+                                        differentDimensions ? ResourceId.ResourceIds[u] : ConnectionFriendlyName.FriendlyNames[u], 
                                         system_localization.ResourceManager.GetString("OPERATION_POWER_CYCLE"),
                                         ReturnCodes.returnCodes[u].ErrorCode);
             }

@@ -157,14 +157,14 @@ namespace DevExpress.Web.ASPxGrid {
 		public Column[] GetVisibleColumns() {
 			ArrayList visible = new ArrayList();
 			for (int i = 0; i < columns.Count; i++)
-				if (columns[i].VisibleIndex >= 0) visible.Add(columns[i]);
+				if (columns[i].VisibleOrder >= 0) visible.Add(columns[i]);
 			visible.Sort(new VisibleOrderComparer());
 			return (Column[])visible.ToArray(typeof(Column));
 		}
 		class VisibleOrderComparer : IComparer {
 			public int Compare(object x, object y) {
 				Column a = (Column)x, b = (Column)y;
-				return a.VisibleIndex != b.VisibleIndex ? a.VisibleIndex.CompareTo(b.VisibleIndex) : a.Index.CompareTo(b.Index);
+				return a.VisibleOrder != b.VisibleOrder ? a.VisibleOrder.CompareTo(b.VisibleOrder) : a.Index.CompareTo(b.Index);
 			}
 		}
 

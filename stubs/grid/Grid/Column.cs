@@ -30,11 +30,22 @@ namespace DevExpress.Web.ASPxGrid {
 		public virtual Unit Width { get { return GetUnitProperty("Width", Unit.Empty); } set { SetUnitProperty("Width", Unit.Empty, value); } }
 		public virtual int MinWidth { get { return GetIntProperty("MinWidth", 0); } set { SetIntProperty("MinWidth", 0, value); } }
 		public virtual bool FixedWidth { get { return GetBooleanProperty("FixedWidth", false); } set { SetBooleanProperty("FixedWidth", false, value); } }
-		/// <summary>Place among the shown columns; below 0 the column is hidden. Unset, it is the column's Index.</summary>
+		/// <summary>Place among the grid's shown columns; below 0 the column is hidden. Setting it moves the other shown
+		/// columns along (they are numbered again from 0).</summary>
 		public virtual int VisibleIndex {
-			get { int value = GetIntProperty("VisibleIndex", NotSet); return value == NotSet ? Index : value; }
-			set { SetIntProperty("VisibleIndex", NotSet, value); }
+			get { int value = VisibleOrder; return value < 0 || ASPxGrid == null ? value : Array.IndexOf(ASPxGrid.GetVisibleColumns(), this); }
+			set {
+				if (ASPxGrid == null || value < 0) SetIntProperty("VisibleIndex", NotSet, value);
+				if (ASPxGrid == null) return;
+				ArrayList shown = new ArrayList(ASPxGrid.GetVisibleColumns());
+				shown.Remove(this);
+				if (value >= 0) shown.Insert(Math.Min(value, shown.Count), this);
+				for (int i = 0; i < shown.Count; i++) ((Column)shown[i]).SetIntProperty("VisibleIndex", NotSet, i);
+			}
 		}
+		/// <summary>The VisibleIndex last set, or the column's Index when unset: the shown columns are in this order.</summary>
+		internal int VisibleOrder { get { int value = GetIntProperty("VisibleIndex", NotSet); return value == NotSet ? Index : value; } }
+		internal bool VisibleIndexSet { get { return GetIntProperty("VisibleIndex", NotSet) != NotSet; } }
 		public virtual bool ReadOnly { get { return GetBooleanProperty("ReadOnly", false); } set { SetBooleanProperty("ReadOnly", false, value); } }
 		public virtual bool EnableSorting { get { return GetBooleanProperty("EnableSorting", true); } set { SetBooleanProperty("EnableSorting", true, value); } }
 		public virtual bool EnableHeaderClick { get { return GetBooleanProperty("EnableHeaderClick", true); } set { SetBooleanProperty("EnableHeaderClick", true, value); } }
@@ -242,6 +253,12 @@ namespace DevExpress.Web.ASPxGrid {
 					return column;
 			}
 			return null;
+		}
+		/// <summary>A column added with its VisibleIndex set takes that place, as setting it in the grid does.</summary>
+		protected override void OnInsertComplete(int index, object value) {
+			base.OnInsertComplete(index, value);
+			Column column = (Column)value;
+			if (column.VisibleIndexSet) column.VisibleIndex = column.VisibleOrder;
 		}
 		protected override void OnChanged() {
 			ASPxGrid grid = Owner as ASPxGrid;
