@@ -176,5 +176,17 @@ namespace ixvevo.Tests
 			Assert.Equal(1, items.Count);
 			Assert.Equal("Pat Plain\u0003plainuser@samdom.test", items[0].InnerText);
 		}
+
+		// Fewer friendly names than resource ids is a parameter mismatch (code 4) for each id.
+		[Fact]
+		public void DoCommandLogoff_FewerNamesThanIds_MismatchForEachId()
+		{
+			XmlElement result = Call("DoCommandLogoff", "<UserId>SAMDOM\\plainuser</UserId><Password>" + Stack.Setting("SAM_AD_SEED_PASSWORD") + "</Password>" +
+				"<ConnectionFriendlyName><FriendlyName>Desk</FriendlyName></ConnectionFriendlyName>" +
+				"<ResourceId><ResourceID>desktop01</ResourceID><ResourceID>desktop02</ResourceID></ResourceId>", true);
+			XmlNodeList codes = result.GetElementsByTagName("ErrorCode", Ns);
+			Assert.Equal(new[] { "4", "4" }, new[] { codes[0].InnerText, codes[1].InnerText });
+			Assert.Equal(2, codes.Count);
+		}
 	}
 }

@@ -177,5 +177,25 @@ namespace ixvevo.Tests
 				SaveWebClient(console, false, "", "");
 			}
 		}
+
+		// A smart card provider created under a name the list holds leaves the list as it was; the next one comes after it.
+		[Fact]
+		public void SmartCardProvider_CreatedUnderATakenName_KeepsTheList()
+		{
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			try
+			{
+				foreach (string name in new[] { "One", "Two", "Two", "Three" })
+				{
+					string popup = "pop_WCConfig.aspx?CSPID=0" + (Regex.Matches(console.Get("ManageWebClient.aspx?nMode=6"), "value=\"WebClientCSP").Count + 1) + "&browser=other";
+					console.Post(popup, console.Get(popup), new Dictionary<string, string> { { "txtCSP", name } });
+				}
+				Assert.Matches("(?s)\"WebClientCSP01\">One<.*\"WebClientCSP02\">Two<.*\"WebClientCSP03\">Three<", console.Get("ManageWebClient.aspx?nMode=6"));
+			}
+			finally
+			{
+				ManageConsole.Sql("DELETE FROM WebClientCSP WHERE CSP IN ('One', 'Two', 'Three')");
+			}
+		}
 	}
 }

@@ -173,5 +173,18 @@ namespace ixvevo.Tests
 			Assert.Equal(1, Convert.ToInt32(ManageConsole.Scalar("select IsDefault from MonitorLayouts where SerialNumber = @s",
 				new SqlParameter("@s", serial))));
 		}
+
+		// Sorting by the first column, Host name, keeps the administrator on the list.
+		[Fact]
+		public void HostNameHeader_SortsTheList()
+		{
+			string host = Register("Startup");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			string page = Search(console, host);
+			string column = Regex.Match(page, "H:(\\d+)&#39;\\)\"[^>]*>Host name<").Groups[1].Value;
+			page = console.Post(List, page, new Dictionary<string, string> { { "__EVENTTARGET", "ASPxGridRsrs" }, { "__EVENTARGUMENT", "H:" + column } });
+			Assert.Contains(List, console.LastUrl);
+			Assert.Contains(host + "</td>", page);
+		}
 	}
 }

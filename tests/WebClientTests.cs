@@ -100,5 +100,45 @@ namespace ixvevo.Tests
 			Assert.True(error.Success, "no error shown");
 			Assert.Contains("SAMDOM\\nosuchuser", error.Groups[1].Value);
 		}
+
+		// Picking French in the language list shows the login page in French with the French message of the day.
+		[Fact]
+		public void LanguageList_French_ShowsThePageWithItsMessage()
+		{
+			ManageConsole.Sql("UPDATE Configuration SET FieldValue = 'Bonjour' WHERE FieldName = 'motd' AND LCID = 1036");
+			try
+			{
+				CookieContainer cookies = new CookieContainer();
+				Dictionary<string, string> fields = ManageConsole.FormFields(Send(cookies, LoginPage, null));
+				fields["__EVENTTARGET"] = "objLanguage";
+				fields["objLanguage"] = "1036";
+				StringBuilder form = new StringBuilder();
+				foreach (KeyValuePair<string, string> field in fields)
+					form.Append('&').Append(field.Key).Append('=').Append(WebUtility.UrlEncode(field.Value));
+				string page = Send(cookies, LoginPage, form.ToString().Substring(1));
+				Assert.Contains("<option selected=\"selected\" value=\"1036\">", page);
+				Assert.Contains("<div id=\"divMotdText\">Bonjour</div>", page);
+			}
+			finally
+			{
+				ManageConsole.Sql("UPDATE Configuration SET FieldValue = '' WHERE FieldName = 'motd' AND LCID = 1036");
+			}
+		}
+
+		// With a smart card provider and the login "Smart card or password", the page hooks the first provider and the
+		// certificate field (seed: 1, e-mail address).
+		[Fact]
+		public void SmartCardLogin_PageHooksTheFirstProvider()
+		{
+			ManageConsole.Sql("INSERT INTO WebClientCSP (CSP, Position) VALUES ('Test CSP', 1); UPDATE Configuration SET FieldValue = '1' WHERE FieldName = 'WebclientLoginMode'");
+			try
+			{
+				Assert.Contains("__wcux.HookSmartcard(\"Test CSP\",1,\"\");", Send(new CookieContainer(), LoginPage, null));
+			}
+			finally
+			{
+				ManageConsole.Sql("DELETE FROM WebClientCSP WHERE CSP = 'Test CSP'; UPDATE Configuration SET FieldValue = '0' WHERE FieldName = 'WebclientLoginMode'");
+			}
+		}
 	}
 }
