@@ -81,7 +81,7 @@ namespace ixvevo.Tests
 			RegisterRefused(host);
 
 			string page = SearchLog(console, console.Get("Log.aspx?nMode=1"), "3", "chkInfo", "samdom\\samadmin");
-			Assert.Contains(Rows(page), r => r.StartsWith("Information||Management service|SAMDOM\\samadmin|")
+			Assert.Contains(Rows(page), r => r.StartsWith("|Information|Management service|SAMDOM\\samadmin|")
 				&& r.EndsWith("|samdom\\samadmin signed in to the administrative console."));
 			// Saving the ticked entry: the first post keeps the tick and has the page fetch the file with the second.
 			page = console.Post("Log.aspx?nMode=1", page, new Dictionary<string, string> {
@@ -92,7 +92,7 @@ namespace ixvevo.Tests
 
 			Assert.DoesNotContain(Rows(SearchLog(console, page, "2", "chkInfo", host)), r => r.Contains(host));
 			page = SearchLog(console, page, "2", "chkError", host);
-			Assert.Contains(Rows(page), r => r.StartsWith("Error||Directory service|" + host + " / 10.1.2.8|"));
+			Assert.Contains(Rows(page), r => r.StartsWith("|Error|Directory service|" + host + " / 10.1.2.8|"));
 			// pop_Log.aspx's answer "delete the selected entries, saving them first": the file holds the entry, then it is gone.
 			string popup = console.Get("pop_Log.aspx?Type=0&browser=other");
 			Assert.Contains("top.opener.document.getElementById(\"txtButtonClick\").value =\"Delete:1,0\"",
