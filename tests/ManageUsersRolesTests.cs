@@ -167,6 +167,7 @@ namespace ixvevo.Tests
 			Scalar("delete from Roles where RID = @p", "NoPolicy18");
 		}
 
+		// A search by group and by OU lists the group and the OU (the search reads their cn and ou).
 		[Fact]
 		public void DirectorySearch_ByGroupOrOU_ListsIt()
 		{
@@ -181,6 +182,7 @@ namespace ixvevo.Tests
 		}
 
 		// The box keeps the earlier rows when checked, and says so.
+		// The box that keeps the earlier rows says so, and a search with it ticked lists both users.
 		[Fact]
 		public void KeepPreviousResults_KeepsEarlierRows()
 		{
@@ -208,6 +210,7 @@ namespace ixvevo.Tests
 			Assert.Contains("There are not enough available resources for this assignment.", page);
 		}
 
+		// The primary role chosen for the backup of a dedicated resource is kept and shown in its Backup column.
 		[Fact]
 		public void BackupRole_OfDedicatedResource_IsKept()
 		{
