@@ -2,8 +2,9 @@
 -- left out when NULL or empty: category (0 = all), types (comma-separated severities 1 error, 2 warning,
 -- 3 information; -1 = all), a text the message, its parameters or the user contain, the days From and To
 -- (yyyy/mm/dd, both included) and KeepDays (only entries older than that many days). Called without
--- parameters it returns every entry. Description is the message text of the entry's message id with {1},
--- {2} ... for the '|'-separated MsgParameters, or the entry's own text when the id has none. At most 1000
+-- parameters it returns every entry. Description is the message text of the entry's message id with {1} to
+-- {4} filled in from the '|'-separated MsgParameters (a {n} past the last value stays), as the console's
+-- ReplaceStringParams fills them, or the entry's own text when the id has none. At most 1000
 -- entries come back; the second result's LimitExceed is then 1000, else 0. p_intLang is taken and not used.
 -- Type, Source, UserID, DateTime and Description come in the order SyncDAS's export writes its rows.
 DROP PROCEDURE IF EXISTS usp_Telrinia_SearchAuditLog;
@@ -34,6 +35,15 @@ BEGIN
           AND (IFNULL(p_chrFrom, '') = '' OR l.LogDate >= CAST(p_chrFrom AS DATE))
           AND (IFNULL(p_chrTo, '') = '' OR l.LogDate < CAST(p_chrTo AS DATE) + INTERVAL 1 DAY)
           AND (p_intKeepDays IS NULL OR l.LogDate < NOW() - INTERVAL p_intKeepDays DAY);
+
+    UPDATE tmp_AuditLog SET Description = REPLACE(REPLACE(REPLACE(REPLACE(Description,
+        '{1}', SUBSTRING_INDEX(MsgParameters, '|', 1)),
+        '{2}', IF(LENGTH(MsgParameters) - LENGTH(REPLACE(MsgParameters, '|', '')) < 1, '{2}',
+                  SUBSTRING_INDEX(SUBSTRING_INDEX(MsgParameters, '|', 2), '|', -1))),
+        '{3}', IF(LENGTH(MsgParameters) - LENGTH(REPLACE(MsgParameters, '|', '')) < 2, '{3}',
+                  SUBSTRING_INDEX(SUBSTRING_INDEX(MsgParameters, '|', 3), '|', -1))),
+        '{4}', IF(LENGTH(MsgParameters) - LENGTH(REPLACE(MsgParameters, '|', '')) < 3, '{4}',
+                  SUBSTRING_INDEX(SUBSTRING_INDEX(MsgParameters, '|', 4), '|', -1)));
 
     SELECT COUNT(*) INTO v_count FROM tmp_AuditLog;
 

@@ -2,8 +2,9 @@
 -- A setting kept per language (a row of Configuration with LCID p_intLang, e.g. 'motd') is saved for that
 -- language, any other in its one row (LCID 0; added when there is none). WebClientCSP0n puts the smart card
 -- provider p_chrFieldValue at place n of WebClientCSP, in place of the one there; a provider already listed
--- moves there only from another place when n is taken (the console's reordering), and stays where it is when n is
--- a new place (Create with a name that exists). p_chrUpdater and p_intLCID are taken and not used.
+-- moves to n when n is inside the list (the console's reordering and its rewrite after a delete), and stays where
+-- it is when n is past the list's last place (Create with a name that exists). p_chrUpdater and p_intLCID are
+-- taken and not used.
 DROP PROCEDURE IF EXISTS usp_Telrinia_UpdateWCConfigs;
 DELIMITER //
 CREATE PROCEDURE usp_Telrinia_UpdateWCConfigs(
@@ -14,14 +15,14 @@ CREATE PROCEDURE usp_Telrinia_UpdateWCConfigs(
     IN p_intLCID       INT)
 BEGIN
     DECLARE place INT;
-    DECLARE taken INT;
+    DECLARE lastPlace INT;
 
     IF p_chrFieldName LIKE 'WebClientCSP%' THEN
         SET place = CAST(SUBSTRING(p_chrFieldName, 13) AS UNSIGNED);
-        SET taken = (SELECT COUNT(*) FROM WebClientCSP WHERE Position = place);
+        SET lastPlace = (SELECT MAX(Position) FROM WebClientCSP);
         DELETE FROM WebClientCSP WHERE Position = place AND CSP <> p_chrFieldValue;
         INSERT INTO WebClientCSP (CSP, Position) VALUES (p_chrFieldValue, place)
-        ON DUPLICATE KEY UPDATE Position = IF(taken > 0, place, Position);
+        ON DUPLICATE KEY UPDATE Position = IF(place <= lastPlace, place, Position);
     ELSEIF EXISTS (SELECT 1 FROM Configuration WHERE FieldName = p_chrFieldName AND LCID = IFNULL(p_intLang, 0)) THEN
         UPDATE Configuration SET FieldValue = p_chrFieldValue WHERE FieldName = p_chrFieldName AND LCID = p_intLang;
     ELSE
