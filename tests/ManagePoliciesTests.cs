@@ -179,6 +179,7 @@ namespace ixvevo.Tests
 		}
 
 		// A smart card provider created under a name the list holds leaves the list as it was; the next one comes after it.
+		// Deleting the first moves the others up, in their order, on the page and in the table.
 		[Fact]
 		public void SmartCardProvider_CreatedUnderATakenName_KeepsTheList()
 		{
@@ -191,6 +192,10 @@ namespace ixvevo.Tests
 					console.Post(popup, console.Get(popup), new Dictionary<string, string> { { "txtCSP", name } });
 				}
 				Assert.Matches("(?s)\"WebClientCSP01\">One<.*\"WebClientCSP02\">Two<.*\"WebClientCSP03\">Three<", console.Get("ManageWebClient.aspx?nMode=6"));
+				string page = console.Get("ManageWebClient.aspx?nMode=6");
+				page = console.Post("ManageWebClient.aspx?nMode=6", page, new Dictionary<string, string> { { "lsbWCCSP", "WebClientCSP01" }, { "btnDelete", "Delete" } });
+				Assert.Matches("(?s)\"WebClientCSP01\">Two<.*\"WebClientCSP02\">Three<", page);
+				Assert.Matches("(?s)\"WebClientCSP01\">Two<.*\"WebClientCSP02\">Three<", console.Get("ManageWebClient.aspx?nMode=6"));
 			}
 			finally
 			{

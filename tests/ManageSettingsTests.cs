@@ -64,7 +64,8 @@ namespace ixvevo.Tests
 		}
 
 		// A daily clean-up for the coming minutes, keeping one day, all types, saving first: SyncDAS (012) appends the
-		// older entries to AuditLog.csv in the folder given, under a header naming the columns of its rows, then deletes them.
+		// older entries to AuditLog.csv in the folder given, under a header naming the columns of its rows, their message
+		// texts with the parameters in place, then deletes them.
 		[Fact]
 		public void LogCleanupScheduleMakesSyncDasExportAndClearTheAuditLog()
 		{
@@ -72,6 +73,7 @@ namespace ixvevo.Tests
 			string text = "cleanup probe " + Guid.NewGuid(), folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(folder);
 			ManageConsole.Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, Description) VALUES (NOW() - INTERVAL 3 DAY, 3, 3, 'tester', @p0)", text);
+			ManageConsole.Sql("INSERT INTO AuditLog (LogDate, CategoryID, SeverityID, UserID, MessageID, Description) VALUES (NOW() - INTERVAL 3 DAY, 3, 2, 'tester', 1000, @p0)", text + "|Reboot|desktop01|code 12");
 			Func<int, string> at = minutes => DateTime.Now.AddMinutes(minutes).ToString("hh:mm tt", CultureInfo.InvariantCulture) + "\u0003";
 			Dictionary<string, string> schedule = new Dictionary<string, string> {
 				{ "chkSchEnable", "on" }, { "txtStartDate", DateTime.Today.ToString("yyyy/MM/dd") }, { "Frequency", "rdbDaily" },
@@ -85,7 +87,7 @@ namespace ixvevo.Tests
 				for (int i = 0; i < 200 && !(File.Exists(csv) && Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)) == 0); i++)
 					Thread.Sleep(1000);
 				string file = Encoding.Unicode.GetString(File.ReadAllBytes(csv));
-				Assert.Contains(text, file);
+				Assert.Contains("Reboot of desktop01 asked by " + text + " failed: code 12", file.Replace("\0", ""));
 				Assert.Contains("\nType,Source,UserID,DateTime,Description,\n", file.Replace("\0", ""));
 				Assert.Equal(0, Convert.ToInt32(ManageConsole.Sql("SELECT COUNT(*) FROM AuditLog WHERE Description = @p0", text)));
 			}

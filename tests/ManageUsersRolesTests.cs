@@ -60,6 +60,11 @@ namespace ixvevo.Tests
 			page = console.Post(Users, users, new Dictionary<string, string> { { "txtButtonClick", "AddMemberUsers" } });
 			Assert.Contains("SAMDOM\\plainuser", page);
 			Assert.DoesNotContain("Sam Admin", page);
+
+			// An OU's members are offered the same way, its disabled account not.
+			page = console.Get("pop_UserDetails.aspx?nMode=3&TypeInt=2&UserID=OU%253DSAM%2520Users%252CDC%253Dsamdom%252CDC%253Dtest&browser=other");
+			Assert.Contains("plainuser@samdom.test", page);
+			Assert.DoesNotContain("disableduser", page);
 		}
 
 		[Fact]
