@@ -191,8 +191,8 @@ namespace ixvevo.Tests
 					string popup = "pop_WCConfig.aspx?CSPID=0" + (Regex.Matches(console.Get("ManageWebClient.aspx?nMode=6"), "value=\"WebClientCSP").Count + 1) + "&browser=other";
 					console.Post(popup, console.Get(popup), new Dictionary<string, string> { { "txtCSP", name } });
 				}
-				Assert.Matches("(?s)\"WebClientCSP01\">One<.*\"WebClientCSP02\">Two<.*\"WebClientCSP03\">Three<", console.Get("ManageWebClient.aspx?nMode=6"));
 				string page = console.Get("ManageWebClient.aspx?nMode=6");
+				Assert.Matches("(?s)\"WebClientCSP01\">One<.*\"WebClientCSP02\">Two<.*\"WebClientCSP03\">Three<", page);
 				page = console.Post("ManageWebClient.aspx?nMode=6", page, new Dictionary<string, string> { { "lsbWCCSP", "WebClientCSP01" }, { "btnDelete", "Delete" } });
 				Assert.Matches("(?s)\"WebClientCSP01\">Two<.*\"WebClientCSP02\">Three<", page);
 				Assert.Matches("(?s)\"WebClientCSP01\">Two<.*\"WebClientCSP02\">Three<", console.Get("ManageWebClient.aspx?nMode=6"));
