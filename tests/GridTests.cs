@@ -1,9 +1,13 @@
 // The admin pages' list grid (014's BoundTemplateColumn in the grid, over the stand-in grid core):
-// rows render, a posted check box lands in the row's value, a header click sorts.
+// rows render, a posted check box lands in the row's value, a header click sorts. Also 001's pieces beneath it: a column
+// collection without a controller, the lookup's list binding, and the skin reader over several elements.
 using System;
 using System.Collections.Specialized;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
@@ -11,6 +15,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using DevExpress.Web.ASPxGrid;
 using Xunit;
+using DC = DevExpress.Web.ASPxDataControls;
 
 // Running a page switches Mono's configuration to web settings for the rest of the test host's domain, so the
 // page runs in a domain of its own, and the tests run one at a time.
@@ -112,6 +117,64 @@ public class GridTests {
 		} finally {
 			AppDomain.Unload(domain);
 		}
+	}
+
+	[Fact]
+	public void ColumnCollectionWithoutControllerTakesAndDropsColumns() {
+		DC.DataControllerColumnCollection columns = new DC.DataControllerColumnCollection();
+		DC.DataControllerColumn column = new DC.DataControllerColumn();
+		columns.Add(column);
+		columns.Remove(column);
+		Assert.Empty(columns);
+	}
+
+	public class Entry { public string Id { get; set; } public string Name { get; set; } }
+
+	/// <summary>Binds the lookup's list as its editor does before rendering, and returns the items' texts.</summary>
+	static string[] LookupTexts(DC.LookupProperties props) {
+		typeof(DC.LookupProperties).GetMethod("ListDataBind", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(props, new object[] { false });
+		return props.Items.Cast<DC.EditorListItem>().Select(item => item.Text).ToArray();
+	}
+
+	static DC.LookupProperties Lookup(object source) {
+		DC.LookupProperties props = new DC.ASPxLookup().EditorProperties;
+		props.KeyField = "Id";
+		props.ListField = "Name";
+		props.ListDataSource = source;
+		return props;
+	}
+
+	[Fact]
+	public void LookupShowsTheRowsOfANewDataMember() {
+		DataSet set = new DataSet();
+		foreach (string member in new[] { "first", "second" })
+			set.Tables.Add(member).Columns.AddRange(new[] { new DataColumn("Id"), new DataColumn("Name") });
+		set.Tables["first"].Rows.Add("1", "one");
+		set.Tables["second"].Rows.Add("2", "two");
+		DC.LookupProperties props = Lookup(set);
+		props.ListDataMember = "first";
+		Assert.Equal(new[] { "one" }, LookupTexts(props));
+		props.ListDataMember = "second";
+		Assert.Equal(new[] { "two" }, LookupTexts(props));
+	}
+
+	[Fact]
+	public void LookupBindsAQuery() {
+		Assert.Equal(new[] { "one", "two" }, LookupTexts(Lookup(new[] { "one", "two" }.Select(name => new Entry { Id = name, Name = name }))));
+	}
+
+	[Fact]
+	public void LookupTakesARowWithoutNameOrImage() {
+		DC.LookupProperties props = Lookup(new System.Collections.Generic.List<Entry> { new Entry { Id = "1", Name = "one" }, new Entry { Id = "2" } });
+		props.ImageUrlField = "Name";
+		Assert.Equal(new[] { "", "one" }, LookupTexts(props));
+	}
+
+	[Fact]
+	public void SkinReaderReadsEachOfSeveralIndentedElements() {
+		DC.Internal.Serializer.SkinReader reader = new DC.Internal.Serializer.SkinReader(new MemoryStream(Encoding.UTF8.GetBytes("\t\t<a title=\"Grüße\"/>\n\t\t<b  x='1'></b>\n\t\t<c/>\n")));
+		string id = "";
+		Assert.Equal(new[] { "a", "b", "c", "" }, new[] { reader.FindNextElement(ref id, ""), reader.FindNextElement(ref id, ""), reader.FindNextElement(ref id, ""), reader.FindNextElement(ref id, "") });
 	}
 
 	class Scenario : MarshalByRefObject {

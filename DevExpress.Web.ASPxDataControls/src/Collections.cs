@@ -333,10 +333,10 @@ namespace DevExpress.Web.ASPxDataControls {
 			OnColumnRemoveComplete();
 		}
 		protected internal void OnColumnInsert(DataControllerColumn column) {
-			owner.OnColumnInsert(column);
+			if (owner != null) owner.OnColumnInsert(column);
 		}
 		protected internal void OnColumnRemoveComplete() {
-			owner.OnColumnRemoveComplete();
+			if (owner != null) owner.OnColumnRemoveComplete();
 		}
 	}
 

@@ -201,11 +201,9 @@ namespace DevExpress.Web.ASPxDataControls {
 			get { return GetStringProperty("ListDataMember", ""); }
 			set {
 				SetStringProperty("ListDataMember", "", value);
-				// Dropping the resolved rows and descriptors makes the next select rebuild them
-				// for the new member.
-				resolvedListDataSource = null;
-				listPropDescsCollection = null;
-				_listBound = false;
+				// Dropping the cached source, view, rows and descriptors makes the next select
+				// rebuild them for the new member.
+				OnListDataPropertyChanged();
 			}
 		}
 		/// <summary>
@@ -508,16 +506,15 @@ namespace DevExpress.Web.ASPxDataControls {
 			ArrayList filter = new ArrayList();
 			IEnumerator dataEnumerator = resolvedListDataSource.GetEnumerator();
 			if(dataEnumerator != null) {
-				dataEnumerator.Reset();
 				if(dataEnumerator.MoveNext()) {
 					do {
 						object dataObject = dataEnumerator.Current;
-						// The text and image URL come from ToString on the field values, while the
-						// key is kept as its original object.
-						string text = listPropDescsCollection[ListField].GetValue(dataObject).ToString();
+						// The text and image URL come from Convert.ToString on the field values, so a
+						// null value gives an empty string, while the key is kept as its original object.
+						string text = Convert.ToString(listPropDescsCollection[ListField].GetValue(dataObject));
 						object value = listPropDescsCollection[KeyField].GetValue(dataObject);
 						// When ImageUrlField names no column, every item gets an empty image URL.
-						string imageUrl = listPropDescsCollection[ImageUrlField] != null ? listPropDescsCollection[ImageUrlField].GetValue(dataObject).ToString() : "";
+						string imageUrl = listPropDescsCollection[ImageUrlField] != null ? Convert.ToString(listPropDescsCollection[ImageUrlField].GetValue(dataObject)) : "";
 						// ArrayList.IndexOf compares with Equals, so boxed keys of equal value
 						// count as duplicates.
 						if(filter.IndexOf(value) < 0) {

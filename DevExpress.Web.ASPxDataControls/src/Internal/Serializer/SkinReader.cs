@@ -3,7 +3,8 @@
  * The constructor feeds the leading lines that match the register pattern to the prefix
  * registrator and records the stream offset where the XML begins. FindNextElement reads one
  * element's outer XML and loads it as a document whose root becomes the current element. It then
- * restarts the XML reader just past that element by adding the XML's length to the offset. Moving
+ * restarts the XML reader just past that element, at the offset in the skin's text where the reader
+ * found the content after it (the outer XML may be shorter or longer than what was read). Moving
  * into child elements keeps the parents on a stack, and names of the form prefix:Name are resolved
  * to types through the registrator.
  */
@@ -25,10 +26,17 @@ namespace DevExpress.Web.ASPxDataControls.Internal.Serializer {
 		TagPrefixRegistrator prefixRegistrator;
 		/// <summary>
 		/// Offset in the stream where the next unread element starts. It advances past the bytes of
-		/// each registration line and its line break, then by the length of each
-		/// element's XML.
+		/// each registration line and its line break, then past the bytes of each element read and
+		/// of what follows it up to the next content.
 		/// </summary>
 		long streamPosition = 0;
+		/// <summary>
+		/// The skin as text, the byte length of its encoding's preamble, and the character index in
+		/// the text where the current reader starts (streamPosition in characters).
+		/// </summary>
+		string text;
+		long preambleLength;
+		int textPosition = 0;
 		public SkinReader(Stream stream) {
 			this.stream = stream;
 			this.stream.Position = 0;
@@ -73,9 +81,9 @@ namespace DevExpress.Web.ASPxDataControls.Internal.Serializer {
 			XmlAttribute idAttr = this.GetAttribute(idName);
 			if(idAttr != null)
 				idValue = idAttr.Value;
-			// For example, with 40 characters of registration lines and a first element whose XML
-			// is 120 characters long, the next reader starts at offset 160.
-			ResetReader(elementXml.Length);
+			// For example, with 40 bytes of registration lines and a first element written in 120
+			// bytes, followed by a line break and a tab, the next reader starts at offset 162.
+			ResetReader(GetElementEndOffset());
 			return this.ObjectElementName;
 		}
 		public bool IsAttributePropertyFound(string propertyName) {
@@ -148,6 +156,22 @@ namespace DevExpress.Web.ASPxDataControls.Internal.Serializer {
 			SetStreamPosition(streamPosition);
 			reader = new XmlTextReader(stream, XmlNodeType.Element, null);			
 		}
+		/// <summary>
+		/// Bytes from the current offset to the next content after the element just read, or to the
+		/// end of the skin: the reader's line and column of that content are counted in the text.
+		/// </summary>
+		long GetElementEndOffset() {
+			int end = text.Length;
+			if(reader.MoveToContent() != XmlNodeType.None) {
+				end = textPosition;
+				for(int line = 1; line < reader.LineNumber; line++)
+					ReadTextLine(text, ref end);
+				// An element's column is that of its name, one past the angle bracket.
+				end += reader.LinePosition - (reader.NodeType == XmlNodeType.Element ? 2 : 1);
+			}
+			textPosition = end;
+			return preambleLength + tagPrefixReader.CurrentEncoding.GetByteCount(text.Substring(0, end)) - streamPosition;
+		}
 		string GetElementXml() {
 			while (this.reader.Read()) {
 				if (this.reader.NodeType == XmlNodeType.Element) {
@@ -165,15 +189,16 @@ namespace DevExpress.Web.ASPxDataControls.Internal.Serializer {
 		}
 		void InitTagPrefixRegistrator() {
 			tagPrefixReader.BaseStream.Position = 0;
-			string text = tagPrefixReader.ReadToEnd();
+			text = tagPrefixReader.ReadToEnd();
 			tagPrefixReader.BaseStream.Position = 0;
 			Encoding encoding = tagPrefixReader.CurrentEncoding;
-			long preambleLength = stream.Length - encoding.GetByteCount(text);
+			preambleLength = stream.Length - encoding.GetByteCount(text);
 			int charPosition = 0;
 			string line = ReadTextLine(text, ref charPosition);
 			while(line != null && LineIsTagPrefixRegister(line)) {
 				prefixRegistrator.AddAssemblyFromString(line);
 				streamPosition = preambleLength + encoding.GetByteCount(text.Substring(0, charPosition));
+				textPosition = charPosition;
 				line = ReadTextLine(text, ref charPosition);				
 			}
 			RestoreStreamPosition();
