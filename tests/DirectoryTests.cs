@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.Diagnostics;
+using System.Reflection;
 using ixvevo.sam.directory;
 using ixvevo.sam.shared;
 using Xunit;
@@ -74,6 +77,40 @@ namespace ixvevo.Tests
 		[Fact]
 		public void BackgroundSearchListsGroupMembers()
 		{
+			DataTable table = MemberUsers(Helpdesk);
+			table.DefaultView.Sort = "UPNName";
+			Assert.Equal(new[] { "plainuser@samdom.test", "samadmin@samdom.test" },
+				new[] { table.DefaultView[0]["UPNName"], table.DefaultView[1]["UPNName"] });
+			Assert.Equal(2, table.Rows.Count);
+			Assert.Equal(@"SAMDOM\plainuser", table.DefaultView[0]["DomainUserName"]);
+		}
+
+		// Members whose names hold an escaped comma or parentheses (made for the test in the default
+		// Users container, then removed) are found by their whole first RDN.
+		[Fact]
+		public void BackgroundSearchListsMembersWithCommaOrParenthesesInName()
+		{
+			string users = "CN=Users,DC=samdom,DC=test", group = "CN=SAM Escaped Names," + users;
+			string[] members = { @"CN=Doe\, Ann," + users, "CN=Roe (IT)," + users };
+			try
+			{
+				for (int i = 0; i < members.Length; i++)
+					Ldap("ldapadd", "dn: " + members[i] + "\nobjectClass: user\nsAMAccountName: escaped" + i +
+						"\nuserPrincipalName: escaped" + i + "@samdom.test\nuserAccountControl: 544\n");
+				Ldap("ldapadd", "dn: " + group + "\nobjectClass: group\nmember: " + members[0] + "\nmember: " + members[1] + "\n");
+				DataTable table = MemberUsers(group);
+				table.DefaultView.Sort = "UPNName";
+				Assert.Equal(new[] { "escaped0@samdom.test", "escaped1@samdom.test" },
+					new[] { table.DefaultView[0]["UPNName"], table.DefaultView[1]["UPNName"] });
+			}
+			finally
+			{
+				Ldap("ldapdelete", group + "\n" + members[0] + "\n" + members[1] + "\n");
+			}
+		}
+
+		private static DataTable MemberUsers(string group)
+		{
 			DataTable table = new DataTable();
 			table.Columns.Add("Selected", typeof(bool));
 			foreach (string column in new[] { "UPNName", "DomainUserName", "DisplayName", "Email", "LastName", "FirstName", "UID" })
@@ -81,7 +118,7 @@ namespace ixvevo.Tests
 			table.Columns.Add("Type", typeof(int));
 			table.Columns.Add("Existed", typeof(bool));
 			BackgroundSearch search = new BackgroundSearch();
-			search.ADDomainName = Helpdesk;
+			search.ADDomainName = group;
 			search.SearchType = "1";
 			search.FilterString = "(objectCategory=group)";
 			search.PropertiesToLoad = "adsPath,userPrincipalName,sAMAccountName,userAccountControl,mail,cn,sn,givenName,displayName".Split(',');
@@ -90,11 +127,71 @@ namespace ixvevo.Tests
 			search.ResultFound += (dv, done) => finished = done;
 			search.MemberUsers();
 			Assert.True(finished);
-			table.DefaultView.Sort = "UPNName";
-			Assert.Equal(new[] { "plainuser@samdom.test", "samadmin@samdom.test" },
-				new[] { table.DefaultView[0]["UPNName"], table.DefaultView[1]["UPNName"] });
-			Assert.Equal(2, table.Rows.Count);
-			Assert.Equal(@"SAMDOM\plainuser", table.DefaultView[0]["DomainUserName"]);
+			return table;
+		}
+
+		// Writes to the directory stand-in as its administrator (ldap-utils' ldapadd or ldapdelete, input on stdin).
+		private static void Ldap(string tool, string input)
+		{
+			ProcessStartInfo start = new ProcessStartInfo(tool, "-x -c -H ldap://" + Stack.Setting("SAM_HOST") + " -D Administrator@" +
+				Stack.Setting("SAM_AD_REALM") + " -w " + Stack.Setting("SAM_AD_ADMIN_PASSWORD"));
+			start.UseShellExecute = false;
+			start.RedirectStandardInput = true;
+			using (Process process = Process.Start(start))
+			{
+				process.StandardInput.Write(input);
+				process.StandardInput.Close();
+				process.WaitForExit();
+			}
+		}
+
+		// The global catalog tells a domain-local group (Cert Publishers) from a global one.
+		[Fact]
+		public void MsGlobalCatalogTellsDomainLocalFromGlobalGroups()
+		{
+			MsGlobalCatalog catalog = new MsGlobalCatalog();
+			Assert.Equal(SecurityGroupType.DomainLocalGroup, catalog.GetSecurityGroupInformation("Cert Publishers", DetailLevel.Normal).Type);
+			Assert.Equal(SecurityGroupType.GlobalGroup, catalog.GetSecurityGroupInformation("SAM Helpdesk", DetailLevel.Normal).Type);
+		}
+
+		// A failed membership search (Mono's directory classes have no attribute-scoped query) does not
+		// stop the same group from being looked up again.
+		[Fact]
+		public void MsGlobalCatalogFindsGroupAgainAfterFailedMembershipSearch()
+		{
+			MsGlobalCatalog catalog = new MsGlobalCatalog();
+			Assert.ThrowsAny<Exception>(() => catalog.GetSecurityGroupInformation("SAM Helpdesk", DetailLevel.Maximum));
+			Assert.Equal(Helpdesk, catalog.GetSecurityGroupInformation("SAM Helpdesk", DetailLevel.Minimum).DistinguishedName.ToLower());
+		}
+
+		// A configured OU is matched against the user's own OU path only, not against a group the user
+		// belongs to (a user outside any OU has only group names in Groups).
+		[Fact]
+		public void LdapRolesMatchesConfiguredOuByUserPathOnly()
+		{
+			ldapRoles roles = new ldapRoles(null);
+			roles.m_DASOUsGroups = new ArrayList { "ou=sam users,dc=samdom,dc=test" };
+			MethodInfo memberOUs = typeof(ldapRoles).GetMethod("memberOUs", BindingFlags.NonPublic | BindingFlags.Instance);
+			roles.Groups = new ArrayList { Helpdesk };
+			Assert.Empty((ArrayList)memberOUs.Invoke(roles, null));
+			roles.Groups = new ArrayList { "ou=sam users,dc=samdom,dc=test", Helpdesk };
+			Assert.Single((ArrayList)memberOUs.Invoke(roles, null));
+		}
+
+		// Without the directory search rows in the settings, users are still looked up (with the
+		// defaults that the settings page shows).
+		[Fact]
+		public void LdapRolesWithoutDirectorySettingsUsesDefaults()
+		{
+			ManageConsole.Sql("UPDATE Configuration SET FieldName = CONCAT('x', FieldName) WHERE FieldName IN ('LDAPPageSize', 'LDAPTimeLimit')");
+			try
+			{
+				Assert.Equal(0, new ldapRoles(@"SAMDOM\plainuser").m_UserExists);
+			}
+			finally
+			{
+				ManageConsole.Sql("UPDATE Configuration SET FieldName = SUBSTRING(FieldName, 2) WHERE FieldName IN ('xLDAPPageSize', 'xLDAPTimeLimit')");
+			}
 		}
 
 		// 008's login and 010's API name the local Administrators group this way for IsInRole.

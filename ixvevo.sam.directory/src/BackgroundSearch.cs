@@ -2,6 +2,7 @@
 
 using System;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Data;
 using System.DirectoryServices;
 using System.Runtime.InteropServices;   //DLLImport
@@ -557,12 +558,14 @@ namespace ixvevo.sam.directory
 					        DirectoryEntry current= new DirectoryEntry("LDAP://" + Forest.GetCurrentForest().FindGlobalCatalog().Name + "/" + items);
 					        if(ldapRoles.SchemaClassName(current).ToLower() == "user")
 					        {
-						        // The first RDN becomes the filter:
-						        // CN=User1,OU=Staff,DC=corp,DC=com gives
-						        // (&(objectclass=user)(CN=User1)).
-						        string user = StrippingOffAccents(items.ToString().Substring(0,items.ToString().IndexOf(",")));
+						        // The first RDN, up to the first comma that is not escaped, becomes the
+						        // filter, its escaped and filter-special characters as filter escapes:
+						        // CN=Doe\, Ann,OU=Staff,DC=corp,DC=com gives
+						        // (&(objectclass=user)(CN=Doe\2c Ann)).
+						        string rdn = Regex.Match(items.ToString(), @"^(?:[^,\\]|\\.)*").Value;
+						        string user = StrippingOffAccents(Regex.Replace(rdn, @"\\[^0-9A-Fa-f]|[()*]", m => "\\" + ((int)m.Value[m.Value.Length - 1]).ToString("x2")));
 						        string filter = "(&(objectclass=user)("+user+"))";
-						        string basePath = StrippingOffAccents(items.ToString().Substring(items.ToString().IndexOf(",") + 1));
+						        string basePath = StrippingOffAccents(items.ToString().Substring(rdn.Length + 1));
 						        // Each member is looked up in the global catalog. The changed
 						        // ADDomainName, SearchType and FilterString remain on the object
 						        // afterwards.

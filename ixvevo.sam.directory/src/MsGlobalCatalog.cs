@@ -18,7 +18,7 @@ public sealed class MsGlobalCatalog : IDirectory
     // see GROUP_TYPE_INFO
     internal const Int32 ADS_GROUP_TYPE_SECURITY_ENABLED =        unchecked((int)0x80000000);
     internal const Int32 ADS_GROUP_TYPE_UNIVERSAL_GROUP =         0x00000008;
-    internal const Int32 ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP =      0x00000001;
+    internal const Int32 ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP =      0x00000004;
     internal const Int32 ADS_GROUP_TYPE_GLOBAL_GROUP =            0x00000002;
     internal const Int32 ADS_GROUP_TYPE_LOCAL_GROUP =             0x00000004;
 
@@ -207,7 +207,7 @@ public sealed class MsGlobalCatalog : IDirectory
                                     // group type mask [x x x x x t t t]
                                     // t == type
                                     // x == unknown
-                                    int grpType = (int)securityGroups[sgCounter].Properties["groupType"][0] | ADS_GROUP_TYPE_SECURITY_ENABLED;
+                                    int grpType = Convert.ToInt32(securityGroups[sgCounter].Properties["groupType"][0]) | ADS_GROUP_TYPE_SECURITY_ENABLED;
                                     if ((grpType & ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP) > 0)
                                     {
                                         sgi.Type = SecurityGroupType.DomainLocalGroup;
@@ -320,6 +320,9 @@ public sealed class MsGlobalCatalog : IDirectory
     public SecurityGroupInformation GetSecurityGroupInformationByFilter(ReferralChasingOption referralChasingOption, string filter, bool retrieveUsers, bool retrieveGroups, bool includeDisabled, DetailLevel detail)
     {
         SecurityGroupInformation sgi = new SecurityGroupInformation();
+        // a lookup that threw before its end left both lists filled
+        m_GroupsList.Clear();
+        m_UsersList.Clear();
 
         if (!Is2003Forest)
         {
@@ -382,7 +385,7 @@ public sealed class MsGlobalCatalog : IDirectory
                 // group type mask [x x x x x t t t]
                 // t == type
                 // x == unknown
-                int grpType = (int)de.Properties["groupType"].Value | ADS_GROUP_TYPE_SECURITY_ENABLED;
+                int grpType = Convert.ToInt32(de.Properties["groupType"].Value) | ADS_GROUP_TYPE_SECURITY_ENABLED;
                 if ((grpType & ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP) > 0)
                 {
                     sgi.Type = SecurityGroupType.DomainLocalGroup;
@@ -564,7 +567,7 @@ public sealed class MsGlobalCatalog : IDirectory
                                 // group type mask [x x x x x t t t]
                                 // t == type
                                 // x == unknown
-                                int grpType = (int)result.Properties["groupType"][0] | ADS_GROUP_TYPE_SECURITY_ENABLED;
+                                int grpType = Convert.ToInt32(result.Properties["groupType"][0]) | ADS_GROUP_TYPE_SECURITY_ENABLED;
                                 if ((grpType & ADS_GROUP_TYPE_DOMAIN_LOCAL_GROUP) > 0)
                                 {
                                     containedGroup.Type = SecurityGroupType.DomainLocalGroup;
@@ -691,7 +694,7 @@ public sealed class MsGlobalCatalog : IDirectory
     {
         get
         {
-            return (m_ServerOperationalMode == ForestMode.Windows2003Forest);
+            return (m_ServerOperationalMode >= ForestMode.Windows2003Forest);
         }
     }
 

@@ -239,10 +239,10 @@ namespace ixvevo.sam.directory
 			m_LDAPConfiguration[1] = (dv.Count > 0) ? dv[0]["FieldValue"].ToString().Trim() : "1";
 			
 			dv.RowFilter = "FieldName='LDAPPageSize'";
-			m_LDAPConfiguration[4] = (dv.Count > 0) ? dv[0]["FieldValue"].ToString().Trim() : "";
+			m_LDAPConfiguration[4] = (dv.Count > 0) ? dv[0]["FieldValue"].ToString().Trim() : "500";
 
 			dv.RowFilter = "FieldName='LDAPTimeLimit'";
-			m_LDAPConfiguration[5] = (dv.Count > 0) ? dv[0]["FieldValue"].ToString().Trim() : "";
+			m_LDAPConfiguration[5] = (dv.Count > 0) ? dv[0]["FieldValue"].ToString().Trim() : "10";
 			ds.Dispose();
 			return m_LDAPConfiguration;
 		}
@@ -409,7 +409,7 @@ namespace ixvevo.sam.directory
 			ArrayList tempGroups = new ArrayList();
 			for(int i=0;i<m_DASOUsGroups.Count;i++)
 			{
-				if(m_DASOUsGroups[i].ToString().IndexOf("cn=")==-1 && Groups[0].ToString().IndexOf(m_DASOUsGroups[i].ToString())>=0)//means is a groupname or ou(does not contian cn=)
+				if(m_DASOUsGroups[i].ToString().IndexOf("cn=")==-1 && Groups[0].ToString().StartsWith("ou=") && Groups[0].ToString().IndexOf(m_DASOUsGroups[i].ToString())>=0)//means is a groupname or ou(does not contian cn=)
 					tempGroups.Add(m_DASOUsGroups[i].ToString());
 			}
 			return tempGroups;

@@ -262,8 +262,8 @@ namespace ixvevo.sam.directory
 
 		/// <summary>
 		/// Runs usp_Telrinia_SearchAdminConfigs with empty field filters and picks four rows by
-		/// FieldName; missing rows default to "1" for ReferralSearch and to an empty string for the
-		/// others.
+		/// FieldName; missing rows default to "1" for ReferralSearch, to "500" and "10" (the settings
+		/// page's defaults) for LDAPPageSize and LDAPTimeLimit, and to an empty string for ExpiredPW.
 		/// </summary>
 		private string[] ldapConfigurations()
 		{
@@ -281,9 +281,9 @@ namespace ixvevo.sam.directory
             dataView.RowFilter = "FieldName='ReferralSearch'";
             m_LDAPConfiguration[1] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "1";
 			dataView.RowFilter="FieldName='LDAPPageSize'";
-            m_LDAPConfiguration[4] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "";
+            m_LDAPConfiguration[4] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "500";
 			dataView.RowFilter="FieldName='LDAPTimeLimit'";
-            m_LDAPConfiguration[5] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "";
+            m_LDAPConfiguration[5] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "10";
 			dataView.RowFilter="FieldName='ExpiredPW'";
             m_LDAPConfiguration[10] = dataView.Count > 0 ? dataView[0]["FieldValue"].ToString().Trim() : "";
 			DS.Dispose();
@@ -460,7 +460,8 @@ namespace ixvevo.sam.directory
 		/// <summary>
 		/// Returns the configured OUs that occur inside Groups[0], which LoadGroups fills with the
 		/// user's OU path when adsPath contains one; with "ou=sales,ou=emea,dc=corp,dc=com" there,
-		/// a configured "ou=emea,dc=corp,dc=com" matches, so parent OUs count too.
+		/// a configured "ou=emea,dc=corp,dc=com" matches, so parent OUs count too. Without that path
+		/// Groups[0] is a group name, and no OU matches.
 		/// </summary>
 		private ArrayList memberOUs()
 		{
@@ -469,7 +470,7 @@ namespace ixvevo.sam.directory
 			for(int j=0; j<m_DASOUsGroups.Count;j++)
 			{
 				//check for OU using cn= as a filter
-				if(m_DASOUsGroups[j].ToString().IndexOf("cn=")==-1 && Groups[0].ToString().IndexOf(m_DASOUsGroups[j].ToString())>=0)
+				if(m_DASOUsGroups[j].ToString().IndexOf("cn=")==-1 && Groups[0].ToString().StartsWith("ou=") && Groups[0].ToString().IndexOf(m_DASOUsGroups[j].ToString())>=0)
 				{
 					groups.Add(m_DASOUsGroups[j].ToString());
 				}
