@@ -65,6 +65,28 @@ namespace ixvevo.Tests
 			Assert.DoesNotContain("PolicyID=" + id + "&quot;", list);
 		}
 
+		// Policy editors opened at the same time by several administrators each carry their check box's script once:
+		// field 9 (clipboard) set here to follow field 8 (drive redirection).
+		[Fact]
+		public void PolicyEditors_OpenedAtOnce_EachCarryTheirChildScriptOnce()
+		{
+			ManageConsole[] consoles = new ManageConsole[8];
+			for (int c = 0; c < consoles.Length; c++)
+				consoles[c] = ManageConsole.SignInAdministrator();
+			string[] pages = new string[consoles.Length * 10];
+			ManageConsole.Sql("UPDATE PolicyFields SET ToggleItem = 8, ToggleValue = '1' WHERE FieldID = 9");
+			try
+			{
+				System.Threading.Tasks.Parallel.For(0, consoles.Length, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = consoles.Length },
+					c => { for (int i = 0; i < 10; i++) pages[c * 10 + i] = consoles[c].Get(Editor("1")); });
+			}
+			finally
+			{
+				ManageConsole.Sql("UPDATE PolicyFields SET ToggleItem = 0, ToggleValue = '' WHERE FieldID = 9");
+			}
+			Assert.All(pages, page => Assert.Single(Regex.Matches(page, "EnableChildControl\\(9, 1\\)")));
+		}
+
 		[Fact]
 		public void PolicyName_MustBeGiven_AndNotTaken()
 		{

@@ -5,7 +5,7 @@
  * help text in ViewState first because CreateChildControls reads them. It then creates the
  * children and only afterwards fills them, so FillData always finds the input it targets.
  * SelectedValue reads the result back per type. Check boxes can drive other fields through
- * RegisterChild, which appends script to the static EventScript that OnLoad wraps into a
+ * RegisterChild, which appends script to the request's EventScript that OnLoad wraps into a
  * setChildControls function registered once per page.
  */
 using System;
@@ -188,9 +188,14 @@ namespace ixvevo.sam.manage
         }
 
         /// <summary>
-        /// Use dynamic scripts to set Enable and Disable properties.
+        /// Use dynamic scripts to set Enable and Disable properties. Kept in the current request's
+        /// items, so each request builds its own script.
         /// </summary>
-        public static string EventScript = "";
+        public static string EventScript
+        {
+            get { return (string)HttpContext.Current.Items["PolicyControl.EventScript"] ?? ""; }
+            set { HttpContext.Current.Items["PolicyControl.EventScript"] = value; }
+        }
 
         /// <summary>
         /// Returns the inner input's client ID rather than this container's own, so script and the
@@ -631,9 +636,8 @@ namespace ixvevo.sam.manage
 
         public static void ResetControls()
         {
-            // EventScript is static, so it is shared by every page and request in the application
-            // domain. Clearing it before children are registered keeps fragments from earlier
-            // builds out of the new script.
+            // EventScript is kept per request. Clearing it before children are registered keeps
+            // fragments from an earlier build in the same request out of the new script.
             PolicyControl.EventScript = "";
         }
 
@@ -641,7 +645,7 @@ namespace ixvevo.sam.manage
         /// Acts only on check-box policies. It adds a single onclick handler that calls
         /// setChildControls with this ControlID, skipping it if an onclick handler already exists
         /// so repeated calls do not stack handlers. It then appends one script fragment per child
-        /// to the shared EventScript.
+        /// to the request's EventScript.
         /// </summary>
         public void RegisterChild(string ChildControlID, string EnableChildValue)
         {
