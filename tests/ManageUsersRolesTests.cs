@@ -67,6 +67,14 @@ namespace ixvevo.Tests
 			Assert.DoesNotContain("disableduser", page);
 		}
 
+		// The members popup of a group whose name holds an ampersand shows the name as written.
+		[Fact]
+		public void GroupMembersPopup_TitleShowsNameAsWritten()
+		{
+			string page = ManageConsole.SignInAdministrator().Get("pop_UserDetails.aspx?nMode=3&TypeInt=1&UserID=CN%253DR%2526D%252COU%253DSAM%2520Users%252CDC%253Dsamdom%252CDC%253Dtest&browser=other");
+			Assert.Contains("<span id=\"lblPopupTitle\">R&amp;D</span>", page);
+		}
+
 		[Fact]
 		public void AdminRole_WithPermissionsAndResourceGroups_IsCreatedEditedDeleted()
 		{
@@ -223,6 +231,22 @@ namespace ixvevo.Tests
 			page = console.Post(Users + "&Override=1", page, new Dictionary<string, string> {
 				{ "txtButtonClick", "Save" }, { "RsrsAssign", "3" }, { "ddlRole", "Spare9" } });
 			Assert.Contains("There are not enough available resources for this assignment.", page);
+		}
+
+		// Copying a role or user whose name holds a percent sign (sent as manageusers.aspx's script sends it: the role
+		// once encoded, the user twice): its free resource is found and is enough for one user.
+		[Fact]
+		public void Import_CopyingTemplateWithPercentInName_FindsItsResource()
+		{
+			Scalar("delete from Users where UserID = @p", "pct%cafe@samdom.test");
+			ManageConsole.Sql("insert ignore into Resources (ResourceID, Roles) values ('pct9a', @p0), ('pct9b', @p0); insert into Users (UserID, TypeInt) values (@p1, 0); insert into UserResources (UserID, ResourceID) values (@p1, 'pct9a')",
+				"100%Capacity;", "pct%cafe@samdom.test");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			foreach (string template in new[] { "100%25Capacity&AssignedType=4", "pct%2525cafe@samdom.test&AssignedType=2" })
+			{
+				string popup = "pop_AddUserWarning.aspx?TemplateID=" + template + "&SelectedCount=1&AssignedCount=0&SelectedUsedCount=0&browser=other";
+				Assert.Contains("value = \"Save\"", console.Post(popup, console.Get(popup), new Dictionary<string, string> { { "txtButtonClick", "Yes|1" } }));
+			}
 		}
 
 		// The primary role chosen for the backup of a dedicated resource is kept and shown in its Backup column.

@@ -222,12 +222,13 @@ namespace ixvevo.sam.manage
             // Get TemplateID from Query
             if (Request.QueryString["TemplateID"] != null)
             {
-                // The ID goes through UserHelper, which already URL-decodes it, and is then
-                // URL-decoded a second time here.
+                // The query string has decoded the ID once; a template user's ID comes escaped
+                // twice, so it goes through UserHelper, which URL-decodes it the second time. A
+                // role name comes encoded once and is used as it stands.
                 m_TemplateID = Request.QueryString["TemplateID"].ToString();
                 //Check for German Umlaute and other special chars that are not part of URL Encoding
-                m_TemplateID = UserHelper.ConvertUserIdForDatabaseAccess(m_TemplateID);
-                m_TemplateID = HttpUtility.UrlDecode(m_TemplateID);
+                if (Request.QueryString["AssignedType"] == "2")
+                    m_TemplateID = UserHelper.ConvertUserIdForDatabaseAccess(m_TemplateID);
 
             }
 

@@ -47,8 +47,8 @@ namespace ixvevo.sam.manage
 		{			
 			Response.ContentType = "text/html";
 
-			this.lblPopupTitle.Text = this.m_UserID.IndexOf("CN=") >= 0 ? this.m_UserID.Substring(this.m_UserID.IndexOf("CN=") + 3, this.m_UserID.IndexOf(",") - 3) :
-				this.m_UserID.IndexOf("OU=") >= 0 ? this.m_UserID.Substring(this.m_UserID.IndexOf("OU=") + 3, this.m_UserID.IndexOf(",") - 3) : this.m_UserID;
+			this.lblPopupTitle.Text = HttpUtility.HtmlEncode(this.m_UserID.IndexOf("CN=") >= 0 ? this.m_UserID.Substring(this.m_UserID.IndexOf("CN=") + 3, this.m_UserID.IndexOf(",") - 3) :
+				this.m_UserID.IndexOf("OU=") >= 0 ? this.m_UserID.Substring(this.m_UserID.IndexOf("OU=") + 3, this.m_UserID.IndexOf(",") - 3) : this.m_UserID);
 
 			//AD Grid Header Culture Loading..
 			this.gridView.Columns[0].HeaderText = ""; 

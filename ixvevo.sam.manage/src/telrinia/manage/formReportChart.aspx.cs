@@ -704,7 +704,7 @@ namespace telrinia.manage
                     }
                     arParms[12].Value = "Both Capacities";
                 }
-                arParms[7].Value = ((CultureInfo)Session["culInfo"]).LCID;
+                arParms[13].Value = ((CultureInfo)Session["culInfo"]).LCID;
             }
             else if (m_Reports == "RUS")
             {
