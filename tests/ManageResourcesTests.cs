@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -46,6 +47,28 @@ namespace ixvevo.Tests
 			fields[Regex.Match(page, "name=\"(ASPxGridRsrs\\$R0C\\d+\\$chk\\d+)\"").Groups[1].Value] = "on";
 			fields["txtButtonClick"] = operation;
 			return console.Post(List, page, fields);
+		}
+
+		// The stack's run folder (SAM_RUN, else .run beside stack.env): the stand-ins' logs and the directory's database.
+		static string RunFolder()
+		{
+			string run = Environment.GetEnvironmentVariable("SAM_RUN");
+			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); run == null; dir = dir.Parent)
+				if (File.Exists(Path.Combine(dir.FullName, "stack.env")))
+					run = Path.Combine(dir.FullName, ".run");
+			return run;
+		}
+
+		// Changes the directory stand-in's accounts, as its administrator does.
+		static void Samba(string arguments)
+		{
+			string samba = Path.Combine(RunFolder(), "samba");
+			using (Process tool = Process.Start(new ProcessStartInfo("samba-tool", arguments + " -H \"" + Path.Combine(samba, "private", "sam.ldb") +
+				"\" --configfile=\"" + Path.Combine(samba, "etc", "smb.conf") + "\"") { UseShellExecute = false }))
+			{
+				tool.WaitForExit();
+				Assert.Equal(0, tool.ExitCode);
+			}
 		}
 
 		static string ResourceID(string host)
@@ -109,11 +132,41 @@ namespace ixvevo.Tests
 				{ "txtMessageTitle", "Maintenance" }, { "txtMessage", text }, { "txtTimeout", "0" } });
 			Assert.Equal(1, Convert.ToInt32(ManageConsole.Scalar("select count(*) from AuditLog where Source = @h",
 				new SqlParameter("@h", host))));
-			string run = Environment.GetEnvironmentVariable("SAM_RUN");
-			for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); run == null; dir = dir.Parent)
-				if (File.Exists(Path.Combine(dir.FullName, "stack.env")))
-					run = Path.Combine(dir.FullName, ".run");
-			Assert.Contains("message \"Maintenance\" to 127.0.0.1 (0 s): " + text, File.ReadAllText(Path.Combine(run, "computermanagement.log")));
+			Assert.Contains("message \"Maintenance\" to 127.0.0.1 (0 s): " + text, File.ReadAllText(Path.Combine(RunFolder(), "computermanagement.log")));
+		}
+
+		// A restart is logged as a restart and queued for the resource.
+		[Fact]
+		public void Restart_IsLoggedAsRestart_AndHandedToComputerManagement()
+		{
+			string host = Register("Startup");
+			ManageConsole console = ManageConsole.SignInAdministrator();
+			Operate(console, Search(console, host), "Restart");
+			Assert.StartsWith("Restart requested for " + host + "/", (string)ManageConsole.Scalar("select Description from AuditLog where Source = @h",
+				new SqlParameter("@h", host)));
+			Assert.Contains("Restart 127.0.0.1 (forced)", File.ReadAllText(Path.Combine(RunFolder(), "computermanagement.log")));
+		}
+
+		// The command goes out under the administrator's own logon: an account disabled since sign-in is refused, and the page says so.
+		[Fact]
+		public void Restart_WithTheSessionsLogonRefused_ShowsTheError()
+		{
+			string host = Register("Startup"), user = "mr" + Guid.NewGuid().ToString("N").Substring(0, 8), page;
+			Samba("user create " + user + " \"" + Stack.Setting("SAM_AD_SEED_PASSWORD") + "\" --userou=\"OU=SAM Users\"");
+			ManageConsole.Sql("insert into Users (UserID, TypeInt, UPN) values (@p0, 0, @p1)", "SAMDOM:" + user, user + "@samdom.test");
+			ManageConsole.Sql("insert into UserRoles (UserID, RID) values (@p0, 'Administrator')", "SAMDOM:" + user);
+			try
+			{
+				ManageConsole console = ManageConsole.SignIn("SAMDOM\\" + user, Stack.Setting("SAM_AD_SEED_PASSWORD"), out page);
+				page = Search(console, host);
+				Samba("user disable " + user);
+				Assert.Matches("id=\"lblResourceError\"[^>]*>Logon failure<", Operate(console, page, "Restart"));
+			}
+			finally
+			{
+				ManageConsole.Sql("delete from Users where UserID = @p0", "SAMDOM:" + user);
+				Samba("user delete " + user);
+			}
 		}
 
 		// Only offline resources are deleted.

@@ -996,6 +996,10 @@ namespace ixvevo.telrinia.manage
                     CloseHandle(tokenHandle);
                 }
             }
+            else
+            {
+                throw new EDAE_Exception(new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message);
+            }
         }
 
         private void ProcessSelectedResources(DataView dataview, string storeProcedure)
