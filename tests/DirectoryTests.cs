@@ -47,11 +47,13 @@ namespace ixvevo.Tests
 		}
 
 		// The codes ldapRoles reports for accounts that may not log on (ExpiredPW is 0 in the seed,
-		// so an expired password counts).
+		// so an expired password counts); a lockout also when the user is found by principal name
+		// in the global catalog, whose root holds no lockout duration.
 		[Theory]
 		[InlineData(@"SAMDOM\nosuchuser", 1)]
 		[InlineData(@"SAMDOM\disableduser", 2)]
 		[InlineData(@"SAMDOM\lockeduser", 4)]
+		[InlineData("lockeduser@samdom.test", 4)]
 		[InlineData(@"SAMDOM\expiredpwuser", 8)]
 		[InlineData(@"SAMDOM\expireduser", 16)]
 		public void LdapRolesReportsAccountProblems(string user, int code)
@@ -176,6 +178,28 @@ namespace ixvevo.Tests
 			Assert.Empty((ArrayList)memberOUs.Invoke(roles, null));
 			roles.Groups = new ArrayList { "ou=sam users,dc=samdom,dc=test", Helpdesk };
 			Assert.Single((ArrayList)memberOUs.Invoke(roles, null));
+		}
+
+		// A configured group that is not found (Y holds X and X holds Y; the missing group comes
+		// next) is not given the members that the search before it found.
+		[Fact]
+		public void LdapRolesDoesNotGiveMissingGroupThePreviousGroupsMembers()
+		{
+			string users = "cn=users,dc=samdom,dc=test", x = "cn=sam cycle x," + users, y = "cn=sam cycle y," + users;
+			try
+			{
+				Ldap("ldapadd", "dn: " + x + "\nobjectClass: group\n\ndn: " + y + "\nobjectClass: group\nmember: " + x + "\n");
+				Ldap("ldapmodify", "dn: " + x + "\nchangetype: modify\nadd: member\nmember: " + y + "\n");
+				ldapRoles roles = new ldapRoles(@"SAMDOM\plainuser");
+				roles.m_DASOUsGroups = new ArrayList { x, "cn=sam missing," + users };
+				roles.Groups = new ArrayList { y };
+				MethodInfo memberGroups = typeof(ldapRoles).GetMethod("memberGroups", BindingFlags.NonPublic | BindingFlags.Instance);
+				Assert.Equal(new object[] { x }, ((ArrayList)memberGroups.Invoke(roles, null)).ToArray());
+			}
+			finally
+			{
+				Ldap("ldapdelete", x + "\n" + y + "\n");
+			}
 		}
 
 		// Without the directory search rows in the settings, users are still looked up (with the

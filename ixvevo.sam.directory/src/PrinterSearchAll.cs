@@ -30,6 +30,7 @@ namespace ixvevo.sam.directory
 		private	string m_domain;
 		private	string m_userName;
 		private	string m_printerLocation;
+		private	bool m_printerFound;
 		/// <summary>
 		/// The constructor replaces this array with the one from ldapRoles; ldapPrinterSearch reads
 		/// index 1 as the referral mode, index 4 as both size limit and page size, and index 5 as
@@ -242,8 +243,16 @@ namespace ixvevo.sam.directory
 			m_LDAPConfiguration = roles.LDAPConfiguration;
 			m_userName			= Reformat(userName);
 			m_printerLocation 	= printerLocation;
-			SearchPrinter();
+			m_printerFound		= SearchPrinter();
 
+		}
+
+		/// <summary>
+		/// True when the constructor's search found a print queue.
+		/// </summary>
+		public bool PrinterFound
+		{
+			get { return m_printerFound; }
 		}
 		private string Reformat(string unformattedName)
 		{

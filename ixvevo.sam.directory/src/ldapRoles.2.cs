@@ -635,9 +635,12 @@ namespace ixvevo.sam.directory
 					long waitSecontsParameter = 0;
 					m_oDirEntry.RefreshCache(new string[]{"msDS-User-Account-Control-Computed"});
 					//using computed user account control flags will be faster than LARGE INT
-					 if(m_search.SearchRoot.Properties.Contains("lockoutDuration"))
+					 //a global catalog root holds no lockoutDuration: the user's domain root does
+					 string adsPath = result.Properties["adsPath"][0].ToString();
+					 DirectoryEntry domainRoot = m_search.SearchRoot.Properties.Contains("lockoutDuration") ? m_search.SearchRoot : new DirectoryEntry("LDAP://" + adsPath.Substring(adsPath.ToUpper().IndexOf("DC=")));
+					 if(domainRoot.Properties.Contains("lockoutDuration"))
 					 {
-						 waitSecontsParameter = LongFromLargeInteger(m_search.SearchRoot.Properties["lockoutDuration"][0]);
+						 waitSecontsParameter = LongFromLargeInteger(domainRoot.Properties["lockoutDuration"][0]);
 					 }
 					long lockoutTime = Convert.ToInt64(result.Properties["lockoutTime"][0]);
 					DateTime dtLockTime = DateTime.FromFileTime(lockoutTime);

@@ -502,6 +502,7 @@ namespace ixvevo.sam.directory
 					// Only entries containing "cn=" are searched; for others the loop body,
 					// including the step to the next configured entry, does not run.
 					m_oDirEntry = new DirectoryEntry("LDAP://"+m_server+usingGroups[i].ToString());
+					searchResults = null;
 					try
                     {
                         m_search = new DirectorySearcher(m_oDirEntry);
@@ -529,8 +530,8 @@ namespace ixvevo.sam.directory
 					}
 					catch(DirectoryServicesCOMException E)
 					{
-						// Extended error 8333 is swallowed and searchResults keeps its current
-						// value; every other directory error is rethrown as EDAE_Exception.
+						// Extended error 8333 is swallowed and this pass finds nothing; every
+						// other directory error is rethrown as EDAE_Exception.
 						if ( E.ExtendedError != 8333 )
 						{
 							throw new EDAE_Exception(E.Message);
@@ -758,9 +759,12 @@ namespace ixvevo.sam.directory
                         // lockoutDuration is named too: Mono's RefreshCache keeps only the named
                         // properties in the cache, where Windows reads the others on first use.
                         m_oDirEntry.RefreshCache(new string[] {"msDS-User-Account-Control-Computed", "lockoutDuration"});
-						if(m_search.SearchRoot.Properties.Contains("lockoutDuration"))
+						// A global catalog root holds no lockoutDuration: the user's domain root does.
+						string adsPath = result.Properties["adsPath"][0].ToString();
+						DirectoryEntry domainRoot = m_search.SearchRoot.Properties.Contains("lockoutDuration") ? m_search.SearchRoot : new DirectoryEntry("LDAP://" + m_server + adsPath.Substring(adsPath.ToUpper().IndexOf("DC=")));
+						if(domainRoot.Properties.Contains("lockoutDuration"))
 						{
-							lockOutDuration = LongFromLargeInteger(m_search.SearchRoot.Properties["lockoutDuration"][0] );
+							lockOutDuration = LongFromLargeInteger(domainRoot.Properties["lockoutDuration"][0] );
 						}
 						calculation = Convert.ToInt64(result.Properties["lockoutTime"][0]);
 						DateTime x = System.DateTime.FromFileTime(calculation);
